@@ -1,0 +1,112 @@
+using UnityEngine;
+
+public class H_GameStatePause : State<H_GameStateController>
+{
+
+    static H_GameStatePause instance;
+
+
+    private H_GameStatePause()
+    {
+
+    }
+
+    public override void enter(H_GameStateController owner)
+    {
+        Time.timeScale = 0f;
+
+        H_Car.instance.enabled = false;
+
+
+        AudioController.instance.play(AudioType.GAME_PAUSE_RESUME);
+    }
+
+    public override void exit(H_GameStateController owner)
+    {
+        Time.timeScale = 1f;
+        H_Car.instance.enabled = true;
+        H_Car.instance.refreshCtrl();
+        AudioController.instance.play(AudioType.GAME_PAUSE_RESUME);
+        GameData.saveAllData();
+    }
+
+    public static H_GameStatePause getInstance()
+    {
+        if (instance == null)
+        {
+            instance = new H_GameStatePause();
+        }
+        return instance;
+    }
+
+    public override bool onBackPress(H_GameStateController owner)
+    {
+        if (MonoInstance<UISwitcher>.instance.getCurrentUI(true) == UIPause.instance)
+        {
+            owner.stateMachine.backToPreState();
+        }
+        return true;
+    }
+
+    public override void onButtonClick(H_GameStateController owner, GameObject bt)
+    {
+        if (bt == UIPause.instance.uiGetter.btResume || bt == UIPause.instance.uiGetter.btCancel)
+        {
+
+            owner.stateMachine.backToPreState();
+            MonoInstance<UISwitcher>.instance.backToLastUI();
+        }
+        else
+        {
+            if (bt == UIPause.instance.uiGetter.btRestart)
+            {
+                Time.timeScale = 1f;
+                H_Car.instance.setSpeedZero();
+                H_Car.instance.enabled = false;
+                GameController.loadCarportScene();
+            }
+            else
+            {
+                if (bt == UIPause.instance.uiGetter.btQuit)
+                {
+                    if (GameData.BInterface == false)
+                    {
+                        Time.timeScale = 1f;
+                        H_Car.instance.setSpeedZero();
+                        H_Car.instance.enabled = false;
+                        GameController.loadMenuScene();
+                    }
+                    else
+                    {
+                        UIPause.instance.uiGetter.GoldBag.SetActive(true);
+                        GameData.isPauseExit = true;
+                    }
+                }
+                else
+                {
+                    if (bt == UIPause.instance.uiGetter.btOption)
+                    {
+                        UISetting.instance.showState = UISetting.ShowState.HIGHWAY_SETTING;
+                        MonoInstance<UISwitcher>.instance.changeUI(UISetting.instance);
+                    }
+                }
+            }
+        }
+    }
+
+    public override void onButtonDown(H_GameStateController owner, GameObject bt)
+    {
+    }
+
+    public override void onButtonUp(H_GameStateController owner, GameObject bt)
+    {
+    }
+
+    public override void onMessage(H_GameStateController owner, Telegram telegram)
+    {
+    }
+
+    public override void update(H_GameStateController owner, float deltaTime)
+    {
+    }
+}
