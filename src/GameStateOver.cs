@@ -54,7 +54,7 @@ public class GameStateOver : State<GameStateController>{
 				
 				if(GameController.getCareerLevel() < 2)
 				{
-					MonoInstance<UISwitcher>.instance.loadScene( (int)ScenesUtils.LOAD_GAME );
+					MonoInstance<UISwitcher>.instance.loadScene( Application.loadedLevel );
 				}
 				else
 				{

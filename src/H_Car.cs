@@ -169,7 +169,7 @@ public class H_Car : MonoInstance<H_Car>
 		stateMachine = new StateMachine<H_Car>(this);
 
 		// On low quality the exhaust trails are disabled rather than played.
-		if (GameQuality.qualityLevel == Quality.LOW)
+		if (GameQuality.qualityLevel == QualityLevel.LOW)
 		{
 			for (int i = 0; i < trailGasList.Length; i++)
 			{

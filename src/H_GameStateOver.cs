@@ -64,7 +64,7 @@ public class H_GameStateOver : State<H_GameStateController>
                 }
                 if (GameController.getCareerLevel() <2)
                 {
-                    MonoInstance<UISwitcher>.instance.loadScene(GameSceneType.H0201GAMESCENE);
+                    MonoInstance<UISwitcher>.instance.loadScene(Application.loadedLevel);
                 }
                 else
                 {

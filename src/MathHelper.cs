@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class MathHelper {
+public static class MathHelper {
 	/// <summary>
     /// 计算近平面的宽高
     /// </summary>
@@ -438,7 +438,7 @@ public class MathHelper {
         return new Color(color.r, color.g, color.b, alpha);
     }
 
-    public static Vector3 setX(Vector3 vec3, float x)
+    public static Vector3 setX(this Vector3 vec3, float x)
     {
         return new Vector3(x, vec3.y, vec3.z);
     }

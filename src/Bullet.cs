@@ -1,0 +1,82 @@
+using UnityEngine;
+
+/// <summary>
+/// A projectile that flies along its direction at speed and collides with the first collider on its
+/// way; the subclass counts its life (timeFlag, distanceFlag) against timeToAlive and
+/// distanceToAlive.
+/// </summary>
+public class Bullet : MonoBehaviour
+{
+	public float speed = 40.0f;
+	public float timeToAlive = 5.0f;
+	public float distanceToAlive = 150.0f;
+
+	public float timeFlag;
+	public float distanceFlag;
+	public Vector3 direction = Vector3.forward;
+	public Vector3 originScale = Vector3.one;
+	public bool isFlying;
+
+	public virtual void hide()
+	{
+		isFlying = false;
+		gameObject.SetActive(false);
+	}
+
+	public virtual void onCollision(RaycastHit hitInfo)
+	{
+		hide();
+	}
+
+	public void reset()
+	{
+		timeFlag = 0;
+		distanceFlag = 0;
+		transform.localScale = originScale;
+		show();
+	}
+
+	public void shoot(Vector3 _direction)
+	{
+		direction = _direction.normalized;
+		isFlying = true;
+	}
+
+	public virtual void show()
+	{
+		if (!gameObject.activeSelf)
+		{
+			gameObject.SetActive(true);
+		}
+	}
+
+	private void Awake()
+	{
+		originScale = transform.localScale;
+	}
+
+	/// <summary>
+	/// Moves after the subclass's Update; a collider closer than this frame's step stops the flight
+	/// at the hit point.
+	/// </summary>
+	private void LateUpdate()
+	{
+		if (!isFlying)
+			return;
+
+		float step = speed * Time.deltaTime;
+		if (step <= 0)
+			return;
+
+		Vector3 from = transform.position;
+		RaycastHit hitInfo;
+		if (Physics.Raycast(from, direction, out hitInfo) && Vector3.Distance(from, hitInfo.point) <= step)
+		{
+			transform.position = hitInfo.point;
+			isFlying = false;
+			onCollision(hitInfo);
+			return;
+		}
+		transform.position = from + direction * step;
+	}
+}

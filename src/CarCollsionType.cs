@@ -1,0 +1,6 @@
+public enum CarCollsionType
+{
+	LEFT,
+	MIDDLE,
+	RIGHT
+}

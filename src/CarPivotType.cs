@@ -1,0 +1,6 @@
+public enum CarPivotType
+{
+	LEFT,
+	MIDDLE,
+	RIGHT
+}

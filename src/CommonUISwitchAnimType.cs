@@ -1,0 +1,5 @@
+public enum CommonUISwitchAnimType
+{
+	NULL,
+	UP_DOWN_DOOR
+}

@@ -1,0 +1,6 @@
+public enum EmitterState
+{
+	NULL,
+	EMITING,
+	LOADING
+}

@@ -1,0 +1,8 @@
+public enum TaskHintState
+{
+	NONE,
+	SHOWING,
+	STAY,
+	HIDING,
+	HIDED
+}

@@ -1,0 +1,10 @@
+public enum TutorialOperationType
+{
+	BUTTON_CLICK,
+	FLICK,
+	TAP_SCEEN,
+	DOUBLE_TAP_SCEEN,
+	TILT,
+	NOTHING_BUT_WAIT,
+	OTHER
+}

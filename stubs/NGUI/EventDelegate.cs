@@ -1,0 +1,157 @@
+// Stand-in for the NGUI widget library: EventDelegate, a serializable target + method callback.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+[Serializable]
+public class EventDelegate
+{
+	public delegate void Callback();
+
+	public MonoBehaviour target;
+	public string methodName;
+	public bool oneShot = false;
+
+	Callback mCallback;
+
+	public EventDelegate () { }
+
+	public EventDelegate (Callback call) { Set(call); }
+
+	public EventDelegate (MonoBehaviour target, string methodName) { Set(target, methodName); }
+
+	public bool isValid { get { return mCallback != null || (target != null && !string.IsNullOrEmpty(methodName)); } }
+
+	public void Set (Callback call)
+	{
+		mCallback = call;
+		target = (call != null) ? call.Target as MonoBehaviour : null;
+		methodName = (call != null) ? call.Method.Name : null;
+	}
+
+	public void Set (MonoBehaviour target, string methodName)
+	{
+		mCallback = null;
+		this.target = target;
+		this.methodName = methodName;
+	}
+
+	public bool Execute ()
+	{
+		if (mCallback != null)
+		{
+			mCallback();
+			return true;
+		}
+		if (target == null || string.IsNullOrEmpty(methodName)) return false;
+		// A reference set by path may land on another component of the same object; the method decides.
+		MonoBehaviour receiver = target;
+		MethodInfo method = Find(receiver.GetType());
+		if (method == null)
+		{
+			foreach (MonoBehaviour mb in target.GetComponents<MonoBehaviour>())
+			{
+				method = Find(mb.GetType());
+				if (method != null) { receiver = mb; break; }
+			}
+		}
+		if (method == null)
+		{
+			Debug.LogError("Could not find method '" + methodName + "' on " + target.GetType());
+			return false;
+		}
+		method.Invoke(receiver, null);
+		return true;
+	}
+
+	MethodInfo Find (Type type)
+	{
+		for (; type != null; type = type.BaseType)
+		{
+			MethodInfo mi = type.GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+			if (mi != null) return mi;
+		}
+		return null;
+	}
+
+	public void Clear () { mCallback = null; target = null; methodName = null; }
+
+	public override string ToString ()
+	{
+		if (target == null) return mCallback != null ? "[delegate]" : null;
+		return target.GetType() + "/" + methodName;
+	}
+
+	public static void Execute (List<EventDelegate> list)
+	{
+		if (list == null) return;
+		for (int i = 0; i < list.Count; )
+		{
+			EventDelegate del = list[i];
+			if (del == null) { ++i; continue; }
+			del.Execute();
+			if (i >= list.Count) break;
+			if (list[i] != del) continue;
+			if (del.oneShot) list.RemoveAt(i);
+			else ++i;
+		}
+	}
+
+	public static bool IsValid (List<EventDelegate> list)
+	{
+		if (list == null) return false;
+		foreach (EventDelegate del in list) if (del != null && del.isValid) return true;
+		return false;
+	}
+
+	public static EventDelegate Set (List<EventDelegate> list, Callback callback)
+	{
+		if (list == null) return null;
+		EventDelegate del = new EventDelegate(callback);
+		list.Clear();
+		list.Add(del);
+		return del;
+	}
+
+	public static void Set (List<EventDelegate> list, EventDelegate del)
+	{
+		if (list == null) return;
+		list.Clear();
+		list.Add(del);
+	}
+
+	public static EventDelegate Add (List<EventDelegate> list, Callback callback) { return Add(list, callback, false); }
+
+	public static EventDelegate Add (List<EventDelegate> list, Callback callback, bool oneShot)
+	{
+		if (list == null) return null;
+		foreach (EventDelegate d in list) if (d != null && d.mCallback == callback) return d;
+		EventDelegate del = new EventDelegate(callback);
+		del.oneShot = oneShot;
+		list.Add(del);
+		return del;
+	}
+
+	public static void Add (List<EventDelegate> list, EventDelegate ev) { Add(list, ev, ev.oneShot); }
+
+	public static void Add (List<EventDelegate> list, EventDelegate ev, bool oneShot)
+	{
+		if (list == null || ev == null) return;
+		foreach (EventDelegate d in list) if (d == ev || (d != null && d.target == ev.target && d.methodName == ev.methodName && d.mCallback == ev.mCallback)) return;
+		ev.oneShot = oneShot;
+		list.Add(ev);
+	}
+
+	public static bool Remove (List<EventDelegate> list, Callback callback)
+	{
+		if (list == null) return false;
+		for (int i = 0; i < list.Count; ++i)
+		{
+			if (list[i] != null && list[i].mCallback == callback) { list.RemoveAt(i); return true; }
+		}
+		return false;
+	}
+
+	public static bool Remove (List<EventDelegate> list, EventDelegate ev) { return list != null && list.Remove(ev); }
+}

@@ -1,0 +1,393 @@
+// Stand-in for the NGUI example inventory system: item database, items, stats and equipment.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+[Serializable]
+public class InvStat
+{
+	public enum Identifier { Strength, Constitution, Agility, Intelligence, Damage, Crit, Armor, Health, Mana, Other }
+	public enum Modifier { Added, Percent }
+
+	public Identifier id;
+	public Modifier modifier;
+	public int amount;
+
+	public static string GetName (Identifier i) { return i.ToString(); }
+}
+
+[Serializable]
+public class InvBaseItem
+{
+	public enum Slot { None, Weapon, Shield, Body, Shoulders, Bracers, Boots, Trinket, _LastDoNotUse }
+
+	public int id16;
+	public string name;
+	public string description;
+	public Slot slot = Slot.None;
+	public int minItemLevel = 1;
+	public int maxItemLevel = 50;
+	public List<InvStat> stats = new List<InvStat>();
+	public GameObject attachment;
+	public Color color = Color.white;
+	public UIAtlas iconAtlas;
+	public string iconName = "";
+}
+
+[Serializable]
+public class InvGameItem
+{
+	public enum Quality { Broken, Cursed, Damaged, Worn, Sturdy, Polished, Improved, Crafted, Superior, Enchanted, Epic, Legendary, _LastDoNotUse }
+
+	[SerializeField] int mBaseItemID = 0;
+
+	public Quality quality = Quality.Sturdy;
+	public int itemLevel = 1;
+
+	InvBaseItem mBaseItem;
+
+	public InvGameItem (int id) { mBaseItemID = id; }
+
+	public InvGameItem (int id, InvBaseItem bi) { mBaseItemID = id; mBaseItem = bi; }
+
+	public int baseItemID { get { return mBaseItemID; } }
+
+	public InvBaseItem baseItem
+	{
+		get
+		{
+			if (mBaseItem == null) mBaseItem = InvDatabase.FindByID(baseItemID);
+			return mBaseItem;
+		}
+	}
+
+	public string name { get { return baseItem == null ? null : quality.ToString() + " " + baseItem.name; } }
+
+	public float statMultiplier
+	{
+		get
+		{
+			float mult = 0f;
+			switch (quality)
+			{
+				case Quality.Cursed: mult = -1f; break;
+				case Quality.Broken: mult = 0f; break;
+				case Quality.Damaged: mult = 0.25f; break;
+				case Quality.Worn: mult = 0.9f; break;
+				case Quality.Sturdy: mult = 1f; break;
+				case Quality.Polished: mult = 1.1f; break;
+				case Quality.Improved: mult = 1.25f; break;
+				case Quality.Crafted: mult = 1.5f; break;
+				case Quality.Superior: mult = 1.75f; break;
+				case Quality.Enchanted: mult = 2f; break;
+				case Quality.Epic: mult = 2.5f; break;
+				case Quality.Legendary: mult = 3f; break;
+			}
+			float linear = itemLevel / 50f;
+			return mult * Mathf.Lerp(linear, linear * linear, 0.5f);
+		}
+	}
+
+	public Color color
+	{
+		get
+		{
+			switch (quality)
+			{
+				case Quality.Cursed: return Color.red;
+				case Quality.Broken: return new Color(0.4f, 0.2f, 0.2f);
+				case Quality.Damaged: return new Color(0.4f, 0.4f, 0.4f);
+				case Quality.Worn: return new Color(0.7f, 0.7f, 0.7f);
+				case Quality.Polished: return NGUIMath.HexToColor(0xe0ffbeff);
+				case Quality.Improved: return NGUIMath.HexToColor(0xd0ff9bff);
+				case Quality.Crafted: return NGUIMath.HexToColor(0xb2ff72ff);
+				case Quality.Superior: return NGUIMath.HexToColor(0x9cff47ff);
+				case Quality.Enchanted: return NGUIMath.HexToColor(0x7ee52fff);
+				case Quality.Epic: return NGUIMath.HexToColor(0x1beaffff);
+				case Quality.Legendary: return NGUIMath.HexToColor(0xff961bff);
+			}
+			return Color.white;
+		}
+	}
+
+	public List<InvStat> CalculateStats ()
+	{
+		List<InvStat> stats = new List<InvStat>();
+		if (baseItem == null) return stats;
+		float mult = statMultiplier;
+		foreach (InvStat bs in baseItem.stats)
+		{
+			int amount = Mathf.RoundToInt(mult * bs.amount);
+			if (amount == 0) continue;
+			InvStat same = stats.Find(s => s.id == bs.id && s.modifier == bs.modifier);
+			if (same != null) same.amount += amount;
+			else stats.Add(new InvStat { id = bs.id, modifier = bs.modifier, amount = amount });
+		}
+		return stats;
+	}
+}
+
+public class InvDatabase : MonoBehaviour
+{
+	static List<InvDatabase> mList = new List<InvDatabase>();
+
+	public int databaseID = 0;
+	public List<InvBaseItem> items = new List<InvBaseItem>();
+	public UIAtlas iconAtlas;
+
+	public static InvDatabase[] list { get { mList.RemoveAll(db => db == null); return mList.ToArray(); } }
+
+	void OnEnable () { if (!mList.Contains(this)) mList.Add(this); }
+
+	void OnDisable () { mList.Remove(this); }
+
+	InvBaseItem GetItem (int id16)
+	{
+		foreach (InvBaseItem item in items) if (item.id16 == id16) return item;
+		return null;
+	}
+
+	static InvDatabase GetDatabase (int dbID)
+	{
+		foreach (InvDatabase db in list) if (db.databaseID == dbID) return db;
+		return null;
+	}
+
+	public static InvBaseItem FindByID (int id32)
+	{
+		InvDatabase db = GetDatabase(id32 >> 16);
+		return (db != null) ? db.GetItem(id32 & 0xFFFF) : null;
+	}
+
+	public static InvBaseItem FindByName (string exact)
+	{
+		foreach (InvDatabase db in list)
+			foreach (InvBaseItem item in db.items)
+				if (item.name == exact) return item;
+		return null;
+	}
+
+	public static int FindItemID (InvBaseItem item)
+	{
+		foreach (InvDatabase db in list)
+			if (db.items.Contains(item)) return (db.databaseID << 16) | item.id16;
+		return -1;
+	}
+}
+
+public class InvEquipment : MonoBehaviour
+{
+	InvGameItem[] mItems;
+
+	public InvGameItem[] equippedItems { get { return mItems; } }
+
+	public InvGameItem Replace (InvBaseItem.Slot slot, InvGameItem item)
+	{
+		InvBaseItem baseItem = (item != null) ? item.baseItem : null;
+		if (slot == InvBaseItem.Slot.None)
+		{
+			if (item != null) Debug.LogWarning("Can't equip \"" + item.name + "\" because it doesn't specify an item slot");
+			return item;
+		}
+		if (baseItem != null && baseItem.slot != slot) return item;
+		if (mItems == null) mItems = new InvGameItem[(int)InvBaseItem.Slot._LastDoNotUse];
+		InvGameItem prev = mItems[(int)slot - 1];
+		mItems[(int)slot - 1] = item;
+
+		// The attachment points (InvAttachmentPoint) live with the game's scripts: found by their slot field and Attach method.
+		foreach (MonoBehaviour mb in GetComponentsInChildren<MonoBehaviour>())
+		{
+			FieldInfo slotField = mb.GetType().GetField("slot");
+			MethodInfo attach = mb.GetType().GetMethod("Attach", new Type[] { typeof(GameObject) });
+			if (slotField == null || attach == null || slotField.FieldType != typeof(InvBaseItem.Slot)) continue;
+			if ((InvBaseItem.Slot)slotField.GetValue(mb) != slot) continue;
+			GameObject go = attach.Invoke(mb, new object[] { baseItem != null ? baseItem.attachment : null }) as GameObject;
+			if (baseItem != null && go != null)
+			{
+				Renderer ren = go.GetComponent<Renderer>();
+				if (ren != null) ren.material.color = baseItem.color;
+			}
+		}
+		return prev;
+	}
+
+	public InvGameItem Equip (InvGameItem item)
+	{
+		if (item == null) return null;
+		InvBaseItem baseItem = item.baseItem;
+		if (baseItem != null) return Replace(baseItem.slot, item);
+		Debug.LogWarning("Can't resolve the item ID of " + item.baseItemID);
+		return item;
+	}
+
+	public InvGameItem Unequip (InvGameItem item)
+	{
+		if (item == null || item.baseItem == null) return item;
+		return Replace(item.baseItem.slot, null);
+	}
+
+	public InvGameItem Unequip (InvBaseItem.Slot slot) { return Replace(slot, null); }
+
+	public bool HasEquipped (InvGameItem item)
+	{
+		if (mItems != null) foreach (InvGameItem i in mItems) if (i == item) return true;
+		return false;
+	}
+
+	public bool HasEquipped (InvBaseItem.Slot slot) { return GetItem(slot) != null; }
+
+	public InvGameItem GetItem (InvBaseItem.Slot slot)
+	{
+		int index = (int)slot - 1;
+		if (slot != InvBaseItem.Slot.None && mItems != null && index < mItems.Length) return mItems[index];
+		return null;
+	}
+}
+
+public abstract class UIItemSlot : MonoBehaviour
+{
+	public UISprite icon;
+	public UIWidget background;
+	public UILabel label;
+	public AudioClip grabSound;
+	public AudioClip placeSound;
+	public AudioClip errorSound;
+
+	InvGameItem mItem;
+	string mText = "";
+
+	static InvGameItem mDraggedItem;
+
+	public static InvGameItem draggedItem { get { return mDraggedItem; } }
+
+	protected abstract InvGameItem observedItem { get; }
+
+	protected abstract InvGameItem Replace (InvGameItem item);
+
+	protected void OnClick ()
+	{
+		if (mDraggedItem != null)
+		{
+			OnDrop(null);
+		}
+		else if (mItem != null)
+		{
+			mDraggedItem = Replace(null);
+			if (mDraggedItem != null) NGUITools.PlaySound(grabSound);
+		}
+	}
+
+	protected void OnDrag (Vector2 delta)
+	{
+		if (mDraggedItem == null && mItem != null)
+		{
+			mDraggedItem = Replace(null);
+			NGUITools.PlaySound(grabSound);
+		}
+	}
+
+	protected void OnDrop (GameObject go)
+	{
+		InvGameItem item = Replace(mDraggedItem);
+		if (mDraggedItem == item) NGUITools.PlaySound(errorSound);
+		else if (item != null) NGUITools.PlaySound(grabSound);
+		else NGUITools.PlaySound(placeSound);
+		mDraggedItem = item;
+	}
+
+	protected void Update ()
+	{
+		InvGameItem i = observedItem;
+		if (mItem == i) return;
+		mItem = i;
+		InvBaseItem baseItem = (i != null) ? i.baseItem : null;
+		if (label != null)
+		{
+			string itemName = (i != null) ? i.name : null;
+			if (string.IsNullOrEmpty(mText)) mText = label.text;
+			label.text = (itemName != null) ? itemName : mText;
+		}
+		if (icon != null)
+		{
+			if (baseItem == null || baseItem.iconAtlas == null)
+			{
+				icon.enabled = false;
+			}
+			else
+			{
+				icon.atlas = baseItem.iconAtlas;
+				icon.spriteName = baseItem.iconName;
+				icon.enabled = true;
+				icon.MakePixelPerfect();
+			}
+		}
+		if (background != null) background.color = (i != null) ? i.color : Color.grey;
+	}
+}
+
+public class UIItemStorage : MonoBehaviour
+{
+	public int maxItemCount = 8;
+	public int maxRows = 4;
+	public int maxColumns = 4;
+	public GameObject template;
+	public UIWidget background;
+	public int spacing = 128;
+	public int padding = 10;
+
+	List<InvGameItem> mItems = new List<InvGameItem>();
+
+	public List<InvGameItem> items
+	{
+		get
+		{
+			while (mItems.Count < maxItemCount) mItems.Add(null);
+			return mItems;
+		}
+	}
+
+	public InvGameItem GetItem (int slot) { return (slot >= 0 && slot < items.Count) ? mItems[slot] : null; }
+
+	public InvGameItem Replace (int slot, InvGameItem item)
+	{
+		if (slot < 0 || slot >= maxItemCount) return item;
+		InvGameItem prev = items[slot];
+		mItems[slot] = item;
+		return prev;
+	}
+
+	void Start ()
+	{
+		if (template == null) return;
+		int count = 0;
+		int usedColumns = 0;
+		int usedRows = 0;
+		for (int y = 0; y < maxRows && count < maxItemCount; ++y)
+		{
+			for (int x = 0; x < maxColumns && count < maxItemCount; ++x)
+			{
+				GameObject go = NGUITools.AddChild(gameObject, template);
+				go.transform.localPosition = new Vector3(padding + (x + 0.5f) * spacing, -padding - (y + 0.5f) * spacing, 0f);
+				Bind(go, count);
+				usedColumns = Mathf.Max(usedColumns, x + 1);
+				usedRows = y + 1;
+				++count;
+			}
+		}
+		if (background != null) background.SetDimensions(padding * 2 + usedColumns * spacing, padding * 2 + usedRows * spacing);
+	}
+
+	// The storage slot (UIStorageSlot) lives with the game's scripts: its storage and slot fields are set by name.
+	void Bind (GameObject go, int index)
+	{
+		foreach (UIItemSlot slot in go.GetComponents<UIItemSlot>())
+		{
+			FieldInfo storageField = slot.GetType().GetField("storage");
+			FieldInfo indexField = slot.GetType().GetField("slot");
+			if (storageField == null || storageField.FieldType != typeof(UIItemStorage) || indexField == null || indexField.FieldType != typeof(int)) continue;
+			storageField.SetValue(slot, this);
+			indexField.SetValue(slot, index);
+		}
+	}
+}

@@ -1,0 +1,80 @@
+// Stand-in for the NGUI widget library: UIToggle, a checkbox or radio button.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UIToggle : UIWidgetContainer
+{
+	public static List<UIToggle> list = new List<UIToggle>();
+	public static UIToggle current;
+
+	public int group = 0;
+	public UIWidget activeSprite;
+	public bool startsActive = false;
+	public bool optionCanBeNone = false;
+	public List<EventDelegate> onChange = new List<EventDelegate>();
+
+	bool mIsActive = true;
+	bool mStarted = false;
+
+	public bool value
+	{
+		get { return mStarted ? mIsActive : startsActive; }
+		set
+		{
+			if (!mStarted) startsActive = value;
+			else if (group == 0 || value || optionCanBeNone) Set(value);
+		}
+	}
+
+	public bool isChecked { get { return value; } set { this.value = value; } }
+
+	public static UIToggle GetActiveToggle (int group)
+	{
+		foreach (UIToggle toggle in list)
+			if (toggle != null && toggle.group == group && toggle.mIsActive) return toggle;
+		return null;
+	}
+
+	void OnEnable () { if (!list.Contains(this)) list.Add(this); }
+
+	void OnDisable () { list.Remove(this); }
+
+	void Start ()
+	{
+		if (mStarted) return;
+		mIsActive = !startsActive;
+		mStarted = true;
+		Set(startsActive);
+	}
+
+	void OnClick ()
+	{
+		Collider col = GetComponent<Collider>();
+		if (enabled && (col == null || col.enabled)) value = !value;
+	}
+
+	void Set (bool state)
+	{
+		if (!mStarted)
+		{
+			mIsActive = state;
+			startsActive = state;
+			if (activeSprite != null) activeSprite.alpha = state ? 1f : 0f;
+			return;
+		}
+		if (mIsActive == state) return;
+		if (group != 0 && state)
+		{
+			foreach (UIToggle other in list.ToArray())
+				if (other != this && other.group == group) other.Set(false);
+		}
+		mIsActive = state;
+		if (activeSprite != null) activeSprite.alpha = state ? 1f : 0f;
+		if (current == null)
+		{
+			current = this;
+			EventDelegate.Execute(onChange);
+			current = null;
+		}
+	}
+}

@@ -1,0 +1,94 @@
+// Stand-in for the NGUI widget library: UIRect, UIWidget and UIPanel, the base of everything drawn.
+using UnityEngine;
+
+public abstract class UIRect : MonoBehaviour
+{
+	Transform mTrans;
+	GameObject mGo;
+
+	public Transform cachedTransform { get { if (mTrans == null) mTrans = transform; return mTrans; } }
+
+	public GameObject cachedGameObject { get { if (mGo == null) mGo = gameObject; return mGo; } }
+
+	public abstract float alpha { get; set; }
+
+	public UIRect parent { get { return cachedTransform.parent != null ? NGUITools.FindInParents<UIRect>(cachedTransform.parent) : null; } }
+
+	public virtual float finalAlpha
+	{
+		get
+		{
+			UIRect p = parent;
+			return (p != null) ? p.finalAlpha * alpha : alpha;
+		}
+	}
+}
+
+public class UIWidget : UIRect
+{
+	public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
+
+	[SerializeField] protected Color mColor = Color.white;
+	[SerializeField] protected Pivot mPivot = Pivot.Center;
+	[SerializeField] protected int mWidth = 100;
+	[SerializeField] protected int mHeight = 100;
+	[SerializeField] protected int mDepth = 0;
+
+	public virtual int minWidth { get { return 2; } }
+
+	public virtual int minHeight { get { return 2; } }
+
+	public Color color { get { return mColor; } set { mColor = value; } }
+
+	public override float alpha { get { return mColor.a; } set { mColor.a = value; } }
+
+	public Pivot pivot { get { return mPivot; } set { mPivot = value; } }
+
+	public int width
+	{
+		get { return mWidth; }
+		set { mWidth = Mathf.Max(value, minWidth); }
+	}
+
+	public int height
+	{
+		get { return mHeight; }
+		set { mHeight = Mathf.Max(value, minHeight); }
+	}
+
+	public int depth { get { return mDepth; } set { mDepth = value; } }
+
+	public Vector2 localSize { get { return new Vector2(mWidth, mHeight); } }
+
+	public bool isVisible { get { return enabled && gameObject.activeInHierarchy && finalAlpha > 0.001f; } }
+
+	public void SetDimensions (int w, int h)
+	{
+		width = w;
+		height = h;
+	}
+
+	public virtual void MakePixelPerfect ()
+	{
+		Vector3 pos = cachedTransform.localPosition;
+		pos.x = Mathf.Round(pos.x);
+		pos.y = Mathf.Round(pos.y);
+		pos.z = Mathf.Round(pos.z);
+		cachedTransform.localPosition = pos;
+		Vector3 ls = cachedTransform.localScale;
+		cachedTransform.localScale = new Vector3(Mathf.Sign(ls.x), Mathf.Sign(ls.y), 1f);
+	}
+}
+
+public class UIPanel : UIRect
+{
+	[SerializeField] float mAlpha = 1f;
+	[SerializeField] int mDepth = 0;
+	[SerializeField] Vector2 mClipOffset = Vector2.zero;
+
+	public override float alpha { get { return mAlpha; } set { mAlpha = Mathf.Clamp01(value); } }
+
+	public int depth { get { return mDepth; } set { mDepth = value; } }
+
+	public Vector2 clipOffset { get { return mClipOffset; } set { mClipOffset = value; } }
+}
