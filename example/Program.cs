@@ -33,6 +33,7 @@ static class Program
 			else { Console.Error.WriteLine("unknown option " + a); return 2; }
 		}
 		Host.PlayerPrefsPath = Path.GetFullPath(save);
+		Scenes.Names();
 		Host.SceneBuilder = Scenes.Build;
 		Host.LoadFirstScene(0);
 		Frame();
@@ -66,7 +67,13 @@ static class Program
 			switch (cmd)
 			{
 			case "quit": case "exit": return false;
-			case "click": Click(rest); break;
+			case "click": Click(rest, 0); break;
+			case "hold":
+				string[] h = rest.Split(' ');
+				float secs;
+				bool timed = h.Length > 1 && float.TryParse(h[h.Length - 1], NumberStyles.Float, Inv, out secs);
+				Click(timed ? rest.Substring(0, rest.LastIndexOf(' ')) : rest, timed ? F(h[h.Length - 1]) : 1f);
+				break;
 			case "key":
 				Host.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest, true));
 				Frame(2);
@@ -87,6 +94,11 @@ static class Program
 			case "axis": Host.SetAxis(p[1], F(p[2])); Frame(); break;
 			case "type": TypeText(rest); break;
 			case "screen": Screen(); Frame(); break;
+			case "find":
+				foreach (Transform t in ActiveObjects().Where(t => t.name.IndexOf(rest, StringComparison.OrdinalIgnoreCase) >= 0))
+					Console.WriteLine("  " + PathOf(t) + " at " + t.position);
+				Frame();
+				break;
 			default: Console.WriteLine("unknown command: " + cmd); break;
 			}
 		}
@@ -142,8 +154,9 @@ static class Program
 		if (hits.Count == 0) return null;
 		if (hits.Count > 1)
 		{
-			List<Transform> buttons = hits.Where(t => Clickable(t.gameObject)).ToList();
-			if (buttons.Count > 0) hits = buttons;
+			List<Transform> better = hits.Where(t => Clickable(t.gameObject) && OnScreen(t)).ToList();
+			if (better.Count == 0) better = hits.Where(t => Clickable(t.gameObject)).ToList();
+			if (better.Count > 0) hits = better;
 		}
 		if (hits.Count > 1)
 		{
@@ -155,6 +168,15 @@ static class Program
 			return pick.gameObject;
 		}
 		return hits[0].gameObject;
+	}
+
+	// NGUI clips what lies outside the 1280x720 screen (chapter pages, slid-out panels); so does this.
+	static bool OnScreen(Transform t)
+	{
+		Transform content = t;
+		while (content.parent != null && content.parent.name != "Anchor") content = content.parent;
+		Vector3 p = content.InverseTransformPoint(t.position);
+		return Mathf.Abs(p.x) < 660 && Mathf.Abs(p.y) < 380;
 	}
 
 	static Transform CurrentScreenRoot()
@@ -171,7 +193,8 @@ static class Program
 
 	// ---- input ----
 
-	static void Click(string what)
+	// A press held for the given seconds (0: a plain click), then the release and the click.
+	static void Click(string what, float seconds)
 	{
 		GameObject go = Find(what);
 		if (go == null) { Console.WriteLine("  no active object " + what); Frame(); return; }
@@ -183,6 +206,8 @@ static class Program
 			return;
 		}
 		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+		if (seconds > 0) Host.RunSeconds(seconds, Dt);
+		if (go == null || !go.activeInHierarchy) { Frame(); return; }
 		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 		go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		Frame();
@@ -289,8 +314,9 @@ static class Program
 		{
 			UILabel label = t.GetComponent<UILabel>();
 			bool isLabel = label != null && label.enabled && !string.IsNullOrEmpty(label.text);
-			bool isButton = Clickable(t.gameObject) && (t.GetComponent<Collider>() != null || t.GetComponent<UIButton>() != null || Comp(t.gameObject, "MyButton") != null);
-			if (!isLabel && !isButton) continue;
+			bool isButton = t.GetComponent<UIButton>() != null || Comp(t.gameObject, "MyButton") != null
+				|| (t.GetComponent<Collider>() != null && t.GetComponent<UIEventListener>() != null);
+			if ((!isLabel && !isButton) || !OnScreen(t)) continue;
 			string group = GroupOf(t, owner);
 			if (!labels.ContainsKey(group))
 			{

@@ -56,8 +56,8 @@ public class Bullet : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Moves after the subclass's Update; a collider closer than this frame's step stops the flight
-	/// at the hit point.
+	/// Moves after the subclass's Update; a CollideObject closer than this frame's step, or the
+	/// ground (y = 0), stops the flight at the hit point.
 	/// </summary>
 	private void LateUpdate()
 	{
@@ -69,14 +69,25 @@ public class Bullet : MonoBehaviour
 			return;
 
 		Vector3 from = transform.position;
+		Vector3 to = from + direction * step;
 		RaycastHit hitInfo;
-		if (Physics.Raycast(from, direction, out hitInfo) && Vector3.Distance(from, hitInfo.point) <= step)
+		if (CollideObject.raycast(from, direction, step, out hitInfo) != null)
 		{
 			transform.position = hitInfo.point;
 			isFlying = false;
 			onCollision(hitInfo);
-			return;
 		}
-		transform.position = from + direction * step;
+		else if (to.y <= 0 && direction.y < 0)
+		{
+			hitInfo = new RaycastHit();
+			hitInfo.point = from + direction * (from.y / -direction.y);
+			transform.position = hitInfo.point;
+			isFlying = false;
+			onCollision(hitInfo);
+		}
+		else
+		{
+			transform.position = to;
+		}
 	}
 }

@@ -15,17 +15,11 @@ public class Emitter : MonoBehaviour
 	public EmitterState state = EmitterState.NULL;
 	public bool isInit = false;
 
-	/// <summary>
-	/// Hold-to-fire weapons get onStartPersistEmit/onEndPersistEmit from the fire button, the others
-	/// one onSingleEmit per press.
-	/// </summary>
-	public bool isPersistEmit = true;
-
 	public float timeFlag = 0;
 	public float loadingTime = 2.0f;
 	public float hideTime = 0;
 
-	public float property_damage = 10;
+	public float property_damage = 1;
 	public float property_rate = 8;
 	public float property_magazineSize = 30;
 	public float property_accuracy = 0.9f;
@@ -75,7 +69,8 @@ public class Emitter : MonoBehaviour
 		{
 			changeState(EmitterState.NULL);
 		}
-		MonoInstance<WeaponReloadView>.instance.reset();
+		// the next weapon shows the reload view again if it is loading
+		MonoInstance<WeaponReloadView>.instance.hide();
 		gameObject.SetActive(false);
 	}
 
@@ -91,7 +86,11 @@ public class Emitter : MonoBehaviour
 				property_rate = pro.rate;
 				property_magazineSize = pro.magazineSize;
 				property_accuracy = pro.accuracy;
-				property_attackRange = pro.attackRange;
+				// gun rows that give no attack range keep the field's
+				if (pro.attackRange > 0)
+				{
+					property_attackRange = pro.attackRange;
+				}
 			}
 			remainBullets = Mathf.RoundToInt(property_magazineSize);
 		}
@@ -196,6 +195,7 @@ public class Emitter : MonoBehaviour
 			{
 				changeState(EmitterState.NULL);
 				emitterInput.enableInput();
+				MonoInstance<WeaponReloadView>.instance.hide();
 			}
 			UIPlaying.instance.updateMagazine(remainBullets, property_magazineSize);
 		}
@@ -220,20 +220,14 @@ public class Emitter : MonoBehaviour
 		float spread = Mathf.Tan((1 - Mathf.Clamp01(property_accuracy)) * maxSpreadAngle * Mathf.Deg2Rad);
 		Vector3 shootDirection = (cameraTrans.forward + Random.insideUnitSphere * spread).normalized;
 
-		bool isHit = false;
 		RaycastHit hitInfo;
-		if (Physics.Raycast(cameraTrans.position, shootDirection, out hitInfo)
-			&& Vector3.Distance(cameraTrans.position, hitInfo.point) <= property_attackRange)
+		CollideObject target = CollideObject.raycast(cameraTrans.position, shootDirection, property_attackRange, out hitInfo);
+		if (target != null)
 		{
-			CollideObject target = hitInfo.collider.GetComponent<CollideObject>();
-			if (target != null)
-			{
-				isHit = true;
-				target.dieType = ZombieDieType.GUN;
-				target.onBulletHit(hitInfo.point, property_damage);
-			}
+			target.dieType = ZombieDieType.GUN;
+			target.onBulletHit(hitInfo.point, property_damage);
 		}
-		MonoInstance<GameStateController>.instance.onShoot(isHit);
+		MonoInstance<GameStateController>.instance.onShoot(target != null);
 
 		if (MonoInstance<MuzzleFlash>.instance != null)
 		{

@@ -1,9 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// Input of the playing screen's weapon buttons: the fire button drives the current emitter (held
-/// for persist weapons, one shot per press for the others, ignored while disabled), and releasing
-/// the hand grenade or landmine button throws a grenade or sets a mine where the view looks.
+/// Input of the playing screen's weapon buttons: pressing the fire button starts the current
+/// emitter's persist emit and a single emit, releasing it ends the persist emit (presses are ignored
+/// while the input is disabled); releasing the hand grenade or landmine button throws a grenade or
+/// sets a mine where the view looks.
 /// </summary>
 public class EmitterInput : MonoBehaviour
 {
@@ -59,23 +60,16 @@ public class EmitterInput : MonoBehaviour
 			if (!isInputEnabled || !isPlaying())
 				return;
 
+			// each weapon answers the calls it fires on: the gun and the laser the persist ones, the
+			// rocket and the shock wave the single one
 			isFirePressed = true;
-			if (emitter.isPersistEmit)
-			{
-				emitter.onStartPersistEmit();
-			}
-			else
-			{
-				emitter.onSingleEmit();
-			}
+			emitter.onStartPersistEmit();
+			emitter.onSingleEmit();
 		}
 		else if (isFirePressed)
 		{
 			isFirePressed = false;
-			if (emitter.isPersistEmit)
-			{
-				emitter.onEndPersistEmit();
-			}
+			emitter.onEndPersistEmit();
 		}
 	}
 

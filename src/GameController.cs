@@ -533,7 +533,7 @@ public class GameController
 		{
 			nextLevel = SCENE_LOADING;
 		}
-        else if (gameMode == GameMode.CAREER)
+        else if (gameMode == GameMode.FAMILY)
         {
             int levelType = chapterMissionData[missionIndex];
             if (levelType >= H_SCENE_AMOUNTS)

@@ -431,6 +431,11 @@ public class H_Car : MonoInstance<H_Car>
         
     }
 
+    private void delaySetCurrentBlockCarNull()
+    {
+        this.blockCollsionCar = null;
+    }
+
     /// <summary>
     /// Restores a fresh run: full health and boosts, speed zero, transforms at origin, smoothing
     /// cleared and hanging zombies recycled.

@@ -7,6 +7,7 @@ public class H_GameStatePlaying : State<H_GameStateController>
 	//双击开火，两次点击间隔不超过0.5秒
 	private const float DOUBLE_TAP_TIME = 0.5f;
 	private float preTapTime = -1f;
+	private bool isShowSpeedUpSure;
 
 	private H_GameStatePlaying()
 	{
@@ -15,6 +16,7 @@ public class H_GameStatePlaying : State<H_GameStateController>
 	public override void enter(H_GameStateController owner)
 	{
 		preTapTime = -1f;
+		isShowSpeedUpSure = false;
 	}
 
 	public override void exit(H_GameStateController owner)
@@ -56,9 +58,9 @@ public class H_GameStatePlaying : State<H_GameStateController>
 
 	public override void onButtonClick(H_GameStateController owner, GameObject bt)
 	{
-		if (UISureDialog.instance != null && UISureDialog.instance.uiGetter != null)
+		// 氮气购买确认框
+		if (isShowSpeedUpSure && UISureDialog.instance.uiGetter != null)
 		{
-			// 氮气购买确认框
 			if (bt == UISureDialog.instance.uiGetter.btOk)
 			{
 				CytarenSdk.Instance.Pay(GameController.payhaoxin[21, 0], GameController.payhaoxin[21, 1], GameController.payhaoxin[21, 2], GameController.payhaoxin[21, 3]);
@@ -66,6 +68,8 @@ public class H_GameStatePlaying : State<H_GameStateController>
 			}
 			if (bt == UISureDialog.instance.uiGetter.btCancel || bt == UISureDialog.instance.uiGetter.btCancel2)
 			{
+				isShowSpeedUpSure = false;
+				UISureDialog.instance.DestoryShowDialog(owner.UIbuttonClick);
 				MonoInstance<UISwitcher>.instance.backToLastUI();
 				owner.resumeGame();
 				return;
@@ -113,6 +117,7 @@ public class H_GameStatePlaying : State<H_GameStateController>
 			{
 				owner.pauseGame();
 				owner.showSpeedUpPurcaseSure();
+				isShowSpeedUpSure = true;
 			}
 		}
 		else if (bt == uiGetter.btHealthAdd)

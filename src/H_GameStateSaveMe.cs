@@ -48,7 +48,6 @@ public class H_GameStateSaveMe : State<H_GameStateController>
 		}
 		else if (bt == UISureDialog.instance.uiGetter.btOk)
 		{
-			owner.saveMeCount++;
 			CytarenSdk.Instance.Pay(GameController.payhaoxin[11, 0], GameController.payhaoxin[11, 1], GameController.payhaoxin[11, 2], GameController.payhaoxin[11, 3]);
 		}
 	}

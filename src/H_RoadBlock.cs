@@ -11,7 +11,6 @@ public class H_RoadBlock : H_MovableObject
 	private const float TUTORIAL_HINT_DISTANCE = 60f;
 
 	public int type;
-	public bool isRigidbody;
 
 	private bool hasNotifyTutorial;
 	private bool isTouchCar;
@@ -21,7 +20,6 @@ public class H_RoadBlock : H_MovableObject
 	{
 		isMoving = true;
 		speed = 0f;
-		isRigidbody = false;
 		hasNotifyTutorial = false;
 		isTouchCar = false;
 		touchZombies.Clear();
@@ -38,7 +36,6 @@ public class H_RoadBlock : H_MovableObject
 
 	public void setToRigidbody()
 	{
-		isRigidbody = true;
 		if (rigidbody != null)
 		{
 			rigidbody.isKinematic = false;

@@ -17,7 +17,7 @@ public class H_RoadBlockCreator : MonoInstance<H_RoadBlockCreator>
 	public float roadHalfWidth = 6f;
 	public float nearCarDistance = 40f;
 
-	public List<H_RoadBlock> blockList = new List<H_RoadBlock>();
+	private List<H_RoadBlock> blockList = new List<H_RoadBlock>();
 	private List<H_RoadBlock> recycledList = new List<H_RoadBlock>();
 
 	private float distanceFlag;
@@ -57,7 +57,7 @@ public class H_RoadBlockCreator : MonoInstance<H_RoadBlockCreator>
 		}
 	}
 
-	public H_RoadBlock createBlock()
+	private H_RoadBlock createBlock()
 	{
 		int type = Random.Range(0, blockTypeCount);
 		H_RoadBlock block = getBlock(type);

@@ -3,8 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Per-level highway mission tracker. All arrays are indexed by task index (TASK_AMOUNTS slots),
-/// and a level activates a subset through init. Names come from GameTextDes.text_highway when it
-/// holds them all.
+/// and a level activates a subset through init.
 /// </summary>
 public class H_TaskSystem : MonoInstance<H_TaskSystem>
 {
@@ -29,23 +28,13 @@ public class H_TaskSystem : MonoInstance<H_TaskSystem>
 
 	#region 数据
 	static string[] taskNameList = {
-		"No crash",
-		"No nitro used",
-		"Zombies killed",
-		"Zombies hanging at once",
-		"No zombie caught"
+		"不撞路障",
+		"不用氮气",
+		"击杀僵尸",
+		"同时挂车僵尸",
+		"不被僵尸抓住"
 	};
 	#endregion
-
-	string[] getNameList()
-	{
-		if (GameTextDes.Instance != null && GameTextDes.Instance.text_highway != null
-			&& GameTextDes.Instance.text_highway.Length >= TASK_AMOUNTS)
-		{
-			return GameTextDes.Instance.text_highway;
-		}
-		return taskNameList;
-	}
 
 	bool isNoTask(int index)
 	{
@@ -71,7 +60,7 @@ public class H_TaskSystem : MonoInstance<H_TaskSystem>
 	void onCompleteTask(int index)
 	{
 		currentTaskCompleteFlags[index] = true;
-		H_UIPlaying.instance.showTaskHint(getNameList()[index]);
+		H_UIPlaying.instance.showTaskHint(taskNameList[index]);
 		if (GameController.isLog)
 			Debug.LogWarning("H_Task complete:" + index);
 	}
@@ -155,13 +144,12 @@ public class H_TaskSystem : MonoInstance<H_TaskSystem>
 
 	string[] getTaskNamesImp()
 	{
-		string[] nameList = getNameList();
 		List<string> names = new List<string>();
 		for (int i = 0; i < TASK_AMOUNTS; i++)
 		{
 			if (currentTaskFlags[i])
 			{
-				names.Add(nameList[i]);
+				names.Add(taskNameList[i]);
 			}
 		}
 		return names.ToArray();

@@ -15,7 +15,7 @@ public class H_ZombieCreator : MonoInstance<H_ZombieCreator>
 	public int rihgtCreatedCount;
 
 	public float createZ = 150f;
-	public Vector2 createDistanceRange = new Vector2(20f, 40f);
+	public Vector2 createDistanceRange = new Vector2(40f, 80f);
 	// distance from the road middle
 	public Vector2 createSideRange = new Vector2(4f, 9f);
 	public float roadHalfWidth = 6f;
@@ -65,7 +65,7 @@ public class H_ZombieCreator : MonoInstance<H_ZombieCreator>
 	/// Sides take turns by count, so neither side gets more than one zombie ahead of the other.
 	/// Bonus zombies stand on the road itself instead of at its side.
 	/// </summary>
-	public H_Zombie createZombie()
+	private H_Zombie createZombie()
 	{
 		H_ZombieProperty[] properties = H_Data.getCurrentLevelData().zombiePropertyList;
 		float[] probabilityList = new float[properties.Length];

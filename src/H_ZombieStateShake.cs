@@ -36,7 +36,12 @@ public class H_ZombieStateShake : State<H_Zombie>
 			if (owner.stateMachine.timeInState >= SHAKE_CAR_TIME)
 			{
 				owner.isShakeOver = true;
-				MonoInstance<H_Car>.instance.onShake(owner.isInLeft);
+				// 同侧僵尸一起摇时车只响应一次
+				H_Car car = MonoInstance<H_Car>.instance;
+				if (!car.stateMachine.isInState(H_CarStateRaiseUp.getInstance()) && !car.stateMachine.isInState(H_CarStateLittleShake.getInstance()))
+				{
+					car.onShake(owner.isInLeft);
+				}
 			}
 		}
 		else if (!owner.animCtrl.isCurrentPlaying())

@@ -25,6 +25,7 @@ public class P_GameStateController : MonoInstance<P_GameStateController>
 		setSwitchType(SWITCH_TYPE_CAR);
 
 		MonoInstance<UISwitcher>.instance.initUI(P_UICarport.instance, CommonUISwitchAnimType.NULL);
+		UIHead.instance.showImp();
 		UIHead.instance.refreshMoney(GameData.money);
 		UIHead.instance.refreshgrenade(GameData.handGrenades);
 		UIHead.instance.refreshlandmine(GameData.landmines);

@@ -278,8 +278,8 @@ public class UISwitcher : MonoInstance<UISwitcher>
 		{
 			showingList.Add(ui);
 		}
-		ui.show();
 		ui.ignoreInput();
+		ui.show();
 	}
 
 	/// <summary>

@@ -24,15 +24,20 @@ public class Zombie : CollideObject
 	public Regulator timeRegulator = new Regulator();
 	public Regulator timeRegulator2 = new Regulator();
 
-	public float property_health = 100;
-	public float property_speed = 1.5f;
-	public float property_damage = 20;
+	public float property_health = 8;
+	public float property_speed = 1.2f;
+	public float property_damage = 5;
 	public float property_attackRate = 1.5f;
-	public float property_explodeDamage = 80;
+	public float property_explodeDamage = 30;
 	public float probabilitySelfExplode = 0.1f;
 	public float probabilityBonus = 0.15f;
-	public float[] bonusProbabilityList = new float[] { 1, 0, 0, 0, 0 };
-	public Vector2[] bonusCountRangeList = new Vector2[] { new Vector2(10, 30), new Vector2(1, 1), new Vector2(1, 1), new Vector2(1, 1), new Vector2(0.1f, 0.2f) };
+
+	/// <summary>
+	/// Chance and count range of each bonus, indexed by BonusType (the ammo range is a share of the
+	/// great weapon's ammo).
+	/// </summary>
+	public float[] bonusProbabilityList = new float[] { 0.8f, 0.1f, 0.1f, 0.1f, 0.2f };
+	public Vector2[] bonusCountRangeList = new Vector2[] { new Vector2(20, 60), new Vector2(1, 1), new Vector2(1, 1), new Vector2(1, 1), new Vector2(0.1f, 0.2f) };
 
 	/// <summary>
 	/// Health and speed factors of the sub types, indexed by type2.
@@ -107,6 +112,10 @@ public class Zombie : CollideObject
 		}
 	}
 
+	/// <summary>
+	/// The death is counted (ZombieListGetter, EventManager) before the task, bonus and tutorial
+	/// hooks run.
+	/// </summary>
 	private void die()
 	{
 		hasDie = true;
@@ -119,6 +128,7 @@ public class Zombie : CollideObject
 			collider.enabled = false;
 		}
 		MonoInstance<ZombieListGetter>.instance.remove(this);
+		EventManager.sendZombieDieEvent(this);
 
 		if (zombieAnim != null)
 		{
@@ -141,8 +151,6 @@ public class Zombie : CollideObject
 		{
 			MonoInstance<TutorialController>.instance.onGunnerBonusZombieDie(transform);
 		}
-
-		EventManager.sendZombieDieEvent(this);
 	}
 
 	private void createBloodDecal()
