@@ -96,7 +96,7 @@ static class Program
 			case "screen": Screen(); Frame(); break;
 			case "find":
 				foreach (Transform t in ActiveObjects().Where(t => t.name.IndexOf(rest, StringComparison.OrdinalIgnoreCase) >= 0))
-					Console.WriteLine("  " + PathOf(t) + " at " + t.position);
+					Console.WriteLine("  " + PathOf(t) + " at " + t.position + " facing " + t.eulerAngles);
 				Frame();
 				break;
 			default: Console.WriteLine("unknown command: " + cmd); break;
