@@ -13,6 +13,19 @@ using Object = UnityEngine.Object;
 static class Program
 {
 	const float Dt = 1 / 30f;
+	const string Help = @"usage: GameHost [--save <file>] [--seed <n>] [--quiet]   commands, one a line, on stdin:
+  click <name or path>        press, release and click an active object (a path may be partial: UIHead/UIHeadGetter/btBack)
+  hold <name or path> [s]     keep it pressed for s seconds (default 1), then release and click
+  key <KeyCode>               press a key (Escape = the phone's back button)
+  touch <x> <y>               tap the screen (pixels from the bottom left of 800x480)
+  drag <x1> <y1> <x2> <y2> [frames]   swipe
+  tilt <x> [<y> <z>]          tilt the phone (x 0.5 = full right)
+  axis <name> <value>         set an input axis (Horizontal, Mouse X ...)
+  type <name> <text>          set a text input, a slider (0..1) or a toggle (true/false)
+  frames <n> | seconds <s>    let time pass
+  screen                      print the shown screens with their labels, buttons and inputs
+  find <text>                 print the active objects whose name contains text, with place and facing
+  quit";
 	static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
 
 	static int Main(string[] args)
@@ -25,11 +38,8 @@ static class Program
 			string next = i + 1 < args.Length ? args[i + 1] : null;
 			if (a == "--save" && next != null) { save = next; i++; }
 			else if (a == "--seed" && next != null) { UnityEngine.Random.seed = int.Parse(next, Inv); i++; }
-			else if (a == "--help" || a == "-h")
-			{
-				Console.WriteLine("usage: GameHost [--save <file>] [--seed <n>]  (commands on stdin; see README)");
-				return 0;
-			}
+			else if (a == "--quiet") Host.LogEnabled = false;
+			else if (a == "--help" || a == "-h") { Console.WriteLine(Help); return 0; }
 			else { Console.Error.WriteLine("unknown option " + a); return 2; }
 		}
 		Host.PlayerPrefsPath = Path.GetFullPath(save);
@@ -67,6 +77,7 @@ static class Program
 			switch (cmd)
 			{
 			case "quit": case "exit": return false;
+			case "help": Console.WriteLine(Help); break;
 			case "click": Click(rest, 0); break;
 			case "hold":
 				string[] h = rest.Split(' ');
@@ -269,9 +280,13 @@ static class Program
 		string what = sp < 0 ? rest : rest.Substring(0, sp);
 		string text = sp < 0 ? "" : rest.Substring(sp + 1);
 		GameObject go = Find(what);
-		UIInput input = go == null ? null : go.GetComponentInChildren<UIInput>();
-		if (input == null) Console.WriteLine("  no active input " + what);
-		else input.value = text;
+		UIInput input = go == null ? null : go.GetComponent<UIInput>();
+		UIProgressBar slider = go == null ? null : go.GetComponent<UIProgressBar>();
+		UIToggle toggle = go == null ? null : go.GetComponent<UIToggle>();
+		if (input != null) input.value = text;
+		else if (slider != null) slider.value = F(text);
+		else if (toggle != null) toggle.value = bool.Parse(text);
+		else Console.WriteLine("  no active input, slider or toggle " + what);
 		Frame();
 	}
 
@@ -309,6 +324,7 @@ static class Program
 		}
 		var labels = new Dictionary<string, List<string>>();
 		var buttons = new Dictionary<string, List<string>>();
+		var inputs = new Dictionary<string, List<string>>();
 		var names = active.GroupBy(t => t.name).ToDictionary(g => g.Key, g => g.Count());
 		foreach (Transform t in active)
 		{
@@ -316,14 +332,17 @@ static class Program
 			bool isLabel = label != null && label.enabled && !string.IsNullOrEmpty(label.text);
 			bool isButton = t.GetComponent<UIButton>() != null || Comp(t.gameObject, "MyButton") != null
 				|| (t.GetComponent<Collider>() != null && t.GetComponent<UIEventListener>() != null);
-			if ((!isLabel && !isButton) || !OnScreen(t)) continue;
+			string input = Input(t);
+			if ((!isLabel && !isButton && input == null) || !OnScreen(t)) continue;
 			string group = GroupOf(t, owner);
 			if (!labels.ContainsKey(group))
 			{
 				labels[group] = new List<string>();
 				buttons[group] = new List<string>();
+				inputs[group] = new List<string>();
 				if (!groups.Any(g => g.Key == group)) groups.Add(new KeyValuePair<string, Transform>(group, null));
 			}
+			if (input != null) inputs[group].Add(input);
 			if (isLabel) labels[group].Add("\"" + Markup.Replace(label.text, "").Replace("\n", "\\n") + "\"");
 			if (isButton)
 			{
@@ -340,7 +359,19 @@ static class Program
 			List<string> l, b;
 			if (labels.TryGetValue(g.Key, out l) && l.Count > 0) Console.WriteLine("  labels: " + string.Join(" ", l));
 			if (buttons.TryGetValue(g.Key, out b) && b.Count > 0) Console.WriteLine("  buttons: " + string.Join(", ", b));
+			if (inputs.TryGetValue(g.Key, out b) && b.Count > 0) Console.WriteLine("  inputs: " + string.Join(", ", b));
 		}
+	}
+
+	// What `type` can set: text inputs, sliders and toggles, with their values.
+	static string Input(Transform t)
+	{
+		UIInput input = t.GetComponent<UIInput>();
+		if (input != null) return t.name + "=\"" + input.value + "\"";
+		UISlider slider = t.GetComponent<UISlider>();
+		if (slider != null) return t.name + "=" + slider.value.ToString("0.00", Inv);
+		UIToggle toggle = t.GetComponent<UIToggle>();
+		return toggle == null ? null : t.name + "=" + (toggle.value ? "on" : "off");
 	}
 
 	static string GroupOf(Transform t, Dictionary<Transform, string> owner)
@@ -350,6 +381,8 @@ static class Program
 		for (Transform p = t; p != null; p = p.parent)
 			foreach (MonoBehaviour mb in p.GetComponents<MonoBehaviour>())
 				if (mb != null && mb.GetType().Assembly.GetName().Name == "Game") return p.name;
+		for (Transform p = t; p.parent != null; p = p.parent)
+			if (p.parent.name == "Anchor") return p.name;
 		return t.root.name;
 	}
 }

@@ -157,6 +157,7 @@ public class UIChapter : UIBase
 	protected override void onInternalUIInit ()
 	{
 		uiGetter.init();
+		OnEnable();
 		base.onInternalUIInit ();
 	}
 
