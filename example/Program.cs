@@ -23,7 +23,7 @@ static class Program
   axis <name> <value>         set an input axis (Horizontal, Mouse X ...)
   type <name> <text>          set a text input, a slider (0..1) or a toggle (true/false)
   frames <n> | seconds <s>    let time pass
-  screen                      print the shown screens with their labels, buttons and inputs
+  screen                      print the shown screens with their labels, buttons, inputs and bars (health, ammo)
   find <text>                 print the active objects whose name contains text, with place and facing
   quit";
 	static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
@@ -325,6 +325,7 @@ static class Program
 		var labels = new Dictionary<string, List<string>>();
 		var buttons = new Dictionary<string, List<string>>();
 		var inputs = new Dictionary<string, List<string>>();
+		var bars = new Dictionary<string, List<string>>();
 		var names = active.GroupBy(t => t.name).ToDictionary(g => g.Key, g => g.Count());
 		foreach (Transform t in active)
 		{
@@ -333,16 +334,21 @@ static class Program
 			bool isButton = t.GetComponent<UIButton>() != null || Comp(t.gameObject, "MyButton") != null
 				|| (t.GetComponent<Collider>() != null && t.GetComponent<UIEventListener>() != null);
 			string input = Input(t);
-			if ((!isLabel && !isButton && input == null) || !OnScreen(t)) continue;
+			// a filled sprite is a bar (health, ammo): its fill shows as a share
+			UISprite bar = t.GetComponent<UISprite>();
+			bool isBar = bar != null && bar.type == UIBasicSprite.Type.Filled && bar.isVisible;
+			if ((!isLabel && !isButton && !isBar && input == null) || !OnScreen(t)) continue;
 			string group = GroupOf(t, owner);
 			if (!labels.ContainsKey(group))
 			{
 				labels[group] = new List<string>();
 				buttons[group] = new List<string>();
 				inputs[group] = new List<string>();
+				bars[group] = new List<string>();
 				if (!groups.Any(g => g.Key == group)) groups.Add(new KeyValuePair<string, Transform>(group, null));
 			}
 			if (input != null) inputs[group].Add(input);
+			if (isBar) bars[group].Add(t.name + "=" + bar.fillAmount.ToString("0.00", Inv));
 			if (isLabel) labels[group].Add("\"" + Markup.Replace(label.text, "").Replace("\n", "\\n") + "\"");
 			if (isButton)
 			{
@@ -360,6 +366,7 @@ static class Program
 			if (labels.TryGetValue(g.Key, out l) && l.Count > 0) Console.WriteLine("  labels: " + string.Join(" ", l));
 			if (buttons.TryGetValue(g.Key, out b) && b.Count > 0) Console.WriteLine("  buttons: " + string.Join(", ", b));
 			if (inputs.TryGetValue(g.Key, out b) && b.Count > 0) Console.WriteLine("  inputs: " + string.Join(", ", b));
+			if (bars.TryGetValue(g.Key, out b) && b.Count > 0) Console.WriteLine("  bars: " + string.Join(", ", b));
 		}
 	}
 

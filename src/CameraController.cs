@@ -2,10 +2,10 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// The gunner view from the car: a drag turns it round the y axis, and on release it turns on to a
-/// side of the car (CarDirection, (int)side * 90 degrees), the next side in the drag's direction
-/// after a flick, else the nearest. With GameStateController.isClampCameraAngle it stays within the
-/// sides the level allows. Shakes move the camera round its place.
+/// The gunner view from the car: a drag turns it round the y axis to aim, and a flick turns it on to
+/// the next side of the car (CarDirection, (int)side * 90 degrees) in the drag's direction. With
+/// GameStateController.isClampCameraAngle it stays within the sides the level allows. Shakes move
+/// the camera round its place.
 /// </summary>
 public class CameraController : MonoInstance<CameraController>
 {
@@ -99,17 +99,14 @@ public class CameraController : MonoInstance<CameraController>
 
 	private void onDragEnd()
 	{
-		float target;
+		// a slow drag leaves the view where it aims (up to clampOverAngle past the allowed sides)
+		float target = yaw;
 		if (Mathf.Abs(yawSpeed) > flickSpeed)
 		{
-			target = (yawSpeed > 0 ? Mathf.Floor(yaw / 90 + 1) : Mathf.Ceil(yaw / 90 - 1)) * 90;
-		}
-		else
-		{
-			target = Mathf.Round(yaw / 90) * 90;
+			target = clampViewYaw((yawSpeed > 0 ? Mathf.Floor(yaw / 90 + 1) : Mathf.Ceil(yaw / 90 - 1)) * 90);
 		}
 		yawSpeed = 0;
-		startLerp(clampViewYaw(target), lerpRotateTime);
+		startLerp(target, lerpRotateTime);
 	}
 
 	private void onDragStart()

@@ -237,6 +237,7 @@ public class Emitter : MonoBehaviour
 		UIPlaying.instance.updateMagazine(remainBullets, property_magazineSize);
 		if (remainBullets <= 0)
 		{
+			MonoInstance<TutorialController>.instance.onUseOffBullet();
 			startReload();
 		}
 	}

@@ -283,6 +283,7 @@ public class GameController
 			if(rateHintMissionList[i] == mission && GameData.hasMissionRateList[i]==false)
 			{
 				GameData.hasMissionRateList[i] = true;
+				willAutoShowRateDialog = true;
 				break;
 			}
 		}
@@ -315,6 +316,8 @@ public class GameController
             {
                 Platform.flurryEvent_onUnlockMission(GameData.unlockedMission, (int)GameQuality.qualityLevel);
                 GameData.unlockedMission++;
+                checkShowLimitedTimeOffer(GameData.unlockedMission);
+                checkShoShowRateDialog(GameData.unlockedMission);
                 updateEndGameUnlockHint(GameData.unlockedMission);
             }
             if (GameData.missionStarList[missionIndex] < starCount)

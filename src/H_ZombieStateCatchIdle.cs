@@ -8,8 +8,8 @@ public class H_ZombieStateCatchIdle : State<H_Zombie>
 {
 	private static H_ZombieStateCatchIdle instance;
 
-	private const float SWERVE_FACTOR = 0.8f;
-	private const float SWERVE_TIME = 0.6f;
+	private const float SWERVE_FACTOR = 0.4f;
+	private const float SWERVE_TIME = 0.25f;
 
 	private H_ZombieStateCatchIdle()
 	{
@@ -24,11 +24,6 @@ public class H_ZombieStateCatchIdle : State<H_Zombie>
 		return instance;
 	}
 
-	public override void enter(H_Zombie owner)
-	{
-		owner.speedFlag = 0f;
-	}
-
 	public override void update(H_Zombie owner, float deltaTime)
 	{
 		if (!owner.animCtrl.isCurrentPlaying())
@@ -36,8 +31,15 @@ public class H_ZombieStateCatchIdle : State<H_Zombie>
 			owner.animCtrl.catchIdle();
 		}
 
-		H_Car car = MonoInstance<H_Car>.instance;
-		float steer = car.steerFactorQueue.smoothValue;
+		updateSwerve(owner, deltaTime);
+	}
+
+	/// <summary>
+	/// Also run while the zombie shakes the car, as it still hangs on; true once it is thrown off.
+	/// </summary>
+	public static bool updateSwerve(H_Zombie owner, float deltaTime)
+	{
+		float steer = MonoInstance<H_Car>.instance.steerFactorQueue.smoothValue;
 		bool isSwerveAway = owner.isInLeft ? steer > SWERVE_FACTOR : steer < -SWERVE_FACTOR;
 
 		if (isSwerveAway && H_Car.speed > 0f)
@@ -46,11 +48,13 @@ public class H_ZombieStateCatchIdle : State<H_Zombie>
 			if (owner.speedFlag >= SWERVE_TIME)
 			{
 				owner.onThrow(false);
+				return true;
 			}
 		}
 		else
 		{
 			owner.speedFlag = Mathf.Max(0f, owner.speedFlag - deltaTime);
 		}
+		return false;
 	}
 }

@@ -31,6 +31,11 @@ public class H_ZombieStateShake : State<H_Zombie>
 
 	public override void update(H_Zombie owner, float deltaTime)
 	{
+		if (H_ZombieStateCatchIdle.updateSwerve(owner, deltaTime))
+		{
+			return;
+		}
+
 		if (!owner.isShakeOver)
 		{
 			if (owner.stateMachine.timeInState >= SHAKE_CAR_TIME)

@@ -90,6 +90,7 @@ public class H_ZombieStateStand : State<H_Zombie>
 			owner.transform.localPosition = Vector3.zero;
 			owner.transform.localRotation = Quaternion.identity;
 			owner.animCtrl.catchCar();
+			owner.speedFlag = 0f;
 			owner.stateMachine.changeState(H_ZombieStateCatchIdle.getInstance());
 			car.onCatch(owner.isInLeft);
 		}

@@ -62,6 +62,7 @@ public class UIItemStoreDialog : UIDialogBase {
 				break;
 			}
 			refreshMoney (GameData.money);
+			GameData.saveAllData ();
 			uiGetter.txtBuyHintNumList [index2].text = "+" + Count;
 			uiGetter.animBuyHintList [index2].gameObject.SetActiveRecursively (true);
 			PlayAnimationWhenPause.instance.stopAnimation (uiGetter.animBuyHintList [index2] ["ui_item_buy_hint"]);

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): Camera with a plain perspective/orthographic projection.
+// Stand-in for the Unity engine (UnityEngine): Camera with a plain perspective/orthographic projection and view frustum.
 using System;
 using System.Collections.Generic;
 
@@ -142,6 +142,29 @@ namespace UnityEngine
 				return m;
 			}
 		}
+		// Bounds against the view frustum: outside only when all eight corners are beyond the same plane.
+		internal bool Sees(Bounds b)
+		{
+			Transform t = transform;
+			Quaternion inverse = Quaternion.Inverse(t.rotation);
+			float tanY = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+			int[] outside = new int[6];
+			for (int i = 0; i < 8; i++)
+			{
+				Vector3 corner = b.center + Vector3.Scale(b.extents, new Vector3((i & 1) == 0 ? -1f : 1f, (i & 2) == 0 ? -1f : 1f, (i & 4) == 0 ? -1f : 1f));
+				Vector3 v = inverse * (corner - t.position);
+				float h = orthographic ? orthographicSize : v.z * tanY, w = h * aspect;
+				if (v.x > w) outside[0]++;
+				if (v.x < -w) outside[1]++;
+				if (v.y > h) outside[2]++;
+				if (v.y < -h) outside[3]++;
+				if (v.z < nearClipPlane) outside[4]++;
+				if (v.z > farClipPlane) outside[5]++;
+			}
+			foreach (int count in outside) if (count == 8) return false;
+			return true;
+		}
+
 		public void Render() { }
 		public void RenderWithShader(Shader shader, string replacementTag) { }
 		public void SetReplacementShader(Shader shader, string replacementTag) { }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): GUITexture, GUIText, TextMesh, Font, the immediate-mode GUI (no input, draws nothing).
+// Stand-in for the Unity engine (UnityEngine): GUITexture, GUIText, TextMesh, Font, the immediate-mode GUI (OnGUI each frame; GUI.Button answers a mouse click, draws nothing).
 using System;
 
 namespace UnityEngine
@@ -164,10 +164,10 @@ namespace UnityEngine
 		public static Matrix4x4 matrix = Matrix4x4.identity;
 		public static string tooltip = "";
 
-		public static bool Button(Rect position, string text) { return false; }
-		public static bool Button(Rect position, Texture image) { return false; }
-		public static bool Button(Rect position, GUIContent content) { return false; }
-		public static bool Button(Rect position, string text, GUIStyle style) { return false; }
+		public static bool Button(Rect position, string text) { return Clicked(position); }
+		public static bool Button(Rect position, Texture image) { return Clicked(position); }
+		public static bool Button(Rect position, GUIContent content) { return Clicked(position); }
+		public static bool Button(Rect position, string text, GUIStyle style) { return Clicked(position); }
 		public static bool RepeatButton(Rect position, string text) { return false; }
 		public static void Label(Rect position, string text) { }
 		public static void Label(Rect position, Texture image) { }
@@ -191,6 +191,14 @@ namespace UnityEngine
 		public static void EndGroup() { }
 		public static void FocusControl(string name) { }
 		public static void SetNextControlName(string name) { }
+
+		// A click: the mouse button went up this frame, pressed and released inside the rect (GUI space: y from the top).
+		static bool Clicked(Rect position)
+		{
+			if (!enabled || !Input.GetMouseButtonUp(0)) return false;
+			return position.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y))
+				&& position.Contains(new Vector2(Input.s_MouseDownPosition.x, Screen.height - Input.s_MouseDownPosition.y));
+		}
 	}
 
 	public static class GUILayout

@@ -84,6 +84,13 @@ namespace UnityEngine
 				MonoBehaviour b = behaviours[i];
 				if (b.m_Live && b.m_Started && !b.m_Destroyed) CallLifecycle(b, "LateUpdate");
 			}
+			SendVisibility();
+			n = behaviours.Count;
+			for (int i = 0; i < n; i++)
+			{
+				MonoBehaviour b = behaviours[i];
+				if (b.m_Live && b.m_Started && !b.m_Destroyed) CallLifecycle(b, "OnGUI");
+			}
 			RunCoroutines(1);
 			RunDestroys();
 			if (pendingLevel >= 0)
@@ -96,6 +103,7 @@ namespace UnityEngine
 				if (op != null) op.m_Done = true;
 			}
 			Cleanup();
+			PlayerPrefs.SaveChanges();
 		}
 
 		public static void RunSeconds(float seconds, float dt = 1f / 30f)
@@ -121,6 +129,7 @@ namespace UnityEngine
 			QuitRequested = false;
 			Time.ResetAll();
 			Input.ResetAll();
+			PlayerPrefs.SaveChanges();
 			PlayerPrefs.ClearCache();
 			Resources.ClearCache();
 			Application.s_LoadedLevel = 0;
@@ -339,6 +348,27 @@ namespace UnityEngine
 			if (!b.m_GameObject.activeInHierarchy) return;
 			if (b.enabled) AwakeEnable(b);
 			else Disable(b);
+		}
+
+		// Rendering's part: a renderer that a camera starts or stops seeing tells the scripts on its object.
+		static void SendVisibility()
+		{
+			Camera[] cameras = null;
+			int n = behaviours.Count;
+			for (int i = 0; i < n; i++)
+			{
+				MonoBehaviour b = behaviours[i];
+				if (!b.m_Live || b.m_Destroyed) continue;
+				Type type = b.GetType();
+				if (Methods(type, "OnBecameVisible").Length == 0 && Methods(type, "OnBecameInvisible").Length == 0) continue;
+				Renderer r = b.m_GameObject.GetComponent<Renderer>();
+				if (r == null) continue;
+				if (cameras == null) cameras = Camera.allCameras;
+				bool seen = r.SeenBy(cameras);
+				if (seen == r.m_Seen) continue;
+				r.m_Seen = seen;
+				Deliver(b.m_GameObject, seen ? "OnBecameVisible" : "OnBecameInvisible", null);
+			}
 		}
 
 		static void RunFixedSteps()

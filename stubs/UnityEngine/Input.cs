@@ -26,6 +26,7 @@ namespace UnityEngine
 		static readonly HashSet<KeyCode> heldLastFrame = new HashSet<KeyCode>();
 		internal static Vector3 s_MousePosition;
 		internal static bool s_MouseWanted;
+		internal static Vector3 s_MouseDownPosition;
 		static bool mouseHeld, mouseDown, mouseUp;
 		internal static List<Touch> s_Touches = new List<Touch>();
 		internal static bool s_TouchesFresh;
@@ -58,6 +59,7 @@ namespace UnityEngine
 			mouseDown = s_MouseWanted && !mouseHeld;
 			mouseUp = !s_MouseWanted && mouseHeld;
 			mouseHeld = s_MouseWanted;
+			if (mouseDown) s_MouseDownPosition = s_MousePosition;
 
 			if (!s_TouchesFresh)
 			{
@@ -84,7 +86,7 @@ namespace UnityEngine
 			up.Clear();
 			pressedLastFrame.Clear();
 			heldLastFrame.Clear();
-			s_MousePosition = Vector3.zero;
+			s_MousePosition = s_MouseDownPosition = Vector3.zero;
 			s_MouseWanted = mouseHeld = mouseDown = mouseUp = false;
 			s_Touches = new List<Touch>();
 			s_TouchesFresh = false;

@@ -42,6 +42,7 @@ namespace UnityEngine
 		public override int GetHashCode() { return m_InstanceID; }
 		public override bool Equals(object other)
 		{
+			if (ReferenceEquals(this, other)) return true;
 			Object o = other as Object;
 			if (o == null && other != null) return false;
 			return this == o;

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): renderers, materials, shaders, textures, meshes, lights, lightmaps, render settings.
+// Stand-in for the Unity engine (UnityEngine): renderers (OnBecameVisible/OnBecameInvisible when a camera starts or stops seeing them), materials, shaders, textures, meshes, lights, lightmaps, render settings.
 using System;
 using System.Collections.Generic;
 
@@ -233,6 +233,7 @@ namespace UnityEngine
 		[SerializeField] bool m_Enabled = true;
 		[SerializeField] Material[] m_Materials = new Material[0];
 		bool instanced;
+		internal bool m_Seen;
 		public bool castShadows = true;
 		public bool receiveShadows = true;
 		public int lightmapIndex = -1;
@@ -255,6 +256,15 @@ namespace UnityEngine
 				Vector3 s = transform.lossyScale;
 				return new Bounds(transform.position, new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z)));
 			}
+		}
+
+		internal bool SeenBy(Camera[] cameras)
+		{
+			if (!m_Enabled) return false;
+			Bounds b = bounds;
+			foreach (Camera c in cameras)
+				if ((c.cullingMask & (1 << gameObject.layer)) != 0 && c.Sees(b)) return true;
+			return false;
 		}
 
 		public Material sharedMaterial

@@ -1,0 +1,30 @@
+// Stand-in for the NGUI widget library: UISavedOption, keeping a slider's value in PlayerPrefs.
+using UnityEngine;
+
+public class UISavedOption : MonoBehaviour
+{
+	public string keyName;
+
+	UIProgressBar mSlider;
+
+	string key { get { return string.IsNullOrEmpty(keyName) ? "NGUI State: " + name : keyName; } }
+
+	void Awake () { mSlider = GetComponent<UIProgressBar>(); }
+
+	void OnEnable ()
+	{
+		if (mSlider == null) return;
+		EventDelegate.Add(mSlider.onChange, SaveProgress);
+		mSlider.value = PlayerPrefs.GetFloat(key, mSlider.value);
+	}
+
+	void OnDisable ()
+	{
+		if (mSlider != null) EventDelegate.Remove(mSlider.onChange, SaveProgress);
+	}
+
+	public void SaveProgress ()
+	{
+		PlayerPrefs.SetFloat(key, UIProgressBar.current.value);
+	}
+}
