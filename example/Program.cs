@@ -23,7 +23,7 @@ static class Program
   axis <name> <value>         set an input axis (Horizontal, Mouse X ...)
   type <name> <text>          set a text input, a slider (0..1) or a toggle (true/false)
   frames <n> | seconds <s>    let time pass
-  screen                      print the shown screens with their labels, buttons, inputs and bars (health, ammo)
+  screen                      print the shown screens with their labels, buttons, inputs, bars (health, ammo) and stars
   find <text>                 print the active objects whose name contains text, with place and facing
   quit";
 	static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
@@ -292,6 +292,7 @@ static class Program
 
 	// ---- the screen ----
 
+	static readonly Regex StarName = new Regex(@"star\d+$", RegexOptions.IgnoreCase);
 	static readonly Regex Markup = new Regex(@"\[([0-9a-fA-F]{6}|-|/?[bisu]|/?sub|/?sup|/?url[^\]]*)\]");
 
 	static MonoBehaviour ScreenContent(MonoBehaviour ui)
@@ -326,6 +327,7 @@ static class Program
 		var buttons = new Dictionary<string, List<string>>();
 		var inputs = new Dictionary<string, List<string>>();
 		var bars = new Dictionary<string, List<string>>();
+		var stars = new Dictionary<string, List<string>>();
 		var names = active.GroupBy(t => t.name).ToDictionary(g => g.Key, g => g.Count());
 		foreach (Transform t in active)
 		{
@@ -337,7 +339,9 @@ static class Program
 			// a filled sprite is a bar (health, ammo): its fill shows as a share
 			UISprite bar = t.GetComponent<UISprite>();
 			bool isBar = bar != null && bar.type == UIBasicSprite.Type.Filled && bar.isVisible;
-			if ((!isLabel && !isButton && !isBar && input == null) || !OnScreen(t)) continue;
+			// a star (mission, task, result or level star) shows with the sprite it has
+			bool isStar = bar != null && bar.isVisible && StarName.IsMatch(t.name);
+			if ((!isLabel && !isButton && !isBar && !isStar && input == null) || !OnScreen(t)) continue;
 			string group = GroupOf(t, owner);
 			if (!labels.ContainsKey(group))
 			{
@@ -345,9 +349,11 @@ static class Program
 				buttons[group] = new List<string>();
 				inputs[group] = new List<string>();
 				bars[group] = new List<string>();
+				stars[group] = new List<string>();
 				if (!groups.Any(g => g.Key == group)) groups.Add(new KeyValuePair<string, Transform>(group, null));
 			}
 			if (input != null) inputs[group].Add(input);
+			if (isStar) stars[group].Add(t.name + "=" + bar.spriteName);
 			if (isBar) bars[group].Add(t.name + "=" + bar.fillAmount.ToString("0.00", Inv));
 			if (isLabel) labels[group].Add("\"" + Markup.Replace(label.text, "").Replace("\n", "\\n") + "\"");
 			if (isButton)
@@ -367,6 +373,7 @@ static class Program
 			if (buttons.TryGetValue(g.Key, out b) && b.Count > 0) Console.WriteLine("  buttons: " + string.Join(", ", b));
 			if (inputs.TryGetValue(g.Key, out b) && b.Count > 0) Console.WriteLine("  inputs: " + string.Join(", ", b));
 			if (bars.TryGetValue(g.Key, out b) && b.Count > 0) Console.WriteLine("  bars: " + string.Join(", ", b));
+			if (stars.TryGetValue(g.Key, out b) && b.Count > 0) Console.WriteLine("  stars: " + string.Join(", ", b));
 		}
 	}
 

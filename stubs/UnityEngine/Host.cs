@@ -114,6 +114,8 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
+			foreach (GameObject go in sceneObjects.ToArray())
+				if (!go.m_Destroyed && go.m_Transform.m_Parent == null) DestroyNow(go);
 			foreach (GameObject go in sceneObjects) MarkDestroyed(go);
 			sceneObjects.Clear();
 			behaviours.Clear();

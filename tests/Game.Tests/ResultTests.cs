@@ -55,6 +55,7 @@ public class ResultTests : IDisposable
 	// The loading scene (its texts stay for the game), then the mission's scene up to its start button, set to end at once.
 	static void Mission(int scene, int mission, bool win)
 	{
+		GameController.gameMode = GameMode.CAREER;
 		GameData.currentMission = mission;
 		GameData.unlockedMission = mission;
 		for (int i = 0; i < GameData.tutorialCompleteList.Length; i++) GameData.tutorialCompleteList[i] = true;
