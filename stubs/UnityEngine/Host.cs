@@ -721,8 +721,10 @@ namespace UnityEngine
 			obj.m_Destroyed = true;
 		}
 
+		// Children go first, so a child's OnDestroy still finds the parts of its parent it unhooks from.
 		static void CallOnDestroy(GameObject go)
 		{
+			foreach (Transform t in go.m_Transform.m_Children.ToArray()) CallOnDestroy(t.m_GameObject);
 			foreach (Component c in go.m_Components.ToArray())
 			{
 				MonoBehaviour mb = c as MonoBehaviour;
@@ -731,7 +733,6 @@ namespace UnityEngine
 				CancelInvoke(mb, null);
 				if (mb.m_Awoken) CallLifecycle(mb, "OnDestroy");
 			}
-			foreach (Transform t in go.m_Transform.m_Children.ToArray()) CallOnDestroy(t.m_GameObject);
 		}
 
 		static void MarkDestroyed(GameObject go)

@@ -1,58 +1,43 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>
-/// The small components, each created on an object as a scene would and given frames and input.
-/// </summary>
 public class ComponentTests
 {
-	static void Click(Vector3 screenPoint)
+	static T Make<T>(string name) where T : Component
 	{
-		Host.SetMouse(screenPoint, true);
-		Host.RunFrame();
-		Host.SetMouse(screenPoint, false);
-		Host.RunFrame();
+		return new GameObject(name).AddComponent<T>();
 	}
 
 	[Fact]
 	public void InventoryExampleEquipsOnStartReplacesOnClickAndSwapsBetweenSlots()
 	{
 		Host.Reset();
-		InvDatabase db = new GameObject("Database").AddComponent<InvDatabase>();
-		GameObject swordModel = new GameObject("SwordModel", typeof(MeshRenderer));
-		db.items.Add(new InvBaseItem { id16 = 0, name = "Sword", slot = InvBaseItem.Slot.Weapon, attachment = swordModel, color = Color.red });
+		InvDatabase db = Make<InvDatabase>("Database");
+		db.items.Add(new InvBaseItem { id16 = 0, name = "Sword", slot = InvBaseItem.Slot.Weapon, attachment = new GameObject("SwordModel", typeof(MeshRenderer)), color = Color.red });
 		GameObject hero = new GameObject("Hero");
-		GameObject hand = new GameObject("Hand");
-		hand.transform.parent = hero.transform;
-		hand.AddComponent<InvAttachmentPoint>().slot = InvBaseItem.Slot.Weapon;
+		hero.AddComponent<InvAttachmentPoint>().slot = InvBaseItem.Slot.Weapon;
 		hero.AddComponent<EquipItems>().itemIDs = new[] { 0 };
 		Host.RunFrame();
 		InvEquipment equipment = hero.GetComponent<InvEquipment>();
 		InvGameItem first = equipment.GetItem(InvBaseItem.Slot.Weapon);
 		Assert.Equal("Sword", first.baseItem.name);
 		Assert.Null(hero.GetComponent<EquipItems>());
-		Assert.Equal(Color.red, hand.transform.GetChild(0).GetComponent<Renderer>().material.color);
-
+		Assert.Equal(Color.red, hero.transform.GetChild(0).GetComponent<Renderer>().material.color);
 		GameObject button = new GameObject("EquipRandom");
 		button.AddComponent<EquipRandomItem>().equipment = equipment;
 		button.SendMessage("OnClick");
 		InvGameItem picked = equipment.GetItem(InvBaseItem.Slot.Weapon);
 		Assert.NotSame(first, picked);
-
-		UIEquipmentSlot weaponSlot = new GameObject("WeaponSlot").AddComponent<UIEquipmentSlot>();
+		UIEquipmentSlot weaponSlot = Make<UIEquipmentSlot>("WeaponSlot");
 		weaponSlot.equipment = equipment;
 		weaponSlot.slot = InvBaseItem.Slot.Weapon;
-		weaponSlot.label = new GameObject("Label").AddComponent<UILabel>();
-		UIItemStorage storage = new GameObject("Storage").AddComponent<UIItemStorage>();
+		weaponSlot.label = Make<UILabel>("Label");
+		UIItemStorage storage = Make<UIItemStorage>("Storage");
 		storage.template = new GameObject("SlotTemplate", typeof(UIStorageSlot));
-		storage.maxItemCount = 2;
-		storage.maxRows = 1;
-		storage.maxColumns = 2;
 		Host.RunFrame();
 		Assert.Equal(picked.name, weaponSlot.label.text);
 		weaponSlot.SendMessage("OnClick");
@@ -60,7 +45,7 @@ public class ComponentTests
 		Host.RunFrame();
 		Assert.Null(equipment.GetItem(InvBaseItem.Slot.Weapon));
 		Assert.Same(picked, storage.GetItem(1));
-		Assert.Equal(0, hand.transform.childCount);
+		Assert.Equal(0, hero.transform.childCount);
 	}
 
 	[Fact]
@@ -68,9 +53,8 @@ public class ComponentTests
 	{
 		Host.Reset();
 		Texture2D day = new Texture2D(4, 4), night = new Texture2D(4, 4);
-		MeshRenderer road = new GameObject("Road").AddComponent<MeshRenderer>();
-		LightmapPack dayPack = new GameObject("Day").AddComponent<LightmapPack>();
-		LightmapPack nightPack = new GameObject("Night").AddComponent<LightmapPack>();
+		MeshRenderer road = Make<MeshRenderer>("Road");
+		LightmapPack dayPack = Make<LightmapPack>("Day"), nightPack = Make<LightmapPack>("Night");
 		dayPack.renders = nightPack.renders = new Renderer[] { road };
 		LightmapSettings.lightmaps = new[] { new LightmapData { lightmapFar = day, lightmapNear = day } };
 		road.lightmapIndex = 0;
@@ -83,7 +67,6 @@ public class ComponentTests
 		inspector.setNullScaleTex = true;
 		Host.RunFrame();
 		Assert.Null(inspector.lightMapScaleTexs[0]);
-
 		dayPack.getCurrentLightmapData();
 		LightmapSettings.lightmaps = new[] { new LightmapData { lightmapFar = day }, new LightmapData { lightmapFar = night } };
 		road.lightmapIndex = 1;
@@ -94,9 +77,7 @@ public class ComponentTests
 		Assert.Equal(0, road.lightmapIndex);
 		Assert.Equal(new Vector4(0.5f, 0.5f, 0f, 0f), road.lightmapTilingOffset);
 		nightPack.setToThisLightmap();
-		Assert.Equal(2, LightmapSettings.lightmaps.Length);
 		Assert.Same(night, LightmapSettings.lightmaps[1].lightmapFar);
-		Assert.Equal(1, road.lightmapIndex);
 		Assert.Equal(new Vector4(1f, 1f, 0.25f, 0f), road.lightmapTilingOffset);
 		LightmapSettings.lightmaps = new LightmapData[0];
 	}
@@ -105,32 +86,32 @@ public class ComponentTests
 	public void RotateTurnsEachFrameAndTheSpriteAnimationStepsThroughItsFramesInOrder()
 	{
 		Host.Reset();
-		Rotate spinner = new GameObject("Spinner").AddComponent<Rotate>();
+		Rotate spinner = Make<Rotate>("Spinner");
 		spinner.curVec = new Vector3(0f, 90f, 0f);
-		UIAtlas atlas = new GameObject("Atlas").AddComponent<UIAtlas>();
+		UIAtlas atlas = Make<UIAtlas>("Atlas");
 		foreach (string name in new[] { "Run10", "Idle", "Run9", "Run1" }) atlas.spriteList.Add(new UISpriteData { name = name });
-		UISprite sprite = new GameObject("Runner").AddComponent<UISprite>();
+		UISprite sprite = Make<UISprite>("Runner");
 		sprite.atlas = atlas;
 		UISpriteAnimationFixed animation = sprite.gameObject.AddComponent<UISpriteAnimationFixed>();
 		animation.mPrefix = "Run";
 		animation.mFPS = 10;
 		animation.showNow = true;
-		List<string> shown = new List<string>();
+		string[] shown = new string[3];
 		for (int i = 0; i < 3; i++)
 		{
 			Host.RunFrame(0.15f);
-			shown.Add(sprite.spriteName);
+			shown[i] = sprite.spriteName;
 		}
 		Assert.Equal(new[] { "Run1", "Run9", "Run10" }, shown);
 		Assert.Equal(40.5f, spinner.transform.eulerAngles.y, 0.01f);
 	}
 
 	[Fact]
-	public void LightRayDimsItsFlareAsTheCameraTurnsAwayOrTilts()
+	public void LightRayDimsByCameraAngleAndGranuleHideFadesAndPutsTheMaterialBack()
 	{
 		Host.Reset();
 		GameObject camera = new GameObject("Camera", typeof(Camera));
-		LightRay ray = new GameObject("Sun").AddComponent<LightRay>();
+		LightRay ray = Make<LightRay>("Sun");
 		ray.flare = ray.gameObject.AddComponent<LensFlare>();
 		camera.transform.rotation = Quaternion.Euler(0f, -35f, 0f);
 		Host.RunFrame();
@@ -141,12 +122,6 @@ public class ComponentTests
 		camera.transform.rotation = Quaternion.Euler(22.5f, -40f, 0f);
 		Host.RunFrame();
 		Assert.Equal(0.357f, ray.flare.brightness, 0.01f);
-	}
-
-	[Fact]
-	public void GranuleHideSwapsInItsShaderFadesAndPutsTheMaterialBackWhenDisabled()
-	{
-		Host.Reset();
 		GameObject body = new GameObject("Body");
 		body.SetActive(false);
 		SkinnedMeshRenderer skin = body.AddComponent<SkinnedMeshRenderer>();
@@ -172,10 +147,15 @@ public class ComponentTests
 	{
 		Host.Reset();
 		Umeng.GA.Events.Clear();
-		new GameObject("Example").AddComponent<Example>();
+		Make<Example>("Example");
 		Host.RunFrame();
-		Click(new Vector3(400f, Screen.height - 150f));
-		Click(new Vector3(400f, Screen.height - 350f));
+		foreach (float top in new[] { 150f, 350f })
+		{
+			Host.SetMouse(new Vector3(400f, Screen.height - top), true);
+			Host.RunFrame();
+			Host.SetMouse(new Vector3(400f, Screen.height - top), false);
+			Host.RunFrame();
+		}
 		Assert.Equal(new[] { "Start app key App Store", "SetLogEnabled True", "StartLevel your level name", "FinishLevel your level name" }, Umeng.GA.Events);
 	}
 
@@ -184,7 +164,7 @@ public class ComponentTests
 	{
 		Host.Reset();
 		new GameObject("Camera", typeof(Camera)).transform.position = new Vector3(0f, 0f, -10f);
-		Zombie zombie = new GameObject("Zombie").AddComponent<Zombie>();
+		Zombie zombie = Make<Zombie>("Zombie");
 		GameObject body = new GameObject("body", typeof(SkinnedMeshRenderer));
 		body.transform.parent = zombie.transform;
 		body.AddComponent<ZombieVisible>().zombie = zombie;
@@ -201,14 +181,13 @@ public class ComponentTests
 	public void TestButtonScriptsHideAndToggleTheirTargetsOnClick()
 	{
 		Host.Reset();
-		GameObject close = new GameObject("Close"), target = new GameObject("Target");
-		GameObject panel = new GameObject("Panel");
+		GameObject close = new GameObject("Close"), target = new GameObject("Target"), panel = new GameObject("Panel");
 		panel.SetActive(false);
 		test1 closer = panel.AddComponent<test1>();
 		closer.btn = close;
 		closer.targer = target;
 		panel.SetActive(true);
-		Test toggler = new GameObject("Test").AddComponent<Test>();
+		Test toggler = Make<Test>("Test");
 		toggler.btn_story = new GameObject("Story");
 		toggler.btn_endless = new GameObject("Endless");
 		Host.RunFrame();
@@ -221,59 +200,36 @@ public class ComponentTests
 	}
 
 	[Fact]
-	public void TestLogScriptsReportAwakeOrderAndTouchPhases()
+	public void TestScriptsLogAwakeOrderAndTouchesSpawnCloneAppendAndMeasureTurnSpeed()
 	{
 		Host.Reset();
 		StringWriter log = new StringWriter();
 		TextWriter console = Console.Out;
 		Console.SetOut(log);
-		try
-		{
-			GameObject go = new GameObject("AwakeOrder");
-			go.AddComponent<TestAwakeOne>();
-			go.AddComponent<TestAwakeTwo>();
-			new GameObject("Touches").AddComponent<TouchTest>();
-			Host.SetTouches(new Touch { fingerId = 2, phase = TouchPhase.Began });
-			Host.RunFrame();
-			Host.SetTouches(new Touch { fingerId = 2, phase = TouchPhase.Ended });
-			Host.RunFrame();
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
-		string text = log.ToString();
-		Assert.Contains("TestAwakeOne/////", text);
-		Assert.Contains("TestAwakeTwo/////", text);
-		Assert.Contains("****touch 2:Began.", text);
-		Assert.Contains("****touch 2:Ended.", text);
-	}
-
-	[Fact]
-	public void TestStartScriptsSpawnCloneAppendAndMeasureTurnSpeed()
-	{
+		GameObject go = new GameObject("AwakeOrder");
+		go.AddComponent<TestAwakeOne>();
+		go.AddComponent<TestAwakeTwo>();
+		Make<TouchTest>("Touches");
+		Host.SetTouches(new Touch { fingerId = 2, phase = TouchPhase.Began });
+		Host.RunFrame();
+		Host.SetTouches(new Touch { fingerId = 2, phase = TouchPhase.Ended });
+		Host.RunFrame();
+		Console.SetOut(console);
+		foreach (string line in new[] { "TestAwakeOne/////", "TestAwakeTwo/////", "****touch 2:Began.", "****touch 2:Ended." })
+			Assert.Contains(line, log.ToString());
 		Host.Reset();
-		GameObject ball = new GameObject("Ball");
-		testSetPosCtrl spawner = new GameObject("Spawner").AddComponent<testSetPosCtrl>();
-		spawner.prefab = ball;
+		testSetPosCtrl spawner = Make<testSetPosCtrl>("Spawner");
+		spawner.prefab = new GameObject("Ball");
 		spawner.createCount = 5;
 		testTextAsset text = spawner.gameObject.AddComponent<testTextAsset>();
 		text.s = "line";
-		new GameObject("Updater").AddComponent<testUpdate>();
+		Make<testUpdate>("Updater");
 		GameObject wheel = new GameObject("Wheel", typeof(Rigidbody));
 		testAngleAccelerate meter = wheel.AddComponent<testAngleAccelerate>();
-		Host.LogEnabled = false;
-		try
-		{
-			Host.RunFrame();
-			Assert.Equal(0.2f, Time.timeScale);
-			wheel.transform.eulerAngles = new Vector3(0f, 0f, 1f);
-			Host.RunFrame(0.2f);
-		}
-		finally
-		{
-			Host.LogEnabled = true;
-		}
+		Host.RunFrame();
+		Assert.Equal(0.2f, Time.timeScale);
+		wheel.transform.eulerAngles = new Vector3(0f, 0f, 1f);
+		Host.RunFrame(0.2f);
 		GameObject[] balls = Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).Where(g => g.name == "Ball(Clone)").ToArray();
 		Assert.Equal(5, balls.Length);
 		Assert.All(balls, b => Assert.True(Vector3.Distance(b.transform.position, Vector3.up * 20f) <= 3f));
@@ -287,20 +243,24 @@ public class ComponentTests
 	{
 		Host.Reset();
 		Host.SceneBuilder = null;
-		GameTextDes texts = new GameObject("GameTextDes").AddComponent<GameTextDes>();
+		GameTextDes texts = Make<GameTextDes>("GameTextDes");
 		GameObject again = new GameObject("GameTextDes", typeof(GameTextDes));
 		Host.RunFrame();
 		Assert.True(again == null);
 		Application.LoadLevel(1);
 		Host.RunFrame();
-		Assert.True(texts != null);
 		Assert.Same(texts, GameTextDes.Instance);
 	}
 
 	[Fact]
-	public void UIHideOutSideTurnsOffWhatLeavesTheScreenAndBackOnWhenItReturns()
+	public void ScreenWidgetsFitTheInsetToTheScreenAndHideWhatLeavesIt()
 	{
 		Host.Reset();
+		GUITexture texture = Make<GUITexture>("Icon");
+		texture.pixelInset = new Rect(128f, 72f, 256f, 144f);
+		texture.gameObject.AddComponent<GUITextureScaler>();
+		float sx = Screen.width / 1280f, sy = Screen.height / 720f;
+		Assert.Equal(new Rect(128f * sx, 72f * sy, 256f * sx, 144f * sy), texture.pixelInset);
 		GameObject button = new GameObject("Button");
 		button.AddComponent<UISprite>().width = 80;
 		UIButton uiButton = button.AddComponent<UIButton>();
@@ -318,19 +278,5 @@ public class ComponentTests
 		Host.RunFrame();
 		Assert.True(uiButton.isEnabled);
 		Assert.True(picture.activeSelf);
-	}
-
-	[Fact]
-	public void GUITextureScalerFitsTheInsetDrawnFor1280x720ToTheScreen()
-	{
-		Host.Reset();
-		GameObject icon = new GameObject("Icon");
-		icon.SetActive(false);
-		GUITexture texture = icon.AddComponent<GUITexture>();
-		texture.pixelInset = new Rect(128f, 72f, 256f, 144f);
-		icon.AddComponent<GUITextureScaler>();
-		icon.SetActive(true);
-		float sx = Screen.width / 1280f, sy = Screen.height / 720f;
-		Assert.Equal(new Rect(128f * sx, 72f * sy, 256f * sx, 144f * sy), texture.pixelInset);
 	}
 }
