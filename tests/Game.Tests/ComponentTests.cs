@@ -122,6 +122,7 @@ public class ComponentTests
 		camera.transform.rotation = Quaternion.Euler(22.5f, -40f, 0f);
 		Host.RunFrame();
 		Assert.Equal(0.357f, ray.flare.brightness, 0.01f);
+
 		GameObject body = new GameObject("Body");
 		body.SetActive(false);
 		SkinnedMeshRenderer skin = body.AddComponent<SkinnedMeshRenderer>();
@@ -217,6 +218,7 @@ public class ComponentTests
 		Console.SetOut(console);
 		foreach (string line in new[] { "TestAwakeOne/////", "TestAwakeTwo/////", "****touch 2:Began.", "****touch 2:Ended." })
 			Assert.Contains(line, log.ToString());
+
 		Host.Reset();
 		testSetPosCtrl spawner = Make<testSetPosCtrl>("Spawner");
 		spawner.prefab = new GameObject("Ball");
@@ -265,8 +267,7 @@ public class ComponentTests
 		button.AddComponent<UISprite>().width = 80;
 		UIButton uiButton = button.AddComponent<UIButton>();
 		button.AddComponent<UIHideOutSide>();
-		GameObject panel = new GameObject("Panel");
-		GameObject picture = new GameObject("Picture", typeof(UISprite));
+		GameObject panel = new GameObject("Panel"), picture = new GameObject("Picture", typeof(UISprite));
 		picture.transform.parent = panel.transform;
 		panel.AddComponent<UIHideOutSide>().mainChildTexture = picture;
 		button.transform.position = picture.transform.position = new Vector3(2f, 0.5f, 0f);
