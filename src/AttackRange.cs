@@ -12,11 +12,8 @@ public class AttackRange : MonoInstance<AttackRange>
 	/// </summary>
 	public float factorMeterToScale = 0.2f;
 
-	public bool isShowing = false;
-
 	public void hide()
 	{
-		isShowing = false;
 		if (range != null)
 		{
 			range.gameObject.SetActive(false);
@@ -25,7 +22,6 @@ public class AttackRange : MonoInstance<AttackRange>
 
 	public void show(float radius)
 	{
-		isShowing = true;
 		if (range != null)
 		{
 			range.gameObject.SetActive(true);

@@ -16,11 +16,6 @@ public class EventManager
 		zombieDieEvent += onZombieDie;
 	}
 
-	public static void unregisterZombieDieEvent(ZombieEvent onZombieDie)
-	{
-		zombieDieEvent -= onZombieDie;
-	}
-
 	public static void sendZombieDieEvent(Zombie zombie)
 	{
 		if (zombieDieEvent == null)

@@ -9,8 +9,6 @@ public class ZombieAnimation : MonoBehaviour
 
 	private const float CROSS_FADE_TIME = 0.2f;
 
-	public string currentAnim;
-
 	public void attack()
 	{
 		crossFade(ZombieAnimationNames.ATTACK);
@@ -28,7 +26,6 @@ public class ZombieAnimation : MonoBehaviour
 
 	private void crossFade(string animName)
 	{
-		currentAnim = animName;
 		if (animationHolder != null && animationHolder[animName] != null)
 		{
 			animationHolder.CrossFade(animName, CROSS_FADE_TIME);

@@ -19,8 +19,6 @@ public class EventDelegate
 
 	public EventDelegate (Callback call) { Set(call); }
 
-	public EventDelegate (MonoBehaviour target, string methodName) { Set(target, methodName); }
-
 	public bool isValid { get { return mCallback != null || (target != null && !string.IsNullOrEmpty(methodName)); } }
 
 	public void Set (Callback call)
@@ -28,13 +26,6 @@ public class EventDelegate
 		mCallback = call;
 		target = (call != null) ? call.Target as MonoBehaviour : null;
 		methodName = (call != null) ? call.Method.Name : null;
-	}
-
-	public void Set (MonoBehaviour target, string methodName)
-	{
-		mCallback = null;
-		this.target = target;
-		this.methodName = methodName;
 	}
 
 	public bool Execute ()
@@ -75,8 +66,6 @@ public class EventDelegate
 		return null;
 	}
 
-	public void Clear () { mCallback = null; target = null; methodName = null; }
-
 	public override string ToString ()
 	{
 		if (target == null) return mCallback != null ? "[delegate]" : null;
@@ -105,22 +94,6 @@ public class EventDelegate
 		return false;
 	}
 
-	public static EventDelegate Set (List<EventDelegate> list, Callback callback)
-	{
-		if (list == null) return null;
-		EventDelegate del = new EventDelegate(callback);
-		list.Clear();
-		list.Add(del);
-		return del;
-	}
-
-	public static void Set (List<EventDelegate> list, EventDelegate del)
-	{
-		if (list == null) return;
-		list.Clear();
-		list.Add(del);
-	}
-
 	public static EventDelegate Add (List<EventDelegate> list, Callback callback) { return Add(list, callback, false); }
 
 	public static EventDelegate Add (List<EventDelegate> list, Callback callback, bool oneShot)
@@ -132,8 +105,6 @@ public class EventDelegate
 		list.Add(del);
 		return del;
 	}
-
-	public static void Add (List<EventDelegate> list, EventDelegate ev) { Add(list, ev, ev.oneShot); }
 
 	public static void Add (List<EventDelegate> list, EventDelegate ev, bool oneShot)
 	{
@@ -152,6 +123,4 @@ public class EventDelegate
 		}
 		return false;
 	}
-
-	public static bool Remove (List<EventDelegate> list, EventDelegate ev) { return list != null && list.Remove(ev); }
 }

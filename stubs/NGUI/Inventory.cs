@@ -1,21 +1,8 @@
-// Stand-in for the NGUI example inventory system: item database, items, stats and equipment.
+// Stand-in for the NGUI example inventory system: item database, items and equipment.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
-
-[Serializable]
-public class InvStat
-{
-	public enum Identifier { Strength, Constitution, Agility, Intelligence, Damage, Crit, Armor, Health, Mana, Other }
-	public enum Modifier { Added, Percent }
-
-	public Identifier id;
-	public Modifier modifier;
-	public int amount;
-
-	public static string GetName (Identifier i) { return i.ToString(); }
-}
 
 [Serializable]
 public class InvBaseItem
@@ -24,11 +11,9 @@ public class InvBaseItem
 
 	public int id16;
 	public string name;
-	public string description;
 	public Slot slot = Slot.None;
 	public int minItemLevel = 1;
 	public int maxItemLevel = 50;
-	public List<InvStat> stats = new List<InvStat>();
 	public GameObject attachment;
 	public Color color = Color.white;
 	public UIAtlas iconAtlas;
@@ -38,7 +23,7 @@ public class InvBaseItem
 [Serializable]
 public class InvGameItem
 {
-	public enum Quality { Broken, Cursed, Damaged, Worn, Sturdy, Polished, Improved, Crafted, Superior, Enchanted, Epic, Legendary, _LastDoNotUse }
+	public enum Quality { Broken, Cursed, Damaged, Worn, Sturdy, Polished, Improved, Crafted, Superior, Enchanted, Epic, Legendary }
 
 	[SerializeField] int mBaseItemID = 0;
 
@@ -46,8 +31,6 @@ public class InvGameItem
 	public int itemLevel = 1;
 
 	InvBaseItem mBaseItem;
-
-	public InvGameItem (int id) { mBaseItemID = id; }
 
 	public InvGameItem (int id, InvBaseItem bi) { mBaseItemID = id; mBaseItem = bi; }
 
@@ -63,31 +46,6 @@ public class InvGameItem
 	}
 
 	public string name { get { return baseItem == null ? null : quality.ToString() + " " + baseItem.name; } }
-
-	public float statMultiplier
-	{
-		get
-		{
-			float mult = 0f;
-			switch (quality)
-			{
-				case Quality.Cursed: mult = -1f; break;
-				case Quality.Broken: mult = 0f; break;
-				case Quality.Damaged: mult = 0.25f; break;
-				case Quality.Worn: mult = 0.9f; break;
-				case Quality.Sturdy: mult = 1f; break;
-				case Quality.Polished: mult = 1.1f; break;
-				case Quality.Improved: mult = 1.25f; break;
-				case Quality.Crafted: mult = 1.5f; break;
-				case Quality.Superior: mult = 1.75f; break;
-				case Quality.Enchanted: mult = 2f; break;
-				case Quality.Epic: mult = 2.5f; break;
-				case Quality.Legendary: mult = 3f; break;
-			}
-			float linear = itemLevel / 50f;
-			return mult * Mathf.Lerp(linear, linear * linear, 0.5f);
-		}
-	}
 
 	public Color color
 	{
@@ -110,22 +68,6 @@ public class InvGameItem
 			return Color.white;
 		}
 	}
-
-	public List<InvStat> CalculateStats ()
-	{
-		List<InvStat> stats = new List<InvStat>();
-		if (baseItem == null) return stats;
-		float mult = statMultiplier;
-		foreach (InvStat bs in baseItem.stats)
-		{
-			int amount = Mathf.RoundToInt(mult * bs.amount);
-			if (amount == 0) continue;
-			InvStat same = stats.Find(s => s.id == bs.id && s.modifier == bs.modifier);
-			if (same != null) same.amount += amount;
-			else stats.Add(new InvStat { id = bs.id, modifier = bs.modifier, amount = amount });
-		}
-		return stats;
-	}
 }
 
 public class InvDatabase : MonoBehaviour
@@ -134,7 +76,6 @@ public class InvDatabase : MonoBehaviour
 
 	public int databaseID = 0;
 	public List<InvBaseItem> items = new List<InvBaseItem>();
-	public UIAtlas iconAtlas;
 
 	public static InvDatabase[] list { get { mList.RemoveAll(db => db == null); return mList.ToArray(); } }
 
@@ -159,28 +100,11 @@ public class InvDatabase : MonoBehaviour
 		InvDatabase db = GetDatabase(id32 >> 16);
 		return (db != null) ? db.GetItem(id32 & 0xFFFF) : null;
 	}
-
-	public static InvBaseItem FindByName (string exact)
-	{
-		foreach (InvDatabase db in list)
-			foreach (InvBaseItem item in db.items)
-				if (item.name == exact) return item;
-		return null;
-	}
-
-	public static int FindItemID (InvBaseItem item)
-	{
-		foreach (InvDatabase db in list)
-			if (db.items.Contains(item)) return (db.databaseID << 16) | item.id16;
-		return -1;
-	}
 }
 
 public class InvEquipment : MonoBehaviour
 {
 	InvGameItem[] mItems;
-
-	public InvGameItem[] equippedItems { get { return mItems; } }
 
 	public InvGameItem Replace (InvBaseItem.Slot slot, InvGameItem item)
 	{
@@ -221,22 +145,6 @@ public class InvEquipment : MonoBehaviour
 		return item;
 	}
 
-	public InvGameItem Unequip (InvGameItem item)
-	{
-		if (item == null || item.baseItem == null) return item;
-		return Replace(item.baseItem.slot, null);
-	}
-
-	public InvGameItem Unequip (InvBaseItem.Slot slot) { return Replace(slot, null); }
-
-	public bool HasEquipped (InvGameItem item)
-	{
-		if (mItems != null) foreach (InvGameItem i in mItems) if (i == item) return true;
-		return false;
-	}
-
-	public bool HasEquipped (InvBaseItem.Slot slot) { return GetItem(slot) != null; }
-
 	public InvGameItem GetItem (InvBaseItem.Slot slot)
 	{
 		int index = (int)slot - 1;
@@ -258,8 +166,6 @@ public abstract class UIItemSlot : MonoBehaviour
 	string mText = "";
 
 	static InvGameItem mDraggedItem;
-
-	public static InvGameItem draggedItem { get { return mDraggedItem; } }
 
 	protected abstract InvGameItem observedItem { get; }
 

@@ -11,39 +11,11 @@ public static class NGUITools
 		return Random.Range(min, max + 1);
 	}
 
-	public static bool GetActive (GameObject go) { return go != null && go.activeInHierarchy; }
-
-	public static bool GetActive (Behaviour mb) { return mb != null && mb.enabled && mb.gameObject.activeInHierarchy; }
-
-	public static void SetActive (GameObject go, bool state) { if (go != null) go.SetActive(state); }
-
-	public static void SetActiveSelf (GameObject go, bool state) { if (go != null && go.activeSelf != state) go.SetActive(state); }
-
-	public static void SetActiveChildren (GameObject go, bool state)
-	{
-		Transform t = go.transform;
-		for (int i = 0; i < t.childCount; ++i) t.GetChild(i).gameObject.SetActive(state);
-	}
-
-	public static GameObject AddChild (GameObject parent)
-	{
-		GameObject go = new GameObject();
-		Parent(parent, go);
-		return go;
-	}
-
 	public static GameObject AddChild (GameObject parent, GameObject prefab)
 	{
 		GameObject go = Object.Instantiate(prefab) as GameObject;
 		Parent(parent, go);
 		return go;
-	}
-
-	public static T AddChild<T> (GameObject parent) where T : Component
-	{
-		GameObject go = AddChild(parent);
-		go.name = typeof(T).Name;
-		return go.AddComponent<T>();
 	}
 
 	static void Parent (GameObject parent, GameObject go)
@@ -57,11 +29,6 @@ public static class NGUITools
 		go.layer = parent.layer;
 	}
 
-	public static T FindInParents<T> (GameObject go) where T : Component
-	{
-		return go == null ? null : FindInParents<T>(go.transform);
-	}
-
 	public static T FindInParents<T> (Transform t) where T : Component
 	{
 		for (; t != null; t = t.parent)
@@ -72,16 +39,7 @@ public static class NGUITools
 		return null;
 	}
 
-	public static void Destroy (Object obj)
-	{
-		if (obj == null) return;
-		if (obj is GameObject) ((GameObject)obj).transform.parent = null;
-		Object.Destroy(obj);
-	}
-
 	public static AudioSource PlaySound (AudioClip clip) { return PlaySound(clip, 1f, 1f); }
-
-	public static AudioSource PlaySound (AudioClip clip, float volume) { return PlaySound(clip, volume, 1f); }
 
 	public static AudioSource PlaySound (AudioClip clip, float volume, float pitch)
 	{
@@ -103,6 +61,4 @@ public static class NGUIMath
 	{
 		return new Color(((val >> 24) & 0xFF) / 255f, ((val >> 16) & 0xFF) / 255f, ((val >> 8) & 0xFF) / 255f, (val & 0xFF) / 255f);
 	}
-
-	public static float Lerp (float from, float to, float factor) { return from * (1f - factor) + to * factor; }
 }

@@ -21,12 +21,6 @@ public class UIButtonColor : UIWidgetContainer
 
 	public State state { get { return mState; } set { SetState(value, false); } }
 
-	public Color defaultColor
-	{
-		get { if (!mInitDone) OnInit(); return mDefaultColor; }
-		set { if (!mInitDone) OnInit(); mDefaultColor = value; }
-	}
-
 	public virtual bool isEnabled { get { return enabled; } set { enabled = value; } }
 
 	protected virtual void Awake () { if (!mInitDone) OnInit(); }
@@ -283,7 +277,7 @@ public class UIButtonScale : MonoBehaviour
 
 public class UIButtonMessage : MonoBehaviour
 {
-	public enum Trigger { OnClick, OnMouseOver, OnMouseOut, OnPress, OnRelease, OnDoubleClick }
+	public enum Trigger { OnClick, OnMouseOver, OnMouseOut, OnPress, OnRelease }
 
 	public GameObject target;
 	public string functionName;
@@ -301,8 +295,6 @@ public class UIButtonMessage : MonoBehaviour
 	}
 
 	void OnClick () { if (enabled && trigger == Trigger.OnClick) Send(); }
-
-	void OnDoubleClick () { if (enabled && trigger == Trigger.OnDoubleClick) Send(); }
 
 	void Send ()
 	{

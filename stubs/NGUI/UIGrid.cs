@@ -19,8 +19,6 @@ public class UIGrid : UIWidgetContainer
 	public OnReposition onReposition;
 	public System.Comparison<Transform> onCustomSort;
 
-	public bool sorted { get { return sorting == Sorting.Alphabetic; } set { sorting = value ? Sorting.Alphabetic : Sorting.None; } }
-
 	void Start () { Reposition(); }
 
 	void Update ()
@@ -70,9 +68,6 @@ public class UIGrid : UIWidgetContainer
 
 public class UIScrollView : MonoBehaviour
 {
-	public enum Movement { Horizontal, Vertical, Unrestricted, Custom }
-
-	public Movement movement = Movement.Horizontal;
 	public UIProgressBar horizontalScrollBar;
 	public UIProgressBar verticalScrollBar;
 
@@ -99,20 +94,5 @@ public class UIScrollView : MonoBehaviour
 		if (panel != null) panel.clipOffset = panel.clipOffset - new Vector2(relative.x, relative.y);
 		if (horizontalScrollBar != null) horizontalScrollBar.value = 0f;
 		if (verticalScrollBar != null) verticalScrollBar.value = 0f;
-	}
-
-	public void MoveRelative (Vector3 relative)
-	{
-		Remember();
-		if (movement == Movement.Horizontal) relative.y = 0f;
-		else if (movement == Movement.Vertical) relative.x = 0f;
-		transform.localPosition += relative;
-		if (panel != null) panel.clipOffset = panel.clipOffset - new Vector2(relative.x, relative.y);
-	}
-
-	public void Scroll (float delta)
-	{
-		if (movement == Movement.Horizontal) MoveRelative(new Vector3(delta, 0f, 0f));
-		else MoveRelative(new Vector3(0f, delta, 0f));
 	}
 }

@@ -9,13 +9,10 @@ public class UIInput : MonoBehaviour
 	public UILabel label;
 	public int characterLimit = 0;
 	public string savedAs;
-	public List<EventDelegate> onSubmit = new List<EventDelegate>();
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 
 	[SerializeField] protected string mValue = "";
 	protected string mDefaultText = "";
-
-	public string defaultText { get { return mDefaultText; } set { mDefaultText = value ?? ""; UpdateLabel(); } }
 
 	public string value
 	{
@@ -55,14 +52,6 @@ public class UIInput : MonoBehaviour
 	public void UpdateLabel ()
 	{
 		if (label != null) label.text = string.IsNullOrEmpty(mValue) ? mDefaultText : mValue;
-	}
-
-	public void Submit ()
-	{
-		if (current != null) return;
-		current = this;
-		EventDelegate.Execute(onSubmit);
-		current = null;
 	}
 
 	protected void ExecuteOnChange ()

@@ -6,11 +6,8 @@ public class UIProgressBar : UIWidgetContainer
 {
 	public enum FillDirection { LeftToRight, RightToLeft, BottomToTop, TopToBottom }
 
-	public delegate void OnDragFinished ();
-
 	public static UIProgressBar current;
 
-	public OnDragFinished onDragFinished;
 	public Transform thumb;
 	public int numberOfSteps = 0;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
@@ -22,12 +19,6 @@ public class UIProgressBar : UIWidgetContainer
 
 	int mFullWidth = -1;
 	int mFullHeight = -1;
-
-	public UIWidget foregroundWidget { get { return mFG; } set { mFG = value; mFullWidth = -1; ForceUpdate(); } }
-
-	public UIWidget backgroundWidget { get { return mBG; } set { mBG = value; } }
-
-	public FillDirection fillDirection { get { return mFill; } set { mFill = value; ForceUpdate(); } }
 
 	public float value
 	{
@@ -105,14 +96,8 @@ public class UIProgressBar : UIWidgetContainer
 
 public class UISlider : UIProgressBar
 {
-	public float sliderValue { get { return value; } set { this.value = value; } }
 }
 
 public class UIScrollBar : UISlider
 {
-	[SerializeField] protected float mSize = 1f;
-
-	public float scrollValue { get { return value; } set { this.value = value; } }
-
-	public float barSize { get { return mSize; } set { mSize = Mathf.Clamp01(value); ForceUpdate(); } }
 }

@@ -5,25 +5,14 @@ using UnityEngine;
 
 public abstract class UIBasicSprite : UIWidget
 {
-	public enum Type { Simple, Sliced, Tiled, Filled, Advanced }
-	public enum FillDirection { Horizontal, Vertical, Radial90, Radial180, Radial360 }
-	public enum Flip { Nothing, Horizontally, Vertically, Both }
+	public enum Type { Simple, Sliced, Tiled, Filled }
 
 	[SerializeField] protected Type mType = Type.Simple;
-	[SerializeField] protected FillDirection mFillDirection = FillDirection.Radial360;
 	[SerializeField] protected float mFillAmount = 1f;
-	[SerializeField] protected bool mInvert = false;
-	[SerializeField] protected Flip mFlip = Flip.Nothing;
 
 	public virtual Type type { get { return mType; } set { mType = value; } }
 
-	public FillDirection fillDirection { get { return mFillDirection; } set { mFillDirection = value; } }
-
 	public float fillAmount { get { return mFillAmount; } set { mFillAmount = Mathf.Clamp01(value); } }
-
-	public bool invert { get { return mInvert; } set { mInvert = value; } }
-
-	public Flip flip { get { return mFlip; } set { mFlip = value; } }
 }
 
 public class UISprite : UIBasicSprite
@@ -44,8 +33,6 @@ public class UISprite : UIBasicSprite
 	}
 
 	public string spriteName { get { return mSpriteName; } set { mSpriteName = value ?? ""; } }
-
-	public bool isValid { get { return GetAtlasSprite() != null; } }
 
 	public UISpriteData GetAtlasSprite ()
 	{
@@ -75,8 +62,6 @@ public class UISprite : UIBasicSprite
 public class UISpriteData
 {
 	public string name = "Sprite";
-	public int x = 0;
-	public int y = 0;
 	public int width = 0;
 	public int height = 0;
 	public int borderLeft = 0;
@@ -89,30 +74,12 @@ public class UISpriteData
 	public int paddingBottom = 0;
 
 	public bool hasBorder { get { return (borderLeft | borderRight | borderTop | borderBottom) != 0; } }
-
-	public bool hasPadding { get { return (paddingLeft | paddingRight | paddingTop | paddingBottom) != 0; } }
-
-	public void SetRect (int x, int y, int width, int height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-
-	public void SetPadding (int left, int bottom, int right, int top) { paddingLeft = left; paddingBottom = bottom; paddingRight = right; paddingTop = top; }
-
-	public void SetBorder (int left, int bottom, int right, int top) { borderLeft = left; borderBottom = bottom; borderRight = right; borderTop = top; }
-
-	public void CopyFrom (UISpriteData sd)
-	{
-		name = sd.name;
-		SetRect(sd.x, sd.y, sd.width, sd.height);
-		SetBorder(sd.borderLeft, sd.borderBottom, sd.borderRight, sd.borderTop);
-		SetPadding(sd.paddingLeft, sd.paddingBottom, sd.paddingRight, sd.paddingTop);
-	}
 }
 
 public class UIAtlas : MonoBehaviour
 {
 	[SerializeField] List<UISpriteData> mSprites = new List<UISpriteData>();
 	[SerializeField] float mPixelSize = 1f;
-
-	public Material spriteMaterial;
 
 	public List<UISpriteData> spriteList { get { return mSprites; } set { mSprites = value ?? new List<UISpriteData>(); } }
 
@@ -124,12 +91,5 @@ public class UIAtlas : MonoBehaviour
 		for (int i = 0; i < mSprites.Count; ++i)
 			if (mSprites[i] != null && mSprites[i].name == name) return mSprites[i];
 		return null;
-	}
-
-	public List<string> GetListOfSprites ()
-	{
-		List<string> names = new List<string>();
-		foreach (UISpriteData sd in mSprites) if (sd != null && !string.IsNullOrEmpty(sd.name)) names.Add(sd.name);
-		return names;
 	}
 }

@@ -26,15 +26,6 @@ public class UIToggle : UIWidgetContainer
 		}
 	}
 
-	public bool isChecked { get { return value; } set { this.value = value; } }
-
-	public static UIToggle GetActiveToggle (int group)
-	{
-		foreach (UIToggle toggle in list)
-			if (toggle != null && toggle.group == group && toggle.mIsActive) return toggle;
-		return null;
-	}
-
 	void OnEnable () { if (!list.Contains(this)) list.Add(this); }
 
 	void OnDisable () { list.Remove(this); }

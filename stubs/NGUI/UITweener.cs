@@ -15,7 +15,6 @@ public abstract class UITweener : MonoBehaviour
 	public float delay = 0f;
 	public float duration = 1f;
 	public bool steeperCurves = false;
-	public int tweenGroup = 0;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 	public GameObject eventReceiver;
 	public string callWhenFinished;
@@ -39,10 +38,6 @@ public abstract class UITweener : MonoBehaviour
 			return mAmountPerDelta;
 		}
 	}
-
-	public float tweenFactor { get { return mFactor; } set { mFactor = Mathf.Clamp01(value); } }
-
-	public int direction { get { return amountPerDelta < 0f ? -1 : 1; } }
 
 	protected virtual void Start () { Update(); }
 
@@ -106,12 +101,6 @@ public abstract class UITweener : MonoBehaviour
 		else Sample(mFactor, false);
 	}
 
-	public void SetOnFinished (EventDelegate.Callback del) { EventDelegate.Set(onFinished, del); }
-
-	public void AddOnFinished (EventDelegate.Callback del) { EventDelegate.Add(onFinished, del); }
-
-	public void RemoveOnFinished (EventDelegate del) { if (onFinished != null) onFinished.Remove(del); }
-
 	public void Sample (float factor, bool isFinished)
 	{
 		float val = Mathf.Clamp01(factor);
@@ -152,27 +141,6 @@ public abstract class UITweener : MonoBehaviour
 		return val;
 	}
 
-	public void Play () { Play(true); }
-
-	public void PlayForward () { Play(true); }
-
-	public void PlayReverse () { Play(false); }
-
-	public void Play (bool forward)
-	{
-		mAmountPerDelta = Mathf.Abs(amountPerDelta);
-		if (!forward) mAmountPerDelta = -mAmountPerDelta;
-		enabled = true;
-		Update();
-	}
-
-	public void Toggle ()
-	{
-		if (mFactor > 0f) mAmountPerDelta = -amountPerDelta;
-		else mAmountPerDelta = Mathf.Abs(amountPerDelta);
-		enabled = true;
-	}
-
 	public void ResetToBeginning ()
 	{
 		mStarted = false;
@@ -196,10 +164,6 @@ public abstract class UITweener : MonoBehaviour
 		comp.enabled = true;
 		return comp;
 	}
-
-	public virtual void SetStartToCurrentValue () { }
-
-	public virtual void SetEndToCurrentValue () { }
 }
 
 public class TweenPosition : UITweener
@@ -228,10 +192,6 @@ public class TweenPosition : UITweener
 		}
 		return comp;
 	}
-
-	public override void SetStartToCurrentValue () { from = value; }
-
-	public override void SetEndToCurrentValue () { to = value; }
 }
 
 public class TweenRotation : UITweener
@@ -248,23 +208,6 @@ public class TweenRotation : UITweener
 			Mathf.Lerp(from.y, to.y, factor),
 			Mathf.Lerp(from.z, to.z, factor)));
 	}
-
-	public static TweenRotation Begin (GameObject go, float duration, Quaternion rot)
-	{
-		TweenRotation comp = UITweener.Begin<TweenRotation>(go, duration);
-		comp.from = comp.value.eulerAngles;
-		comp.to = rot.eulerAngles;
-		if (duration <= 0f)
-		{
-			comp.Sample(1f, true);
-			comp.enabled = false;
-		}
-		return comp;
-	}
-
-	public override void SetStartToCurrentValue () { from = value.eulerAngles; }
-
-	public override void SetEndToCurrentValue () { to = value.eulerAngles; }
 }
 
 public class TweenScale : UITweener
@@ -288,10 +231,6 @@ public class TweenScale : UITweener
 		}
 		return comp;
 	}
-
-	public override void SetStartToCurrentValue () { from = value; }
-
-	public override void SetEndToCurrentValue () { to = value; }
 }
 
 public class TweenColor : UITweener
@@ -331,10 +270,6 @@ public class TweenColor : UITweener
 		}
 		return comp;
 	}
-
-	public override void SetStartToCurrentValue () { from = value; }
-
-	public override void SetEndToCurrentValue () { to = value; }
 }
 
 public class TweenAlpha : UITweener
@@ -361,21 +296,4 @@ public class TweenAlpha : UITweener
 	}
 
 	protected override void OnUpdate (float factor, bool isFinished) { value = Mathf.Lerp(from, to, factor); }
-
-	public static TweenAlpha Begin (GameObject go, float duration, float alpha)
-	{
-		TweenAlpha comp = UITweener.Begin<TweenAlpha>(go, duration);
-		comp.from = comp.value;
-		comp.to = alpha;
-		if (duration <= 0f)
-		{
-			comp.Sample(1f, true);
-			comp.enabled = false;
-		}
-		return comp;
-	}
-
-	public override void SetStartToCurrentValue () { from = value; }
-
-	public override void SetEndToCurrentValue () { to = value; }
 }

@@ -4,11 +4,8 @@ using UnityEngine;
 public abstract class UIRect : MonoBehaviour
 {
 	Transform mTrans;
-	GameObject mGo;
 
 	public Transform cachedTransform { get { if (mTrans == null) mTrans = transform; return mTrans; } }
-
-	public GameObject cachedGameObject { get { if (mGo == null) mGo = gameObject; return mGo; } }
 
 	public abstract float alpha { get; set; }
 
@@ -26,13 +23,9 @@ public abstract class UIRect : MonoBehaviour
 
 public class UIWidget : UIRect
 {
-	public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
-
 	[SerializeField] protected Color mColor = Color.white;
-	[SerializeField] protected Pivot mPivot = Pivot.Center;
 	[SerializeField] protected int mWidth = 100;
 	[SerializeField] protected int mHeight = 100;
-	[SerializeField] protected int mDepth = 0;
 
 	public virtual int minWidth { get { return 2; } }
 
@@ -41,8 +34,6 @@ public class UIWidget : UIRect
 	public Color color { get { return mColor; } set { mColor = value; } }
 
 	public override float alpha { get { return mColor.a; } set { mColor.a = value; } }
-
-	public Pivot pivot { get { return mPivot; } set { mPivot = value; } }
 
 	public int width
 	{
@@ -55,10 +46,6 @@ public class UIWidget : UIRect
 		get { return mHeight; }
 		set { mHeight = Mathf.Max(value, minHeight); }
 	}
-
-	public int depth { get { return mDepth; } set { mDepth = value; } }
-
-	public Vector2 localSize { get { return new Vector2(mWidth, mHeight); } }
 
 	public bool isVisible { get { return enabled && gameObject.activeInHierarchy && finalAlpha > 0.001f; } }
 
@@ -83,12 +70,9 @@ public class UIWidget : UIRect
 public class UIPanel : UIRect
 {
 	[SerializeField] float mAlpha = 1f;
-	[SerializeField] int mDepth = 0;
 	[SerializeField] Vector2 mClipOffset = Vector2.zero;
 
 	public override float alpha { get { return mAlpha; } set { mAlpha = Mathf.Clamp01(value); } }
-
-	public int depth { get { return mDepth; } set { mDepth = value; } }
 
 	public Vector2 clipOffset { get { return mClipOffset; } set { mClipOffset = value; } }
 }

@@ -7,7 +7,7 @@ namespace Umeng
 {
 	public static class GA
 	{
-		public enum PaySource { AppStore = 1, Alipay, OnlineBank, Tenpay, ChinaMobile, ChinaUnicom, ChinaTelecom, Paypal, Android }
+		public enum PaySource { Android = 9 }
 
 		public static readonly List<string> Events = new List<string>();
 

@@ -5,34 +5,14 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
+	public enum WrapMode { Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
 	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
-	public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
-	public enum AnimationBlendMode { Blend = 0, Additive = 1 }
-	public enum AnimationCullingType { AlwaysAnimate = 0, BasedOnRenderers = 1, BasedOnClipBounds = 2, BasedOnUserBounds = 3 }
-
-	public sealed class AnimationEvent
-	{
-		public string functionName;
-		public string stringParameter;
-		public float floatParameter;
-		public int intParameter;
-		public Object objectReferenceParameter;
-		public float time;
-	}
 
 	public sealed class AnimationClip : Object
 	{
 		public AnimationClip() { }
 		public float length { get; set; }
-		public float frameRate { get; set; } = 30f;
 		public WrapMode wrapMode { get; set; }
-		public bool legacy { get; set; } = true;
-		public Bounds localBounds { get; set; }
-		public void AddEvent(AnimationEvent evt) { }
-		public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve) { }
-		public void ClearCurves() { }
-		public void SampleAnimation(GameObject go, float time) { }
 	}
 
 	public sealed class AnimationState
@@ -46,7 +26,6 @@ namespace UnityEngine
 		public float speed { get; set; } = 1f;
 		public float time { get; set; }
 		public int layer { get; set; }
-		public AnimationBlendMode blendMode { get; set; }
 		public float length { get { return clip != null ? clip.length : 0f; } }
 		public WrapMode wrapMode { get { return m_WrapMode; } set { m_WrapMode = value; } }
 		public float normalizedTime
@@ -54,14 +33,6 @@ namespace UnityEngine
 			get { return length > 0f ? time / length : 0f; }
 			set { time = value * length; }
 		}
-		public float normalizedSpeed
-		{
-			get { return length > 0f ? speed / length : 0f; }
-			set { speed = value * length; }
-		}
-		public void AddMixingTransform(Transform mix) { }
-		public void AddMixingTransform(Transform mix, bool recursive) { }
-		public void RemoveMixingTransform(Transform mix) { }
 	}
 
 	public sealed class Animation : Behaviour, IEnumerable, IEngineTick
@@ -71,9 +42,6 @@ namespace UnityEngine
 		public AnimationClip clip;
 		public bool playAutomatically = true;
 		public WrapMode wrapMode;
-		public bool animatePhysics;
-		public AnimationCullingType cullingType;
-		public Bounds localBounds;
 		readonly List<AnimationState> states = new List<AnimationState>();
 		readonly List<string> queue = new List<string>();
 		int builtFrom = -1;
@@ -142,18 +110,6 @@ namespace UnityEngine
 			states.Add(NewState(clip, newName));
 			builtFrom = -1;
 		}
-		public void AddClip(AnimationClip clip, string newName, int firstFrame, int lastFrame) { AddClip(clip, newName); }
-		public void AddClip(AnimationClip clip, string newName, int firstFrame, int lastFrame, bool addLoopFrame) { AddClip(clip, newName); }
-		public void RemoveClip(string clipName)
-		{
-			int i = m_ClipNames.IndexOf(clipName);
-			if (i >= 0) { m_ClipNames.RemoveAt(i); m_Clips.RemoveAt(i); }
-			AnimationState s = Find(clipName);
-			if (s != null) states.Remove(s);
-			builtFrom = -1;
-		}
-		public void RemoveClip(AnimationClip clip) { if (clip != null) RemoveClip(clip.name); }
-		public int GetClipCount() { return States.Count; }
 		public AnimationClip GetClip(string name) { AnimationState s = this[name]; return s == null ? null : s.clip; }
 
 		public bool isPlaying
@@ -184,48 +140,13 @@ namespace UnityEngine
 			s.weight = 1f;
 			return true;
 		}
-		public void CrossFade(string animation) { Play(animation); }
 		public void CrossFade(string animation, float fadeLength) { Play(animation); }
-		public void CrossFade(string animation, float fadeLength, PlayMode mode) { Play(animation, mode); }
-		public void Blend(string animation) { Blend(animation, 1f, 0.3f); }
-		public void Blend(string animation, float targetWeight) { Blend(animation, targetWeight, 0.3f); }
-		public void Blend(string animation, float targetWeight, float fadeLength)
-		{
-			AnimationState s = this[animation];
-			if (s == null) return;
-			if (!s.enabled) s.time = 0f;
-			s.enabled = true;
-			s.weight = targetWeight;
-		}
-		public AnimationState PlayQueued(string animation) { return PlayQueued(animation, QueueMode.CompleteOthers, PlayMode.StopSameLayer); }
-		public AnimationState PlayQueued(string animation, QueueMode queue) { return PlayQueued(animation, queue, PlayMode.StopSameLayer); }
-		public AnimationState PlayQueued(string animation, QueueMode queue, PlayMode mode)
-		{
-			AnimationState s = this[animation];
-			if (s == null) return null;
-			if (queue == QueueMode.PlayNow || !isPlaying) Play(animation, mode);
-			else this.queue.Add(animation);
-			return s;
-		}
-		public AnimationState CrossFadeQueued(string animation) { return PlayQueued(animation); }
-		public AnimationState CrossFadeQueued(string animation, float fadeLength) { return PlayQueued(animation); }
-		public AnimationState CrossFadeQueued(string animation, float fadeLength, QueueMode queue) { return PlayQueued(animation, queue); }
-		public AnimationState CrossFadeQueued(string animation, float fadeLength, QueueMode queue, PlayMode mode) { return PlayQueued(animation, queue, mode); }
 
 		public void Stop()
 		{
 			queue.Clear();
 			foreach (AnimationState s in States) { s.enabled = false; s.time = 0f; }
 		}
-		public void Stop(string name)
-		{
-			AnimationState s = this[name];
-			if (s != null) { s.enabled = false; s.time = 0f; }
-		}
-		public void Rewind() { foreach (AnimationState s in States) s.time = 0f; }
-		public void Rewind(string name) { AnimationState s = this[name]; if (s != null) s.time = 0f; }
-		public void Sample() { }
-		public void SyncLayer(int layer) { }
 		public IEnumerator GetEnumerator() { return States.ToArray().GetEnumerator(); }
 
 		internal override void OnEngineEnable()
@@ -296,31 +217,6 @@ namespace UnityEngine
 		public int length { get { return m_Keys.Length; } }
 		public Keyframe this[int index] { get { return m_Keys[index]; } }
 
-		public int AddKey(float time, float value) { return AddKey(new Keyframe(time, value)); }
-		public int AddKey(Keyframe key)
-		{
-			foreach (Keyframe k in m_Keys) if (k.time == key.time) return -1;
-			List<Keyframe> l = new List<Keyframe>(m_Keys);
-			l.Add(key);
-			keys = l.ToArray();
-			return Array.FindIndex(m_Keys, k => k.time == key.time);
-		}
-		public int MoveKey(int index, Keyframe key)
-		{
-			List<Keyframe> l = new List<Keyframe>(m_Keys);
-			l.RemoveAt(index);
-			l.Add(key);
-			keys = l.ToArray();
-			return Array.FindIndex(m_Keys, k => k.time == key.time);
-		}
-		public void RemoveKey(int index)
-		{
-			List<Keyframe> l = new List<Keyframe>(m_Keys);
-			l.RemoveAt(index);
-			m_Keys = l.ToArray();
-		}
-		public void SmoothTangents(int index, float weight) { }
-
 		public float Evaluate(float time)
 		{
 			int n = m_Keys.Length;
@@ -348,16 +244,6 @@ namespace UnityEngine
 			if (mode == WrapMode.Loop) return start + Mathf.Repeat(time - start, span);
 			if (mode == WrapMode.PingPong) return start + Mathf.PingPong(time - start, span);
 			return time;
-		}
-
-		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
-		{
-			float t = timeEnd != timeStart ? (valueEnd - valueStart) / (timeEnd - timeStart) : 0f;
-			return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, t), new Keyframe(timeEnd, valueEnd, t, 0f));
-		}
-		public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-		{
-			return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, 0f), new Keyframe(timeEnd, valueEnd, 0f, 0f));
 		}
 	}
 }

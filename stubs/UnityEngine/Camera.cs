@@ -4,11 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
-	public enum RenderingPath { UsePlayerSettings = -1, VertexLit = 0, Forward = 1, DeferredLighting = 2 }
-	[Flags]
-	public enum DepthTextureMode { None = 0, Depth = 1, DepthNormals = 2 }
-
 	public class Camera : Behaviour
 	{
 		public float fieldOfView = 60f;
@@ -16,29 +11,16 @@ namespace UnityEngine
 		public float farClipPlane = 1000f;
 		public bool orthographic;
 		public float orthographicSize = 5f;
-		public float depth;
 		public int cullingMask = -1;
-		public int eventMask = -1;
-		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
-		public Color backgroundColor = new Color(0.192f, 0.302f, 0.475f, 0f);
 		public Rect rect = new Rect(0f, 0f, 1f, 1f);
-		public RenderTexture targetTexture;
-		public RenderingPath renderingPath = RenderingPath.UsePlayerSettings;
-		public DepthTextureMode depthTextureMode;
-		public bool useOcclusionCulling = true;
-		public bool hdr;
 		[SerializeField] float m_Aspect = -1f;
 
 		public float fov { get { return fieldOfView; } set { fieldOfView = value; } }
-		public float near { get { return nearClipPlane; } set { nearClipPlane = value; } }
-		public float far { get { return farClipPlane; } set { farClipPlane = value; } }
-		public bool isOrthoGraphic { get { return orthographic; } set { orthographic = value; } }
 		public float aspect
 		{
 			get { return m_Aspect > 0f ? m_Aspect : (pixelHeight > 0f ? pixelWidth / pixelHeight : 1f); }
 			set { m_Aspect = value; }
 		}
-		public void ResetAspect() { m_Aspect = -1f; }
 		public Rect pixelRect
 		{
 			get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); }
@@ -46,9 +28,7 @@ namespace UnityEngine
 		}
 		public float pixelWidth { get { return pixelRect.width; } }
 		public float pixelHeight { get { return pixelRect.height; } }
-		public Vector3 velocity { get { return Vector3.zero; } }
 
-		public static Camera current { get { return main; } }
 		public static Camera main
 		{
 			get
@@ -63,7 +43,6 @@ namespace UnityEngine
 			}
 		}
 		public static Camera[] allCameras { get { return new List<Camera>(All()).ToArray(); } }
-		public static int allCamerasCount { get { return allCameras.Length; } }
 		static IEnumerable<Camera> All()
 		{
 			foreach (GameObject go in Host.SceneObjects())
@@ -106,42 +85,7 @@ namespace UnityEngine
 		}
 		public Vector3 WorldToScreenPoint(Vector3 position) { return ViewportToScreenPoint(WorldToViewportPoint(position)); }
 		public Vector3 ScreenToWorldPoint(Vector3 position) { return ViewportToWorldPoint(ScreenToViewportPoint(position)); }
-		public Ray ViewportPointToRay(Vector3 position)
-		{
-			Vector3 origin = ViewportToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
-			if (orthographic) return new Ray(origin, transform.forward);
-			return new Ray(origin, origin - transform.position);
-		}
-		public Ray ScreenPointToRay(Vector3 position) { return ViewportPointToRay(ScreenToViewportPoint(position)); }
 
-		public Matrix4x4 worldToCameraMatrix { get { return cameraToWorldMatrix.inverse; } }
-		public Matrix4x4 cameraToWorldMatrix { get { return Matrix4x4.TRS(transform.position, transform.rotation, new Vector3(1f, 1f, -1f)); } }
-		public Matrix4x4 projectionMatrix
-		{
-			get
-			{
-				Matrix4x4 m = Matrix4x4.zero;
-				float n = nearClipPlane, f = farClipPlane;
-				if (orthographic)
-				{
-					m.m00 = 1f / (orthographicSize * aspect);
-					m.m11 = 1f / orthographicSize;
-					m.m22 = -2f / (f - n);
-					m.m23 = -(f + n) / (f - n);
-					m.m33 = 1f;
-				}
-				else
-				{
-					float c = 1f / Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
-					m.m00 = c / aspect;
-					m.m11 = c;
-					m.m22 = -(f + n) / (f - n);
-					m.m23 = -2f * f * n / (f - n);
-					m.m32 = -1f;
-				}
-				return m;
-			}
-		}
 		// Bounds against the view frustum: outside only when all eight corners are beyond the same plane.
 		internal bool Sees(Bounds b)
 		{
@@ -164,10 +108,5 @@ namespace UnityEngine
 			foreach (int count in outside) if (count == 8) return false;
 			return true;
 		}
-
-		public void Render() { }
-		public void RenderWithShader(Shader shader, string replacementTag) { }
-		public void SetReplacementShader(Shader shader, string replacementTag) { }
-		public void ResetReplacementShader() { }
 	}
 }

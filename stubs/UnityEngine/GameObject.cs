@@ -105,42 +105,8 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			foreach (GameObject go in Host.SceneObjects())
-				if (go.m_Tag == tag && go.activeInHierarchy) return go;
-			return null;
-		}
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			List<GameObject> r = new List<GameObject>();
-			foreach (GameObject go in Host.SceneObjects())
-				if (go.m_Tag == tag && go.activeInHierarchy) r.Add(go);
-			return r.ToArray();
-		}
-		public static GameObject CreatePrimitive(PrimitiveType type)
-		{
-			GameObject go = new GameObject(type.ToString());
-			go.AddComponent<MeshFilter>();
-			go.AddComponent<MeshRenderer>();
-			if (type == PrimitiveType.Sphere) go.AddComponent<SphereCollider>();
-			else if (type == PrimitiveType.Capsule) go.AddComponent<CapsuleCollider>();
-			else go.AddComponent<BoxCollider>();
-			return go;
-		}
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-		public Component AddComponent(string className)
-		{
-			Type t = Host.FindType(className);
-			if (t == null || !typeof(Component).IsAssignableFrom(t))
-			{
-				Debug.LogError("AddComponent: class '" + className + "' not found");
-				return null;
-			}
-			return AddComponent(t);
-		}
 		public Component AddComponent(Type componentType)
 		{
 			if (m_Destroyed) return null;
@@ -169,12 +135,6 @@ namespace UnityEngine
 			Component c = GetComponent(typeof(T));
 			return c == null ? default(T) : (T)(object)c;
 		}
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in m_Components)
-				if (!c.m_Destroyed && c.GetType().Name == type) return c;
-			return null;
-		}
 		public Component[] GetComponents(Type type)
 		{
 			List<Component> r = new List<Component>();
@@ -189,13 +149,7 @@ namespace UnityEngine
 				if (!c.m_Destroyed && c is T) r.Add((T)(object)c);
 			return r.ToArray();
 		}
-		public void GetComponents<T>(List<T> results)
-		{
-			results.Clear();
-			results.AddRange(GetComponents<T>());
-		}
 
-		public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
 		public Component GetComponentInChildren(Type type, bool includeInactive)
 		{
 			if (!includeInactive && !activeInHierarchy) return null;
@@ -215,7 +169,6 @@ namespace UnityEngine
 			Component c = GetComponentInChildren(typeof(T), includeInactive);
 			return c == null ? default(T) : (T)(object)c;
 		}
-		public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
 		{
 			List<Component> r = new List<Component>();
@@ -238,11 +191,6 @@ namespace UnityEngine
 			for (int i = 0; i < all.Length; i++) r[i] = (T)(object)all[i];
 			return r;
 		}
-		public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
-		{
-			results.Clear();
-			results.AddRange(GetComponentsInChildren<T>(includeInactive));
-		}
 
 		public Component GetComponentInParent(Type type)
 		{
@@ -258,20 +206,6 @@ namespace UnityEngine
 			Component c = GetComponentInParent(typeof(T));
 			return c == null ? default(T) : (T)(object)c;
 		}
-		public Component[] GetComponentsInParent(Type type, bool includeInactive = false)
-		{
-			List<Component> r = new List<Component>();
-			for (Transform t = m_Transform; t != null; t = t.m_Parent)
-				if (includeInactive || t.m_GameObject.activeInHierarchy) r.AddRange(t.m_GameObject.GetComponents(type));
-			return r.ToArray();
-		}
-		public T[] GetComponentsInParent<T>(bool includeInactive = false)
-		{
-			Component[] all = GetComponentsInParent(typeof(T), includeInactive);
-			T[] r = new T[all.Length];
-			for (int i = 0; i < all.Length; i++) r[i] = (T)(object)all[i];
-			return r;
-		}
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
@@ -281,42 +215,8 @@ namespace UnityEngine
 			if (!Host.Deliver(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
-		public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards(string methodName, object value) { SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards(string methodName, SendMessageOptions options) { SendMessageUpwards(methodName, null, options); }
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-		{
-			bool any = false;
-			for (Transform t = m_Transform; t != null; t = t.m_Parent)
-				any |= Host.Deliver(t.m_GameObject, methodName, value);
-			if (!any && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-		{
-			if (!Broadcast(this, methodName, parameter) && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-		}
-		static bool Broadcast(GameObject go, string methodName, object parameter)
-		{
-			bool any = Host.Deliver(go, methodName, parameter);
-			foreach (Transform c in go.m_Transform.m_Children.ToArray())
-				any |= Broadcast(c.m_GameObject, methodName, parameter);
-			return any;
-		}
 
 		public Animation animation { get { return GetComponent<Animation>(); } }
-		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
-		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
-		public Light light { get { return GetComponent<Light>(); } }
 		public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
-		public GUIText guiText { get { return GetComponent<GUIText>(); } }
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 	}
 }

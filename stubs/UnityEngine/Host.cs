@@ -20,8 +20,6 @@ namespace UnityEngine
 		public static bool QuitRequested;
 		public static bool LogEnabled = true;
 		public static readonly Dictionary<int, string> SceneNames = new Dictionary<int, string>();
-		static DateTime? now;
-		public static DateTime Now { get { return now ?? DateTime.Now; } set { now = value; } }
 
 		static readonly List<GameObject> sceneObjects = new List<GameObject>();
 		static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
@@ -140,7 +138,6 @@ namespace UnityEngine
 		}
 
 		public static void PressKey(KeyCode key) { Input.s_PendingPresses.Add(key); }
-		public static void SetKey(KeyCode key, bool held) { if (held) Input.s_Held.Add(key); else Input.s_Held.Remove(key); }
 		public static void SetMouse(Vector3 position, bool buttonHeld)
 		{
 			Input.s_MousePosition = position;
@@ -149,7 +146,6 @@ namespace UnityEngine
 		public static void SetTouches(params Touch[] touches) { Input.s_Touches = new List<Touch>(touches ?? new Touch[0]); Input.s_TouchesFresh = true; }
 		public static void SetAcceleration(Vector3 acceleration) { Input.s_Acceleration = acceleration; }
 		public static void SetAxis(string axisName, float value) { Input.s_Axes[axisName] = value; }
-		public static void SetScreenSize(int width, int height) { Screen.s_Width = width; Screen.s_Height = height; }
 
 		// ---- scene bookkeeping ----
 
@@ -177,7 +173,6 @@ namespace UnityEngine
 			Application.s_LoadedLevel = level;
 			string levelName;
 			Application.s_LoadedLevelName = SceneNames.TryGetValue(level, out levelName) ? levelName : "";
-			Time.s_LevelLoadTime = Time.time;
 			BeginDefer();
 			try
 			{
@@ -517,20 +512,6 @@ namespace UnityEngine
 			return any;
 		}
 
-		internal static IEnumerator CallForEnumerator(MonoBehaviour target, string name, object value)
-		{
-			object[] args;
-			MethodInfo m = Pick(Methods(target.GetType(), name), value, out args);
-			if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
-			{
-				Debug.LogError("Coroutine '" + name + "' couldn't be started!");
-				return null;
-			}
-			try { return (IEnumerator)m.Invoke(target, args); }
-			catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
-			return null;
-		}
-
 		// ---- Invoke ----
 
 		internal static void AddInvoke(MonoBehaviour target, string name, float time, float repeat)
@@ -546,13 +527,6 @@ namespace UnityEngine
 		internal static void CancelInvoke(MonoBehaviour target, string name)
 		{
 			invokes.RemoveAll(e => e.target == (object)target && (name == null || e.name == name));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour target, string name)
-		{
-			foreach (InvokeEntry e in invokes)
-				if (e.target == (object)target && (name == null || e.name == name)) return true;
-			return false;
 		}
 
 		static void RunInvokes()

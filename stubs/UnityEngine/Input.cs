@@ -11,8 +11,6 @@ namespace UnityEngine
 		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
 		public Vector2 deltaPosition { get; set; }
-		public float deltaTime { get; set; }
-		public int tapCount { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 
@@ -33,10 +31,6 @@ namespace UnityEngine
 		static Touch[] frameTouches = new Touch[0];
 		internal static Vector3 s_Acceleration = new Vector3(0f, 0f, -1f);
 		internal static readonly Dictionary<string, float> s_Axes = new Dictionary<string, float>();
-
-		public static bool multiTouchEnabled = true;
-		public static bool simulateMouseWithTouches = true;
-		public static bool compensateSensors = true;
 
 		internal static void BeginFrame()
 		{
@@ -97,41 +91,18 @@ namespace UnityEngine
 
 		public static bool GetKey(KeyCode key) { return s_Held.Contains(key) || pressedLastFrame.Contains(key) || (key == KeyCode.Mouse0 && mouseHeld); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key) || (key == KeyCode.Mouse0 && mouseDown); }
-		public static bool GetKeyUp(KeyCode key) { return up.Contains(key) || (key == KeyCode.Mouse0 && mouseUp); }
-		public static bool GetKey(string name) { return GetKey(KeyFromName(name)); }
-		public static bool GetKeyDown(string name) { return GetKeyDown(KeyFromName(name)); }
-		public static bool GetKeyUp(string name) { return GetKeyUp(KeyFromName(name)); }
-		static KeyCode KeyFromName(string name)
-		{
-			KeyCode k;
-			if (name != null && name.Length == 1 && char.IsDigit(name[0])) return KeyCode.Alpha0 + (name[0] - '0');
-			if (name == "escape") return KeyCode.Escape;
-			if (name == "return" || name == "enter") return KeyCode.Return;
-			if (name == "space") return KeyCode.Space;
-			return Enum.TryParse(name, true, out k) ? k : KeyCode.None;
-		}
 
 		public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
 		public static Vector3 mousePosition { get { return s_MousePosition; } }
 
-		public static bool GetButton(string buttonName) { return GetAxisRaw(buttonName) != 0f; }
-		public static bool GetButtonDown(string buttonName) { return false; }
-		public static bool GetButtonUp(string buttonName) { return false; }
 		public static float GetAxis(string axisName) { float v; return s_Axes.TryGetValue(axisName, out v) ? v : 0f; }
-		public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
-
-		public static bool anyKey { get { return s_Held.Count > 0 || pressedLastFrame.Count > 0 || mouseHeld || frameTouches.Length > 0; } }
-		public static bool anyKeyDown { get { return down.Count > 0 || mouseDown; } }
 
 		public static int touchCount { get { return frameTouches.Length; } }
-		public static Touch[] touches { get { return (Touch[])frameTouches.Clone(); } }
 		public static Touch GetTouch(int index) { return frameTouches[index]; }
 
 		public static Vector3 acceleration { get { return s_Acceleration; } }
-		public static int accelerationEventCount { get { return 1; } }
-		public static void ResetInputAxes() { s_Axes.Clear(); }
 	}
 
 	public enum KeyCode

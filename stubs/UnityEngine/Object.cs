@@ -13,7 +13,6 @@ namespace UnityEngine
 		int m_InstanceID = ++nextInstanceId;
 		string m_Name = "";
 		internal bool m_Destroyed;
-		public HideFlags hideFlags;
 
 		public string name
 		{
@@ -35,7 +34,6 @@ namespace UnityEngine
 			}
 		}
 
-		public int GetInstanceID() { return m_InstanceID; }
 		internal void NewIdentity() { m_InstanceID = ++nextInstanceId; m_Destroyed = false; }
 
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
@@ -70,14 +68,6 @@ namespace UnityEngine
 			}
 			Host.ScheduleDestroy(obj, t);
 		}
-		public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
-		public static void DestroyObject(Object obj, float t) { Destroy(obj, t); }
-		public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
-		{
-			if (IsNull(obj)) return;
-			Host.DestroyNow(obj);
-		}
 
 		public static void DontDestroyOnLoad(Object target)
 		{
@@ -104,7 +94,6 @@ namespace UnityEngine
 			Object[] all = FindObjectsOfType(type, true);
 			return all.Length > 0 ? all[0] : null;
 		}
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 		public static Object[] FindObjectsOfType(Type type) { return FindObjectsOfType(type, false); }
 		public static T[] FindObjectsOfType<T>() where T : Object
 		{
@@ -113,7 +102,6 @@ namespace UnityEngine
 			for (int i = 0; i < all.Length; i++) r[i] = (T)all[i];
 			return r;
 		}
-		public static Object[] FindSceneObjectsOfType(Type type) { return FindObjectsOfType(type); }
 
 		static Object[] FindObjectsOfType(Type type, bool firstOnly)
 		{
@@ -135,18 +123,8 @@ namespace UnityEngine
 		}
 	}
 
-	public class ScriptableObject : Object
-	{
-		public static ScriptableObject CreateInstance(Type type) { return (ScriptableObject)Activator.CreateInstance(type, true); }
-		public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
-	}
-
-	[Flags]
-	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 4, NotEditable = 8, HideAndDontSave = 13 }
-
 	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
-	public enum Space { World = 0, Self = 1 }
-	public enum PrimitiveType { Sphere = 0, Capsule = 1, Cylinder = 2, Cube = 3, Plane = 4, Quad = 5 }
+	public enum Space { Self = 1 }
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class SerializeField : Attribute { }
@@ -156,36 +134,12 @@ namespace UnityEngine
 	public sealed class AddComponentMenu : Attribute
 	{
 		public AddComponentMenu(string menuName) { componentMenu = menuName; }
-		public AddComponentMenu(string menuName, int order) { componentMenu = menuName; componentOrder = order; }
 		public string componentMenu;
-		public int componentOrder;
 	}
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
 		public Type m_Type0, m_Type1, m_Type2;
 		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; m_Type2 = requiredComponent3; }
 	}
-	[AttributeUsage(AttributeTargets.Class)]
-	public sealed class ExecuteInEditMode : Attribute { }
-	[AttributeUsage(AttributeTargets.Class)]
-	public sealed class DisallowMultipleComponent : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { this.tooltip = tooltip; } public readonly string tooltip; }
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { this.min = min; this.max = max; } public readonly float min, max; }
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { this.header = header; } public readonly string header; }
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class MultilineAttribute : Attribute { public MultilineAttribute() { } public MultilineAttribute(int lines) { } }
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int minLines, int maxLines) { } }
-	[AttributeUsage(AttributeTargets.Method)]
-	public sealed class ContextMenu : Attribute { public ContextMenu(string name) { menuItem = name; } public readonly string menuItem; }
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class ContextMenuItemAttribute : Attribute { public ContextMenuItemAttribute(string name, string function) { } }
-	[AttributeUsage(AttributeTargets.Method)]
-	public sealed class RPC : Attribute { }
 }
