@@ -28,22 +28,9 @@ public class H_RoadBlockCreator : MonoInstance<H_RoadBlockCreator>
 		nextCreateDistance = firstCreateDistance;
 	}
 
-	private bool canCreate()
-	{
-		H_GameStateController controller = MonoInstance<H_GameStateController>.instance;
-		if (controller == null || controller.stateMachine == null)
-		{
-			return false;
-		}
-
-		H_Car car = MonoInstance<H_Car>.instance;
-		return controller.stateMachine.isInState(H_GameStatePlaying.getInstance()) && !controller.hasOver
-			&& !controller.isPauseGameProgress && !car.hasArrived && !car.hasDie;
-	}
-
 	private void Update()
 	{
-		if (!canCreate())
+		if (!H_ZombieCreator.canCreate())
 		{
 			return;
 		}

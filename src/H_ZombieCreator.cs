@@ -32,7 +32,10 @@ public class H_ZombieCreator : MonoInstance<H_ZombieCreator>
 		nextCreateDistance = Random.Range(createDistanceRange.x, createDistanceRange.y);
 	}
 
-	private bool canCreate()
+	/// <summary>
+	/// Zombies and road blocks appear only while the car drives on in a running game.
+	/// </summary>
+	public static bool canCreate()
 	{
 		H_GameStateController controller = MonoInstance<H_GameStateController>.instance;
 		if (controller == null || controller.stateMachine == null)
