@@ -9,11 +9,7 @@ public class CarportTests
 	// A save with every tutorial done and the given int keys (GameData's names), as PlayerPrefs keeps it.
 	static string Save(params object[] keyValues)
 	{
-		string save = GameRun.NewSave();
-		var pairs = Enumerable.Range(0, 45).Select(i => "\"tutorial_complete_" + i + "\": 1").ToList();
-		for (int i = 0; i < keyValues.Length; i += 2) pairs.Add("\"" + keyValues[i] + "\": " + keyValues[i + 1]);
-		File.WriteAllText(save, "{" + string.Join(",", pairs.Select(p => p.Replace(": ", ": {\"type\": \"int\", \"value\": ") + "}")) + "}");
-		return save;
+		return GameRun.Save(GameRun.TutorialsDone().Concat(keyValues).ToArray());
 	}
 
 	static string Play(string save, params string[] commands)

@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Text.Json;
 
 /// <summary>
 /// Runs the README's start command (the built host, GameHost.dll) with commands on its standard
@@ -11,6 +13,31 @@ public static class GameRun
 	public static string NewSave()
 	{
 		return Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N") + ".json");
+	}
+
+	/// <summary>A new save file holding the given keys and values (int or string), as the engine's PlayerPrefs writes it.</summary>
+	public static string Save(params object[] keyValues)
+	{
+		var file = new Dictionary<string, object>();
+		for (int i = 0; i < keyValues.Length; i += 2)
+		{
+			file[(string)keyValues[i]] = new Dictionary<string, object> { { "type", keyValues[i + 1] is int ? "int" : "string" }, { "value", keyValues[i + 1] } };
+		}
+		string save = NewSave();
+		File.WriteAllText(save, JsonSerializer.Serialize(file));
+		return save;
+	}
+
+	/// <summary>The keys that mark every tutorial step done, for Save.</summary>
+	public static object[] TutorialsDone()
+	{
+		var keys = new List<object>();
+		for (int i = 0; i < 45; i++)
+		{
+			keys.Add("tutorial_complete_" + i);
+			keys.Add(1);
+		}
+		return keys.ToArray();
 	}
 
 	public static string Play(string save, params string[] commands)

@@ -17,13 +17,10 @@ public class GunnerTests
 	// A save with the tutorials done, so a run goes straight from the menu to the fight.
 	static string Save(int money = 100000, int items = 5, int rocketType = 0, int rocketLevel = 0, int unlockedMission = 0)
 	{
-		var keys = new Dictionary<string, int> { { "money", money }, { "health_bags", items }, { "hand_grenades", items }, { "landmins", items },
-			{ "current_rocket_type", rocketType }, { "unlocked_mission", unlockedMission } };
-		for (int i = 0; i < 45; i++) keys["tutorial_complete_" + i] = 1;
-		for (int i = 0; i < 8; i++) keys["rocket_level_" + rocketType + "_" + i] = rocketLevel;
-		string save = GameRun.NewSave();
-		File.WriteAllText(save, "{" + string.Join(",", keys.Select(k => "\"" + k.Key + "\":{\"type\":\"int\",\"value\":" + k.Value + "}")) + "}");
-		return save;
+		var keys = GameRun.TutorialsDone().Concat(new object[] { "money", money, "health_bags", items, "hand_grenades", items, "landmins", items,
+			"current_rocket_type", rocketType, "unlocked_mission", unlockedMission }).ToList();
+		for (int i = 0; i < 8; i++) keys.AddRange(new object[] { "rocket_level_" + rocketType + "_" + i, rocketLevel });
+		return GameRun.Save(keys.ToArray());
 	}
 
 	static readonly string[] ToPrepare = { "seconds 3", "click btcancel", "seconds 1", "click btStoryMode", "seconds 2", "click chapterOne1/mission0", "seconds 3", "click btPlay", "seconds 4" };

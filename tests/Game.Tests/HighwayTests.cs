@@ -16,12 +16,7 @@ public class HighwayTests
 	// A save with every tutorial done, the highway tutorial passed and the given int keys (GameData's names).
 	static string Save(params object[] keyValues)
 	{
-		string save = GameRun.NewSave();
-		var pairs = Enumerable.Range(0, 45).Select(i => "\"tutorial_complete_" + i + "\": 1").ToList();
-		pairs.Add("\"has_pass_highway_tutorial\": 1");
-		for (int i = 0; i < keyValues.Length; i += 2) pairs.Add("\"" + keyValues[i] + "\": " + keyValues[i + 1]);
-		File.WriteAllText(save, "{" + string.Join(",", pairs.Select(p => p.Replace(": ", ": {\"type\": \"int\", \"value\": ") + "}")) + "}");
-		return save;
+		return GameRun.Save(GameRun.TutorialsDone().Concat(new object[] { "has_pass_highway_tutorial", 1 }).Concat(keyValues).ToArray());
 	}
 
 	static string Play(string save, int mission, params string[] commands)

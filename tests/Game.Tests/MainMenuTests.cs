@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Text.Json;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -10,15 +9,8 @@ public class MainMenuTests
 	// A save as PlayerPrefs keeps it: every tutorial done, today's bonus taken, and the given keys (int or string values).
 	internal static string Save(params object[] keyValues)
 	{
-		var prefs = new Dictionary<string, object>();
-		for (int i = 0; i < 45; i++) prefs["tutorial_complete_" + i] = 1;
-		prefs["daily_bonus_next_date"] = DateTime.Now.Date.AddDays(1).Ticks.ToString();
-		for (int i = 0; i < keyValues.Length; i += 2) prefs[(string)keyValues[i]] = keyValues[i + 1];
-		var file = new Dictionary<string, object>();
-		foreach (var p in prefs) file[p.Key] = new Dictionary<string, object> { { "type", p.Value is int ? "int" : "string" }, { "value", p.Value } };
-		string save = GameRun.NewSave();
-		File.WriteAllText(save, JsonSerializer.Serialize(file));
-		return save;
+		object[] bonusTaken = { "daily_bonus_next_date", DateTime.Now.Date.AddDays(1).Ticks.ToString() };
+		return GameRun.Save(GameRun.TutorialsDone().Concat(bonusTaken).Concat(keyValues).ToArray());
 	}
 
 	// What the game printed from the first echo of the command through the screen printed next.

@@ -12,8 +12,7 @@ public class SettingsTests
 	static string Unlocked(params object[] keyValues)
 	{
 		var all = new List<object> { "unlocked_mission", 2 };
-		for (int i = 0; i < 45; i++)
-			all.AddRange(new object[] { "tutorial_complete_" + i, 1 });
+		all.AddRange(GameRun.TutorialsDone());
 		all.AddRange(keyValues);
 		return StoreTests.Save(all.ToArray());
 	}

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -16,19 +17,7 @@ public class StoreTests
 	/// <summary>Writes keys into a save file as the game's PlayerPrefs would; the bonus is not due today.</summary>
 	public static string Save(params object[] keyValues)
 	{
-		string save = GameRun.NewSave();
-		Host.Reset();
-		Host.PlayerPrefsPath = save;
-		PlayerPrefs.SetString("daily_bonus_next_date", DateTime.Now.AddDays(1).Ticks.ToString());
-		for (int i = 0; i < keyValues.Length; i += 2)
-		{
-			if (keyValues[i + 1] is int)
-				PlayerPrefs.SetInt((string)keyValues[i], (int)keyValues[i + 1]);
-			else
-				PlayerPrefs.SetString((string)keyValues[i], (string)keyValues[i + 1]);
-		}
-		Host.Reset();
-		return save;
+		return GameRun.Save(new object[] { "daily_bonus_next_date", DateTime.Now.AddDays(1).Ticks.ToString() }.Concat(keyValues).ToArray());
 	}
 
 	/// <summary>What each `screen` printed, in order.</summary>
