@@ -85,15 +85,7 @@ static partial class Scenes
 		Screen(ui, "UICarIn");
 		Screen(ui, "UIPrepare");
 		Set(Screen(ui, "UIPlaying"), "UIPlaying", "curveTaskShow", Curve(0, 0, 1, 1), "curveTaskHide", Curve(0, 0, 1, 1));
-		Screen(ui, "UIPause");
-		ResultScreens(ui);
-		Set(Screen(ui, "UISetting"), "UISetting", "showState", "GUNNER_SETTING");
-		Screen(ui, "UIStore");
-		Screen(ui, "UIItemStoreDialog", dialog: true);
-		Screen(ui, "UISureDialog", dialog: true, name: "UISureDialogGun");
-		Screen(ui, "UILimitedTimeOfferDialog", dialog: true);
-		Screen(ui, "UIRateDialog", dialog: true);
-		Tutorial(ui);
+		MissionScreens(ui, "GUNNER_SETTING", "UISureDialogGun");
 		Set(Root("GameStateController", "GameStateController"), "GameStateController", "cameraCtrl", cam, "shockWaveEmitter", shock,
 			"curveExplodeDamage", Curve(0, 1, 1, 0.3f), "bonuscamera", uiCamera, "uiList", new object[0]);
 	}

@@ -58,15 +58,7 @@ static partial class Scenes
 			"ojNightVision", Hidden(Label(ui, "NightVision", "夜视仪已开启")));
 		Screen(ui, "UIPrepare");
 		Set(Screen(ui, "H_UIPlaying"), "H_UIPlaying", "curveTaskShow", Curve(0, 0, 1, 1), "curveTaskHide", Curve(0, 0, 1, 1));
-		Screen(ui, "UIPause");
-		ResultScreens(ui);
-		Set(Screen(ui, "UISetting"), "UISetting", "showState", "HIGHWAY_SETTING");
-		Screen(ui, "UIStore");
-		Screen(ui, "UIItemStoreDialog", dialog: true);
-		Screen(ui, "UISureDialog", dialog: true, name: "UISureDialogRoad");
-		Screen(ui, "UILimitedTimeOfferDialog", dialog: true);
-		Screen(ui, "UIRateDialog", dialog: true);
-		Tutorial(ui);
+		MissionScreens(ui, "HIGHWAY_SETTING", "UISureDialogRoad");
 		Set(Root("H_GameStateController", "H_GameStateController"), "H_GameStateController", "uiList", new object[0],
 			"curveCarSteerFactor", Curve(-1, -1, 1, 1), "bounscamera", uiCamera, "ojFog", fog);
 	}
