@@ -32,9 +32,11 @@ static partial class Scenes
 		};
 		Transform[] left = { hang("hangL0", -1.4f, -1), hang("hangL1", -1.4f, 1) };
 		Transform[] right = { hang("hangR0", 1.4f, -1), hang("hangR1", 1.4f, 1) };
+		// the car stands until the game starts it (H_Car.startDrive switches it on)
 		Set(car, "H_Car", "animCtrl", holder, "carBody", body, "carRoot", car.transform, "carSpring", spring.transform,
 			"shakeHelper", shake.transform, "carHolder", holder.transform, "leftHangs", left, "rightHangs", right,
-			"normalSpeed", 50f, "normalTurnAngle", 30f, "minTurnAngle", 15f, "rectSizeForZombie", new Vector2(1.2f, 2.5f), "shakePivotOffset", 1f);
+			"normalSpeed", 50f, "normalTurnAngle", 30f, "minTurnAngle", 15f, "rectSizeForZombie", new Vector2(1.2f, 2.5f), "shakePivotOffset", 1f,
+			"enabled", false);
 
 		GameObject rig = Root("CameraRig", "H_CameraController");
 		rig.transform.position = new Vector3(0, 5, -10);

@@ -28,13 +28,15 @@ public class HighwayTests
 	public void MissionFromTheCarportShowsItsTasksDrivesSteersSpeedsUpAndCompletesAtItsDistanceKeptAfterARestart()
 	{
 		string save = Save("unlocked_mission", 1, "money", 100000);
-		string run = Play(save, 1, "screen", "click btPlay", "seconds 2", "screen", "hold btRight 0.5", "find H_Car", "click btSpeedUp", "seconds 1", "screen",
-			"seconds 30", "screen");
+		string run = Play(save, 1, "screen", "click btPlay", "frames 30", "screen", "seconds 1", "screen", "hold btRight 0.5", "find H_Car", "click btSpeedUp",
+			"seconds 1", "screen", "seconds 30", "screen");
 		Assert.Contains("[UIPrepare]\n  labels: \"当前任务\" \"不撞路障\" \"击杀僵尸\" \"5\"", run);
-		Assert.Contains("[H_UIPlaying]\n  labels: \"0\" \"101米\" \"10%\" \"1\" \"x1\"\n  buttons: btPause, btLeft, btRight, btSpeedUp, btHealthAdd\n"
-			+ "  bars: imgHealthProgress=1.00, imgCollectProgress=0.00", GameRun.After(run, "seconds 2"));
+		// the car speeds up from standing: 11 m in the first second, 43 m after two
+		Assert.Contains("[H_UIPlaying]\n  labels: \"0\" \"11米\" \"1%\"", GameRun.After(run, "frames 30"));
+		Assert.Contains("[H_UIPlaying]\n  labels: \"0\" \"43米\" \"4%\" \"1\" \"x1\"\n  buttons: btPause, btLeft, btRight, btSpeedUp, btHealthAdd\n"
+			+ "  bars: imgHealthProgress=1.00, imgCollectProgress=0.00", GameRun.After(run, "frames 30"));
 		Assert.Matches(@"H_Car at \([1-9]", GameRun.After(run, "find H_Car"));
-		Assert.Contains("\"204米\" \"20%\" \"+\"", GameRun.After(run, "click btSpeedUp"));
+		Assert.Contains("\"145米\" \"15%\" \"+\"", GameRun.After(run, "click btSpeedUp"));
 		Assert.Contains("[UIGameComplete]\n  labels: \"任务完成\"", GameRun.After(run, "seconds 30"));
 		string again = GameRun.Play(save, "seconds 3", "click btcancel", "seconds 1", "click btStoryMode", "seconds 1", "screen");
 		Assert.Contains("[UIHead]\n  labels: \"100200\"", again);
@@ -48,7 +50,14 @@ public class HighwayTests
 		string run = Play(save, 1, "click btPlay", "seconds 1", "click btPause", "seconds 1", "click btOption", "seconds 1", "click btCtrlGravity",
 			"click btExit", "seconds 1", "click btResume", "seconds 1", "tilt -0.3", "seconds 0.5", "find H_Car");
 		Assert.Matches(@"H_Car at \(-[1-9]", GameRun.After(run, "find H_Car"));
-		string again = Play(save, 1, "click btPlay", "seconds 1", "screen", "tilt 0.3", "seconds 0.5", "find H_Car");
+		// on the prepare screen neither the car nor the road moves, tilted or not
+		string again = Play(save, 1, "find H_Section0", "tilt 0.4", "seconds 1", "find H_Car", "find H_Section0", "tilt 0", "click btPlay", "seconds 1",
+			"screen", "tilt 0.3", "seconds 0.5", "find H_Car");
+		string prepare = again.Substring(0, again.IndexOf("> tilt 0\n"));
+		Assert.Contains("> find H_Car\n  H_Car at (0.0, 0.0, 0.0)", prepare);
+		string[] road = Regex.Matches(prepare, "H_Section0\\(Clone\\) at .*").Select(m => m.Value).ToArray();
+		Assert.Equal(6, road.Length);
+		Assert.Equal(road.Take(3), road.Skip(3));
 		Assert.Contains("buttons: btPause, btSpeedUp, btHealthAdd\n", again);
 		Assert.Matches(@"H_Car at \([1-9]", GameRun.After(again, "find H_Car"));
 	}
@@ -59,7 +68,7 @@ public class HighwayTests
 		string run = Play(Save("unlocked_mission", 1), 1, "click btPlay", "seconds 2", "click btPause", "seconds 2", "screen", "click btResume", "seconds 1",
 			"screen", "click btPause", "seconds 1", "click btQuit", "seconds 2", "screen");
 		Assert.Contains("t=12.2s, paused\n[UIPause]\n  labels: \"暂停\" \"继续\" \"重新开始\" \"退出\"", run);
-		Assert.Contains("\"152米\"", GameRun.After(run, "click btResume"));
+		Assert.Contains("\"91米\"", GameRun.After(run, "click btResume"));
 		Assert.Contains("scene 1 (1-mainMenu)", GameRun.After(run, "click btQuit"));
 		Assert.Contains("[UIChapter]", GameRun.After(run, "click btQuit"));
 	}
@@ -68,11 +77,11 @@ public class HighwayTests
 	public void ACarFlippedByTheZombiesOffersSaveMeThatPaysNothingHereAndThenShowsTheFailedScreen()
 	{
 		// Mission 3 (a highway one): with no steering the zombies hanging on the right lift the car over.
-		string run = Play(Save("unlocked_mission", 3), 3, "click btPlay", "seconds 5", "screen", "seconds 7", "screen", "seconds 3", "screen",
+		string run = Play(Save("unlocked_mission", 3), 3, "click btPlay", "seconds 5", "screen", "seconds 8", "screen", "seconds 3", "screen",
 			"click btOk", "seconds 1", "screen", "click btCancel", "seconds 2", "screen");
-		Assert.Matches("labels: \"0\" \"2[45]\\d米\" \"19%\" \"1\" \"x1\"\n  buttons: btPause, btLeft, btRight, btSpeedUp, btHealthAdd\n"
+		Assert.Matches("labels: \"0\" \"1[89]\\d米\" \"15%\" \"1\" \"x1\"\n  buttons: btPause, btLeft, btRight, btSpeedUp, btHealthAdd\n"
 			+ "  bars: imgHealthProgress=1.00", GameRun.After(run, "seconds 5"));
-		Assert.Matches("\\[H_UIPlaying\\]\n  labels: \"[1-9]\" \"52\\d米\".*\n.*\n  bars: imgHealthProgress=0.00", GameRun.After(run, "seconds 7"));
+		Assert.Matches("\\[H_UIPlaying\\]\n  labels: \"[1-9]\" \"52\\d米\".*\n.*\n  bars: imgHealthProgress=0.00", GameRun.After(run, "seconds 8"));
 		Assert.Contains("paused\n[UISureDialogRoad]\n  labels: \"购买复活大礼包，立即复活并获得额外道具？\"", GameRun.After(run, "seconds 3").Replace("s, paused", "paused"));
 		Assert.Contains("[UISureDialogRoad]", GameRun.After(run, "click btOk"));
 		Assert.Contains("[UIGameFailed]\n  labels: \"任务失败\"", GameRun.After(run, "click btCancel"));
@@ -84,7 +93,7 @@ public class HighwayTests
 		string save = Save("unlocked_mission", 3);
 		string run = GameRun.Play(save, "seconds 3", "click btcancel", "seconds 1", "click btEndlessMode", "seconds 1", "click btEndless_H", "seconds 3",
 			"click btPlay", "seconds 3", "click btPlay", "seconds 1.5", "screen", "seconds 25", "screen", "click btCancel", "seconds 1", "screen");
-		Assert.Matches("\\[H_UIPlaying\\]\n  labels: \"0\" \"7\\d米\" \"1\" \"x1\"\n", GameRun.After(run, "seconds 1.5"));
+		Assert.Matches("\\[H_UIPlaying\\]\n  labels: \"0\" \"2\\d米\" \"1\" \"x1\"\n", GameRun.After(run, "seconds 1.5"));
 		Assert.Contains("[UISureDialogRoad]", GameRun.After(run, "seconds 25"));
 		string best = Regex.Match(GameRun.After(run, "click btCancel"), "\\[UIGameFailed\\]\n  labels: \"任务失败\" \"最佳 (\\d+)米\"").Groups[1].Value;
 		Assert.True(int.Parse(best) > 300, best);
@@ -95,10 +104,10 @@ public class HighwayTests
 	[Fact]
 	public void ZombiesCatchOnFromTheRoadsideAndASwerveAwayThrowsThemOff()
 	{
-		string run = Play(Save("unlocked_mission", 3), 3, "click btPlay", "seconds 6", "find H_Zombie", "screen", "hold btLeft 0.8", "find H_Zombie", "screen");
+		string run = Play(Save("unlocked_mission", 3), 3, "click btPlay", "seconds 7", "find H_Zombie", "screen", "hold btLeft 0.8", "find H_Zombie", "screen");
 		string before = run.Substring(0, run.IndexOf("> hold"));
 		Assert.Contains("carHolder/hangR0/H_Zombie0(Clone)", before);
-		Assert.Contains("[H_UIPlaying]\n  labels: \"1\" \"301米\"", before);
+		Assert.Contains("[H_UIPlaying]\n  labels: \"0\" \"290米\"", before);
 		Assert.DoesNotContain("hangR0/", GameRun.After(run, "find H_Zombie"));
 		Assert.Contains("[H_UIPlaying]\n  labels: \"2\"", GameRun.After(run, "find H_Zombie"));
 	}
