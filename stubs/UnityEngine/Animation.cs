@@ -2,6 +2,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Text.Json;
 
 namespace UnityEngine
 {
@@ -13,6 +14,22 @@ namespace UnityEngine
 		public AnimationClip() { }
 		public float length { get; set; }
 		public WrapMode wrapMode { get; set; }
+		// What the clip leaves on its objects once played through, as the engine's last sample does
+		// (no other poses): "Type.member" on the animated object, "child/path/Type.member" below it.
+		[SerializeField] internal JsonElement ends;
+
+		internal void SampleEnd(GameObject go)
+		{
+			if (ends.ValueKind != JsonValueKind.Object) return;
+			foreach (JsonProperty p in ends.EnumerateObject())
+			{
+				int slash = p.Name.LastIndexOf('/');
+				Transform t = slash < 0 ? go.transform : go.transform.Find(p.Name.Substring(0, slash));
+				string[] typeMember = p.Name.Substring(slash + 1).Split('.');
+				object target = t == null ? null : typeMember[0] == "GameObject" ? t.gameObject : (object)t.gameObject.GetComponent(Host.FindType(typeMember[0]));
+				if (target != null) Resources.SetMember(target, typeMember[1], p.Value, go, name);
+			}
+		}
 	}
 
 	public sealed class AnimationState
@@ -24,7 +41,17 @@ namespace UnityEngine
 		public bool enabled { get; set; }
 		public float weight { get; set; }
 		public float speed { get; set; } = 1f;
-		public float time { get; set; }
+		float m_Time;
+		public float time
+		{
+			get { return m_Time; }
+			set
+			{
+				bool reachesEnd = m_Time < length && value >= length;
+				m_Time = value;
+				if (reachesEnd && m_Owner != null) clip.SampleEnd(m_Owner.gameObject);
+			}
+		}
 		public int layer { get; set; }
 		public float length { get { return clip != null ? clip.length : 0f; } }
 		public WrapMode wrapMode { get { return m_WrapMode; } set { m_WrapMode = value; } }

@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 public class ChapterTests
@@ -37,10 +38,12 @@ public class ChapterTests
 		string enough = GameRun.Play(Stars(10, 3), toChapterTwo);
 		Assert.Contains("labels: \"章节 2\" \"30\" \"任务  11\"\n", enough);
 		Assert.Contains("scene 2 (2_carport)", GameRun.After(enough, "click chapterOne2/mission0"));
-		string few = GameRun.Play(Stars(10, 0), toChapterTwo);
+		string few = GameRun.Play(Stars(10, 0), toChapterTwo.Concat(new[] { "touch 100 100", "seconds 1", "screen" }).ToArray());
 		string hint = GameRun.After(few, "click chapterOne2/mission0");
 		Assert.Contains("scene 1 (1-mainMenu)", hint);
 		Assert.Contains("\"Collect 10 stars to unlock\"", hint);
+		// a tap elsewhere plays the hint's hide clip, which leaves it hidden
+		Assert.DoesNotContain("Collect", GameRun.After(few, "touch 100 100"));
 	}
 
 	[Theory]

@@ -28,13 +28,15 @@ public class ResultTests : IDisposable
 			"unlocked_mission", 10, "has_pass_highway_tutorial", 1, "car_level_0_0", 5, "car_level_0_1", 5, "car_level_0_2", 5 }).ToArray());
 		string run = GameRun.Play(save, "seconds 3", "click btStoryMode", "seconds 2", "click btNextChapter", "seconds 1",
 			"click chapterOne2/mission0", "seconds 4", "click btPlay", "seconds 4", "click btPlay", "seconds 60", "screen",
-			"click btLater", "click btLottery", "click btBack", "screen", "click btNext", "seconds 4", "screen");
+			"click btLater", "screen", "click btNext", "seconds 4", "screen");
+		// left untapped, the result rows and the earned stars come in as their clips end
 		string done = GameRun.After(run, "seconds 60");
-		Assert.Contains("[UIGameComplete]", done);
+		Assert.Contains("[UIGameComplete]\n  labels: \"任务完成\" \"完成任务\"", done);
+		Assert.Contains("stars: imgStar0=star, imgStar1=star, imgStar2=star, imgTaskStar0=star_enable", done);
 		Assert.Contains("新机枪已解锁！", done);
 		Assert.Contains("[UIRateDialog]", done);
-		string results = GameRun.After(run, "click btBack");
-		Assert.Contains("\"完成任务\"", results);
+		string results = GameRun.After(run, "click btLater");
+		Assert.DoesNotContain("[UIRateDialog]", results);
 		int money = Number(results, "\"获得金币数 +(\\d+)\"");
 		Assert.True(money > 0);
 		Assert.Contains("scene 1 (1-mainMenu)", GameRun.After(run, "click btNext"));
