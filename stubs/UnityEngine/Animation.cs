@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): legacy Animation with named clips and timed states, AnimationCurve, Keyframe.
+// Stand-in for the Unity engine (UnityEngine): legacy Animation with named clips, timed states and the values a clip leaves at its end, AnimationCurve, Keyframe.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -26,7 +26,7 @@ namespace UnityEngine
 				int slash = p.Name.LastIndexOf('/');
 				Transform t = slash < 0 ? go.transform : go.transform.Find(p.Name.Substring(0, slash));
 				string[] typeMember = p.Name.Substring(slash + 1).Split('.');
-				object target = t == null ? null : typeMember[0] == "GameObject" ? t.gameObject : (object)t.gameObject.GetComponent(Host.FindType(typeMember[0]));
+				Component target = t == null ? null : t.gameObject.GetComponent(Host.FindType(typeMember[0]));
 				if (target != null) Resources.SetMember(target, typeMember[1], p.Value, go, name);
 			}
 		}

@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -51,9 +50,8 @@ public class TutorialTests
 	public void FirstHighwayTutorialWalksItsStepsEachWaitingForItsOperationAndNotAgainAfterARestart()
 	{
 		// The first gunner mission is won and its carport steps are done; nothing else is saved.
-		string save = GameRun.NewSave();
-		File.WriteAllText(save, "{" + string.Join(",", Enumerable.Range(0, 45).Select(i => "\"tutorial_complete_" + i + "\": {\"type\": \"int\", \"value\": " + (i >= 36 && i <= 40 ? 1 : 0) + "}"))
-			+ ", \"unlocked_mission\": {\"type\": \"int\", \"value\": 1}}");
+		string save = GameRun.Save(Enumerable.Range(0, 45).SelectMany(i => new object[] { "tutorial_complete_" + i, i >= 36 && i <= 40 ? 1 : 0 })
+			.Concat(new object[] { "unlocked_mission", 1 }).ToArray());
 		string run = GameRun.Play(save, "seconds 3", "click btClaim", "seconds 1", "click btStoryMode", "seconds 1", "click chapterOne1/mission1", "seconds 3",
 			"click btPlay", "seconds 5", "screen", "click btPlay", "touch 400 240", "seconds 2", "screen", "touch 400 240", "seconds 1", "click btTiltCtrl", "seconds 2",
 			"touch 400 240", "seconds 1", "screen", "click btPlay", "seconds 2", "screen", "tilt 0.4", "seconds 1", "screen", "tilt -0.4", "seconds 1", "tilt 0", "screen",
