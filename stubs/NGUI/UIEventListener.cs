@@ -15,12 +15,12 @@ public class UIEventListener : MonoBehaviour
 	public VectorDelegate onDrag;
 	public ObjectDelegate onDrop;
 
-	// The widget camera only reaches objects whose collider is on.
+	// The widget camera only reaches objects whose collider is on; the release of a press goes to the pressed object.
 	bool reachable { get { Collider col = GetComponent<Collider>(); return col == null || col.enabled; } }
 
 	void OnClick () { if (onClick != null && reachable) onClick(gameObject); }
 	void OnHover (bool isOver) { if (onHover != null && reachable) onHover(gameObject, isOver); }
-	void OnPress (bool isPressed) { if (onPress != null && reachable) onPress(gameObject, isPressed); }
+	void OnPress (bool isPressed) { if (onPress != null && (reachable || !isPressed)) onPress(gameObject, isPressed); }
 	void OnSelect (bool selected) { if (onSelect != null && reachable) onSelect(gameObject, selected); }
 	void OnDrag (Vector2 delta) { if (onDrag != null && reachable) onDrag(gameObject, delta); }
 	void OnDrop (GameObject go) { if (onDrop != null && reachable) onDrop(gameObject, go); }

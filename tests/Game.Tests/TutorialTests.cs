@@ -32,6 +32,8 @@ public class TutorialTests
 		string[] steps = { "欢迎！僵尸正从四面八方涌来，点击屏幕继续", "滑动屏幕来转身", "滑动屏幕来转身", "点击开始按钮", "按住开火按钮射击", "击杀携带道具的僵尸可以获得道具",
 			"车辆耐久降低了", "点击使用修理包", "拖动手雷扔向僵尸", "拖动地雷放到地上", "点击切换重型武器", "", "弹匣打空后会自动换弹", "" };
 		Assert.Equal(steps, Outputs(run, "screen").Select(Step).ToArray());
+		// Fire was released while the reload step held its collider off: the gun stopped and reloaded.
+		Assert.Contains("imgAmmoProgress=1.00", Outputs(run, "screen")[13]);
 		Assert.Contains("btPlay does not take input now", Outputs(run, "click btPlay")[1]);
 		string[] fingers = Outputs(run, "find finger");
 		Assert.Contains("TutorialController/finger at", fingers[0]);
