@@ -17,7 +17,8 @@ static partial class Scenes
 		Screen(ui, "UIHead", placed: true);
 		Screen(ui, "P_UICarport", placed: true);
 		Set(Screen(ui, "P_UIUpgrade", placed: true), "P_UIUpgrade", "isBuyShowSureDialog", true);
-		Screen(ui, "P_UIUnlockBuyDialog", dialog: true);
+		// Kept off the screen stack like the code keeps its sure dialog: back from the store returns to the upgrade screen.
+		Set(Screen(ui, "P_UIUnlockBuyDialog", dialog: true), "P_UIUnlockBuyDialog", "isAddToUIStack", false);
 		Screen(ui, "UIStore");
 		Screen(ui, "UIItemStoreDialog", dialog: true);
 		Screen(ui, "UISureDialog", dialog: true);

@@ -106,7 +106,7 @@ static partial class Scenes
 			"text_day", "第{0}天",
 			"text_reveived_daily", "已领取",
 			"text_aa", "第",
-			"text_bb", "章已解锁！",
+			"text_bb", "章已通关，新章节已解锁！",
 			"endGameUnlockHint_Gun", "新机枪已解锁！",
 			"endGameUnlockHint_Rocket", "新重型武器已解锁！",
 			"endGameUnlockHint_Car", "新战车已解锁！",

@@ -16,8 +16,6 @@ public class InvBaseItem
 	public int maxItemLevel = 50;
 	public GameObject attachment;
 	public Color color = Color.white;
-	public UIAtlas iconAtlas;
-	public string iconName = "";
 }
 
 [Serializable]
@@ -46,28 +44,6 @@ public class InvGameItem
 	}
 
 	public string name { get { return baseItem == null ? null : quality.ToString() + " " + baseItem.name; } }
-
-	public Color color
-	{
-		get
-		{
-			switch (quality)
-			{
-				case Quality.Cursed: return Color.red;
-				case Quality.Broken: return new Color(0.4f, 0.2f, 0.2f);
-				case Quality.Damaged: return new Color(0.4f, 0.4f, 0.4f);
-				case Quality.Worn: return new Color(0.7f, 0.7f, 0.7f);
-				case Quality.Polished: return NGUIMath.HexToColor(0xe0ffbeff);
-				case Quality.Improved: return NGUIMath.HexToColor(0xd0ff9bff);
-				case Quality.Crafted: return NGUIMath.HexToColor(0xb2ff72ff);
-				case Quality.Superior: return NGUIMath.HexToColor(0x9cff47ff);
-				case Quality.Enchanted: return NGUIMath.HexToColor(0x7ee52fff);
-				case Quality.Epic: return NGUIMath.HexToColor(0x1beaffff);
-				case Quality.Legendary: return NGUIMath.HexToColor(0xff961bff);
-			}
-			return Color.white;
-		}
-	}
 }
 
 public class InvDatabase : MonoBehaviour
@@ -155,12 +131,7 @@ public class InvEquipment : MonoBehaviour
 
 public abstract class UIItemSlot : MonoBehaviour
 {
-	public UISprite icon;
-	public UIWidget background;
 	public UILabel label;
-	public AudioClip grabSound;
-	public AudioClip placeSound;
-	public AudioClip errorSound;
 
 	InvGameItem mItem;
 	string mText = "";
@@ -180,26 +151,17 @@ public abstract class UIItemSlot : MonoBehaviour
 		else if (mItem != null)
 		{
 			mDraggedItem = Replace(null);
-			if (mDraggedItem != null) NGUITools.PlaySound(grabSound);
 		}
 	}
 
 	protected void OnDrag (Vector2 delta)
 	{
-		if (mDraggedItem == null && mItem != null)
-		{
-			mDraggedItem = Replace(null);
-			NGUITools.PlaySound(grabSound);
-		}
+		if (mDraggedItem == null && mItem != null) mDraggedItem = Replace(null);
 	}
 
 	protected void OnDrop (GameObject go)
 	{
-		InvGameItem item = Replace(mDraggedItem);
-		if (mDraggedItem == item) NGUITools.PlaySound(errorSound);
-		else if (item != null) NGUITools.PlaySound(grabSound);
-		else NGUITools.PlaySound(placeSound);
-		mDraggedItem = item;
+		mDraggedItem = Replace(mDraggedItem);
 	}
 
 	protected void Update ()
@@ -207,40 +169,19 @@ public abstract class UIItemSlot : MonoBehaviour
 		InvGameItem i = observedItem;
 		if (mItem == i) return;
 		mItem = i;
-		InvBaseItem baseItem = (i != null) ? i.baseItem : null;
 		if (label != null)
 		{
 			string itemName = (i != null) ? i.name : null;
 			if (string.IsNullOrEmpty(mText)) mText = label.text;
 			label.text = (itemName != null) ? itemName : mText;
 		}
-		if (icon != null)
-		{
-			if (baseItem == null || baseItem.iconAtlas == null)
-			{
-				icon.enabled = false;
-			}
-			else
-			{
-				icon.atlas = baseItem.iconAtlas;
-				icon.spriteName = baseItem.iconName;
-				icon.enabled = true;
-				icon.MakePixelPerfect();
-			}
-		}
-		if (background != null) background.color = (i != null) ? i.color : Color.grey;
 	}
 }
 
 public class UIItemStorage : MonoBehaviour
 {
 	public int maxItemCount = 8;
-	public int maxRows = 4;
-	public int maxColumns = 4;
 	public GameObject template;
-	public UIWidget background;
-	public int spacing = 128;
-	public int padding = 10;
 
 	List<InvGameItem> mItems = new List<InvGameItem>();
 
@@ -266,22 +207,7 @@ public class UIItemStorage : MonoBehaviour
 	void Start ()
 	{
 		if (template == null) return;
-		int count = 0;
-		int usedColumns = 0;
-		int usedRows = 0;
-		for (int y = 0; y < maxRows && count < maxItemCount; ++y)
-		{
-			for (int x = 0; x < maxColumns && count < maxItemCount; ++x)
-			{
-				GameObject go = NGUITools.AddChild(gameObject, template);
-				go.transform.localPosition = new Vector3(padding + (x + 0.5f) * spacing, -padding - (y + 0.5f) * spacing, 0f);
-				Bind(go, count);
-				usedColumns = Mathf.Max(usedColumns, x + 1);
-				usedRows = y + 1;
-				++count;
-			}
-		}
-		if (background != null) background.SetDimensions(padding * 2 + usedColumns * spacing, padding * 2 + usedRows * spacing);
+		for (int count = 0; count < maxItemCount; ++count) Bind(NGUITools.AddChild(gameObject, template), count);
 	}
 
 	// The storage slot (UIStorageSlot) lives with the game's scripts: its storage and slot fields are set by name.

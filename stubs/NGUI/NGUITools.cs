@@ -1,10 +1,8 @@
-// Stand-in for the NGUI widget library: NGUITools and NGUIMath helpers.
+// Stand-in for the NGUI widget library: NGUITools helpers.
 using UnityEngine;
 
 public static class NGUITools
 {
-	public static float soundVolume = 1f;
-
 	public static int RandomRange (int min, int max)
 	{
 		if (min == max) return min;
@@ -37,28 +35,5 @@ public static class NGUITools
 			if (comp != null) return comp;
 		}
 		return null;
-	}
-
-	public static AudioSource PlaySound (AudioClip clip) { return PlaySound(clip, 1f, 1f); }
-
-	public static AudioSource PlaySound (AudioClip clip, float volume, float pitch)
-	{
-		volume *= soundVolume;
-		if (clip == null || volume <= 0.01f) return null;
-		AudioListener listener = Object.FindObjectOfType(typeof(AudioListener)) as AudioListener;
-		if (listener == null) return null;
-		AudioSource source = listener.GetComponent<AudioSource>();
-		if (source == null) source = listener.gameObject.AddComponent<AudioSource>();
-		source.pitch = pitch;
-		source.PlayOneShot(clip, volume);
-		return source;
-	}
-}
-
-public static class NGUIMath
-{
-	public static Color HexToColor (uint val)
-	{
-		return new Color(((val >> 24) & 0xFF) / 255f, ((val >> 16) & 0xFF) / 255f, ((val >> 8) & 0xFF) / 255f, (val & 0xFF) / 255f);
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): AudioSource, AudioClip, AudioListener (state only, no sound).
+// Stand-in for the Unity engine (UnityEngine): AudioSource and AudioClip (state only, no sound).
 using System;
 
 namespace UnityEngine
@@ -7,7 +7,6 @@ namespace UnityEngine
 	{
 		public AudioClip() { }
 		public float length { get; set; }
-		public int frequency { get; set; } = 44100;
 	}
 
 	public sealed class AudioSource : Behaviour, IEngineTick
@@ -18,27 +17,17 @@ namespace UnityEngine
 		public bool loop;
 		public bool playOnAwake = true;
 		bool playing;
-		bool paused;
-		float delay;
-		float oneShotLeft;
 
 		public float time { get; set; }
-		public bool isPlaying { get { return (playing && !paused) || oneShotLeft > 0f; } }
+		public bool isPlaying { get { return playing; } }
 
-		public void Play() { Play(0UL); }
-		public void Play(ulong delaySamples)
+		public void Play()
 		{
 			if (clip == null) return;
 			playing = true;
-			paused = false;
 			time = 0f;
-			delay = clip.frequency > 0 ? (float)delaySamples / clip.frequency : 0f;
 		}
-		public void PlayOneShot(AudioClip clip, float volumeScale)
-		{
-			if (clip != null) oneShotLeft = Mathf.Max(oneShotLeft, clip.length / Mathf.Max(0.01f, Mathf.Abs(pitch)));
-		}
-		public void Stop() { playing = false; paused = false; time = 0f; oneShotLeft = 0f; }
+		public void Stop() { playing = false; time = 0f; }
 
 		internal override void OnEngineEnable()
 		{
@@ -47,14 +36,11 @@ namespace UnityEngine
 		internal override void OnEngineDisable()
 		{
 			playing = false;
-			oneShotLeft = 0f;
 		}
 
 		void IEngineTick.EngineTick(float dt)
 		{
-			if (oneShotLeft > 0f) oneShotLeft -= dt;
-			if (!playing || paused || clip == null) return;
-			if (delay > 0f) { delay -= dt; return; }
+			if (!playing || clip == null) return;
 			time += dt * Mathf.Abs(pitch);
 			if (time >= clip.length)
 			{
@@ -62,9 +48,5 @@ namespace UnityEngine
 				else Stop();
 			}
 		}
-	}
-
-	public sealed class AudioListener : Behaviour
-	{
 	}
 }

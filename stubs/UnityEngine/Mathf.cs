@@ -56,7 +56,8 @@ namespace UnityEngine
 		}
 		public static float value { get { return (float)rng.NextDouble(); } }
 		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
-		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
+		// Reversed bounds give a value between them too, the second one still left out.
+		public static int Range(int min, int max) { return max == min ? min : max > min ? rng.Next(min, max) : rng.Next(max + 1, min + 1); }
 		public static Vector3 insideUnitSphere
 		{
 			get

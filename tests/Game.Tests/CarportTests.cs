@@ -64,7 +64,8 @@ public class CarportTests
 		Assert.Contains("\"暴力战车\" \"40000\"", GameRun.After(run, "click btBuy"));
 		string last = GameRun.After(run, "key Escape");
 		Assert.Contains("[UIHead]\n  labels: \"100\"", last);
-		Assert.Contains("\"复仇战车\" \"威力\" \"耐久\"\n  buttons: btLast (disabled), btNext (disabled), btUnlock", last);
+		Assert.Contains("\"复仇战车\" \"威力\" \"耐久\"\n  buttons: btLast, btNext, btUnlock", last);
+		Assert.DoesNotContain("[P_UIUnlockBuyDialog]", last);
 	}
 
 	[Fact]

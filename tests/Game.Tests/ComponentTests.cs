@@ -165,10 +165,8 @@ public class ComponentTests
 	{
 		Host.Reset();
 		new GameObject("Camera", typeof(Camera)).transform.position = new Vector3(0f, 0f, -10f);
-		Zombie zombie = Make<Zombie>("Zombie");
-		GameObject body = new GameObject("body", typeof(SkinnedMeshRenderer));
-		body.transform.parent = zombie.transform;
-		body.AddComponent<ZombieVisible>().zombie = zombie;
+		GameObject prefab = Resources.Load(FactoryController.PREFAB_PATH + FactoryController.getPrefabName(ObjectType.ZOMBIE_L1)) as GameObject;
+		Zombie zombie = ((GameObject)Object.Instantiate(prefab)).GetComponent<Zombie>();
 		Host.RunFrame();
 		zombie.transform.position = new Vector3(0f, 0f, -20f);
 		Host.RunFrame();
