@@ -11,7 +11,6 @@ public class EventDelegate
 
 	public MonoBehaviour target;
 	public string methodName;
-	public bool oneShot = false;
 
 	Callback mCallback;
 
@@ -66,12 +65,6 @@ public class EventDelegate
 		return null;
 	}
 
-	public override string ToString ()
-	{
-		if (target == null) return mCallback != null ? "[delegate]" : null;
-		return target.GetType() + "/" + methodName;
-	}
-
 	public static void Execute (List<EventDelegate> list)
 	{
 		if (list == null) return;
@@ -82,8 +75,7 @@ public class EventDelegate
 			del.Execute();
 			if (i >= list.Count) break;
 			if (list[i] != del) continue;
-			if (del.oneShot) list.RemoveAt(i);
-			else ++i;
+			++i;
 		}
 	}
 
@@ -94,24 +86,13 @@ public class EventDelegate
 		return false;
 	}
 
-	public static EventDelegate Add (List<EventDelegate> list, Callback callback) { return Add(list, callback, false); }
-
-	public static EventDelegate Add (List<EventDelegate> list, Callback callback, bool oneShot)
+	public static EventDelegate Add (List<EventDelegate> list, Callback callback)
 	{
 		if (list == null) return null;
 		foreach (EventDelegate d in list) if (d != null && d.mCallback == callback) return d;
 		EventDelegate del = new EventDelegate(callback);
-		del.oneShot = oneShot;
 		list.Add(del);
 		return del;
-	}
-
-	public static void Add (List<EventDelegate> list, EventDelegate ev, bool oneShot)
-	{
-		if (list == null || ev == null) return;
-		foreach (EventDelegate d in list) if (d == ev || (d != null && d.target == ev.target && d.methodName == ev.methodName && d.mCallback == ev.mCallback)) return;
-		ev.oneShot = oneShot;
-		list.Add(ev);
 	}
 
 	public static bool Remove (List<EventDelegate> list, Callback callback)

@@ -1,4 +1,4 @@
-// Stand-in for the NGUI widget library: buttons (UIButtonColor, UIButton, UIButtonOffset, UIButtonScale, UIButtonMessage).
+// Stand-in for the NGUI widget library: buttons (UIButtonColor, UIButton, UIButtonOffset).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -6,10 +6,9 @@ public abstract class UIWidgetContainer : MonoBehaviour { }
 
 public class UIButtonColor : UIWidgetContainer
 {
-	public enum State { Normal, Hover, Pressed, Disabled }
+	public enum State { Normal, Pressed, Disabled }
 
 	public GameObject tweenTarget;
-	public Color hover = new Color(225f / 255f, 200f / 255f, 150f / 255f, 1f);
 	public Color pressed = new Color(183f / 255f, 163f / 255f, 123f / 255f, 1f);
 	public Color disabledColor = Color.grey;
 	public float duration = 0.2f;
@@ -18,8 +17,6 @@ public class UIButtonColor : UIWidgetContainer
 	protected bool mInitDone = false;
 	protected UIWidget mWidget;
 	protected State mState = State.Normal;
-
-	public State state { get { return mState; } set { SetState(value, false); } }
 
 	public virtual bool isEnabled { get { return enabled; } set { enabled = value; } }
 
@@ -49,11 +46,6 @@ public class UIButtonColor : UIWidgetContainer
 		}
 	}
 
-	protected virtual void OnHover (bool isOver)
-	{
-		if (isEnabled && tweenTarget != null) SetState(isOver ? State.Hover : State.Normal, false);
-	}
-
 	protected virtual void OnPress (bool isPressed)
 	{
 		if (isEnabled && tweenTarget != null) SetState(isPressed ? State.Pressed : State.Normal, false);
@@ -73,8 +65,7 @@ public class UIButtonColor : UIWidgetContainer
 	{
 		if (tweenTarget == null || mWidget == null) return;
 		Color c = mDefaultColor;
-		if (mState == State.Hover) c = hover;
-		else if (mState == State.Pressed) c = pressed;
+		if (mState == State.Pressed) c = pressed;
 		else if (mState == State.Disabled) c = disabledColor;
 		TweenColor tc = TweenColor.Begin(tweenTarget, instant ? 0f : duration, c);
 		if (instant && tc != null)
@@ -89,10 +80,6 @@ public class UIButton : UIButtonColor
 {
 	public static UIButton current;
 
-	public string hoverSprite;
-	public string pressedSprite;
-	public string disabledSprite;
-	public bool pixelSnap = false;
 	public List<EventDelegate> onClick = new List<EventDelegate>();
 
 	[SerializeField] string mNormalSprite;
@@ -156,29 +143,18 @@ public class UIButton : UIButtonColor
 	public override void SetState (State state, bool instant)
 	{
 		base.SetState(state, instant);
-		switch (state)
-		{
-			case State.Normal: SetSprite(mNormalSprite); break;
-			case State.Hover: SetSprite(hoverSprite); break;
-			case State.Pressed: SetSprite(pressedSprite); break;
-			case State.Disabled: SetSprite(disabledSprite); break;
-		}
+		if (state == State.Normal) SetSprite(mNormalSprite);
 	}
 
 	protected void SetSprite (string sp)
 	{
-		if (mSprite != null && !string.IsNullOrEmpty(sp) && mSprite.spriteName != sp)
-		{
-			mSprite.spriteName = sp;
-			if (pixelSnap) mSprite.MakePixelPerfect();
-		}
+		if (mSprite != null && !string.IsNullOrEmpty(sp) && mSprite.spriteName != sp) mSprite.spriteName = sp;
 	}
 }
 
 public class UIButtonOffset : MonoBehaviour
 {
 	public Transform tweenTarget;
-	public Vector3 hover = Vector3.zero;
 	public Vector3 pressed = new Vector3(2f, -2f);
 	public float duration = 0.2f;
 
@@ -221,90 +197,6 @@ public class UIButtonOffset : MonoBehaviour
 	{
 		if (!enabled) return;
 		if (!mStarted) Start();
-		TweenPosition.Begin(tweenTarget.gameObject, duration, isOver ? mPos + hover : mPos).method = UITweener.Method.EaseInOut;
-	}
-}
-
-public class UIButtonScale : MonoBehaviour
-{
-	public Transform tweenTarget;
-	public Vector3 hover = new Vector3(1.1f, 1.1f, 1.1f);
-	public Vector3 pressed = new Vector3(1.05f, 1.05f, 1.05f);
-	public float duration = 0.2f;
-
-	Vector3 mScale;
-	bool mStarted = false;
-
-	void Start ()
-	{
-		if (!mStarted)
-		{
-			mStarted = true;
-			if (tweenTarget == null) tweenTarget = transform;
-			mScale = tweenTarget.localScale;
-		}
-	}
-
-	void OnEnable () { if (mStarted) OnHover(false); }
-
-	void OnDisable ()
-	{
-		if (mStarted && tweenTarget != null)
-		{
-			TweenScale tc = tweenTarget.GetComponent<TweenScale>();
-			if (tc != null)
-			{
-				tc.value = mScale;
-				tc.enabled = false;
-			}
-		}
-	}
-
-	void OnPress (bool isPressed)
-	{
-		if (!enabled) return;
-		if (!mStarted) Start();
-		TweenScale.Begin(tweenTarget.gameObject, duration, isPressed ? Vector3.Scale(mScale, pressed) : mScale).method = UITweener.Method.EaseInOut;
-	}
-
-	void OnHover (bool isOver)
-	{
-		if (!enabled) return;
-		if (!mStarted) Start();
-		TweenScale.Begin(tweenTarget.gameObject, duration, isOver ? Vector3.Scale(mScale, hover) : mScale).method = UITweener.Method.EaseInOut;
-	}
-}
-
-public class UIButtonMessage : MonoBehaviour
-{
-	public enum Trigger { OnClick, OnMouseOver, OnMouseOut, OnPress, OnRelease }
-
-	public GameObject target;
-	public string functionName;
-	public Trigger trigger = Trigger.OnClick;
-	public bool includeChildren = false;
-
-	void OnHover (bool isOver)
-	{
-		if (enabled && ((isOver && trigger == Trigger.OnMouseOver) || (!isOver && trigger == Trigger.OnMouseOut))) Send();
-	}
-
-	void OnPress (bool isPressed)
-	{
-		if (enabled && ((isPressed && trigger == Trigger.OnPress) || (!isPressed && trigger == Trigger.OnRelease))) Send();
-	}
-
-	void OnClick () { if (enabled && trigger == Trigger.OnClick) Send(); }
-
-	void Send ()
-	{
-		if (string.IsNullOrEmpty(functionName)) return;
-		if (target == null) target = gameObject;
-		if (includeChildren)
-		{
-			foreach (Transform t in target.GetComponentsInChildren<Transform>())
-				t.gameObject.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
-		}
-		else target.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
+		TweenPosition.Begin(tweenTarget.gameObject, duration, mPos).method = UITweener.Method.EaseInOut;
 	}
 }

@@ -3,11 +3,9 @@ using UnityEngine;
 
 public class UISavedOption : MonoBehaviour
 {
-	public string keyName;
-
 	UIProgressBar mSlider;
 
-	string key { get { return string.IsNullOrEmpty(keyName) ? "NGUI State: " + name : keyName; } }
+	string key { get { return "NGUI State: " + name; } }
 
 	void Awake () { mSlider = GetComponent<UIProgressBar>(); }
 

@@ -5,7 +5,7 @@ using UnityEngine;
 
 public abstract class UIBasicSprite : UIWidget
 {
-	public enum Type { Simple, Sliced, Tiled, Filled }
+	public enum Type { Simple, Filled }
 
 	[SerializeField] protected Type mType = Type.Simple;
 	[SerializeField] protected float mFillAmount = 1f;
@@ -42,19 +42,15 @@ public class UISprite : UIBasicSprite
 	public override void MakePixelPerfect ()
 	{
 		base.MakePixelPerfect();
-		if (mType == Type.Tiled) return;
 		UISpriteData sp = GetAtlasSprite();
 		if (sp == null) return;
-		if (mType == Type.Simple || mType == Type.Filled || !sp.hasBorder)
-		{
-			float pixelSize = mAtlas.pixelSize;
-			int x = Mathf.RoundToInt(pixelSize * (sp.width + sp.paddingLeft + sp.paddingRight));
-			int y = Mathf.RoundToInt(pixelSize * (sp.height + sp.paddingTop + sp.paddingBottom));
-			if ((x & 1) == 1) ++x;
-			if ((y & 1) == 1) ++y;
-			width = x;
-			height = y;
-		}
+		float pixelSize = mAtlas.pixelSize;
+		int x = Mathf.RoundToInt(pixelSize * (sp.width + sp.paddingLeft + sp.paddingRight));
+		int y = Mathf.RoundToInt(pixelSize * (sp.height + sp.paddingTop + sp.paddingBottom));
+		if ((x & 1) == 1) ++x;
+		if ((y & 1) == 1) ++y;
+		width = x;
+		height = y;
 	}
 }
 
@@ -64,16 +60,10 @@ public class UISpriteData
 	public string name = "Sprite";
 	public int width = 0;
 	public int height = 0;
-	public int borderLeft = 0;
-	public int borderRight = 0;
-	public int borderTop = 0;
-	public int borderBottom = 0;
 	public int paddingLeft = 0;
 	public int paddingRight = 0;
 	public int paddingTop = 0;
 	public int paddingBottom = 0;
-
-	public bool hasBorder { get { return (borderLeft | borderRight | borderTop | borderBottom) != 0; } }
 }
 
 public class UIAtlas : MonoBehaviour

@@ -5,13 +5,9 @@ using UnityEngine;
 public class UIToggle : UIWidgetContainer
 {
 	public static List<UIToggle> list = new List<UIToggle>();
-	public static UIToggle current;
 
 	public int group = 0;
-	public UIWidget activeSprite;
 	public bool startsActive = false;
-	public bool optionCanBeNone = false;
-	public List<EventDelegate> onChange = new List<EventDelegate>();
 
 	bool mIsActive = true;
 	bool mStarted = false;
@@ -22,7 +18,7 @@ public class UIToggle : UIWidgetContainer
 		set
 		{
 			if (!mStarted) startsActive = value;
-			else if (group == 0 || value || optionCanBeNone) Set(value);
+			else if (group == 0 || value) Set(value);
 		}
 	}
 
@@ -50,7 +46,6 @@ public class UIToggle : UIWidgetContainer
 		{
 			mIsActive = state;
 			startsActive = state;
-			if (activeSprite != null) activeSprite.alpha = state ? 1f : 0f;
 			return;
 		}
 		if (mIsActive == state) return;
@@ -60,12 +55,5 @@ public class UIToggle : UIWidgetContainer
 				if (other != this && other.group == group) other.Set(false);
 		}
 		mIsActive = state;
-		if (activeSprite != null) activeSprite.alpha = state ? 1f : 0f;
-		if (current == null)
-		{
-			current = this;
-			EventDelegate.Execute(onChange);
-			current = null;
-		}
 	}
 }

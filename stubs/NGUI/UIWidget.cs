@@ -1,4 +1,4 @@
-// Stand-in for the NGUI widget library: UIRect, UIWidget and UIPanel, the base of everything drawn.
+// Stand-in for the NGUI widget library: UIRect and UIWidget, the base of everything drawn.
 using UnityEngine;
 
 public abstract class UIRect : MonoBehaviour
@@ -65,14 +65,4 @@ public class UIWidget : UIRect
 		Vector3 ls = cachedTransform.localScale;
 		cachedTransform.localScale = new Vector3(Mathf.Sign(ls.x), Mathf.Sign(ls.y), 1f);
 	}
-}
-
-public class UIPanel : UIRect
-{
-	[SerializeField] float mAlpha = 1f;
-	[SerializeField] Vector2 mClipOffset = Vector2.zero;
-
-	public override float alpha { get { return mAlpha; } set { mAlpha = Mathf.Clamp01(value); } }
-
-	public Vector2 clipOffset { get { return mClipOffset; } set { mClipOffset = value; } }
 }
