@@ -32,7 +32,6 @@ namespace UnityEngine
 		static int pendingLevel = -1;
 		static AsyncOperation pendingLevelOp;
 		static float fixedAccumulator;
-		static bool inFixed;
 
 		class InvokeEntry
 		{
@@ -380,7 +379,6 @@ namespace UnityEngine
 				fixedAccumulator -= step;
 				steps++;
 				Time.s_DeltaTime = step;
-				inFixed = true;
 				int n = behaviours.Count;
 				for (int i = 0; i < n; i++)
 				{
@@ -388,7 +386,6 @@ namespace UnityEngine
 					if (b.m_Live && b.m_Started && !b.m_Destroyed) CallLifecycle(b, "FixedUpdate");
 				}
 				RunCoroutines(2);
-				inFixed = false;
 			}
 			if (steps == 8) fixedAccumulator = 0f;
 			Time.s_DeltaTime = saved;

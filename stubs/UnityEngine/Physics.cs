@@ -96,7 +96,6 @@ namespace UnityEngine
 		public Vector3 angularVelocity;
 		public Vector3 centerOfMass;
 		public float maxAngularVelocity = 7f;
-		bool sleeping;
 
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
@@ -118,13 +117,11 @@ namespace UnityEngine
 		{
 			if (isKinematic) return;
 			velocity += Delta(force, mass, mode);
-			sleeping = false;
 		}
 		public void AddTorque(Vector3 torque, ForceMode mode)
 		{
 			if (isKinematic || freezeRotation) return;
 			angularVelocity = Vector3.ClampMagnitude(angularVelocity + Delta(torque, mass, mode), maxAngularVelocity);
-			sleeping = false;
 		}
 		public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode)
 		{
