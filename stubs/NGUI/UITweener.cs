@@ -127,11 +127,6 @@ public class TweenPosition : UITweener
 		TweenPosition comp = UITweener.Begin<TweenPosition>(go, duration);
 		comp.from = comp.value;
 		comp.to = pos;
-		if (duration <= 0f)
-		{
-			comp.Sample(1f, true);
-			comp.enabled = false;
-		}
 		return comp;
 	}
 }
@@ -176,11 +171,6 @@ public class TweenColor : UITweener
 		TweenColor comp = UITweener.Begin<TweenColor>(go, duration);
 		comp.from = comp.value;
 		comp.to = color;
-		if (duration <= 0f)
-		{
-			comp.Sample(1f, true);
-			comp.enabled = false;
-		}
 		return comp;
 	}
 }
