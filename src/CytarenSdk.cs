@@ -14,7 +14,7 @@ public class CytarenSdk : MonoBehaviour
 
 	void Start()
 	{
-		if(  CytarenSdk._instance != null )
+		if(  CytarenSdk._instance != null && CytarenSdk._instance != this )
 		{
 			Destroy(gameObject);
 		}

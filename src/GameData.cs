@@ -558,8 +558,7 @@ public class GameData
 
     /// <summary>
     /// A positive coin count from Platform takes priority. Zero or a negative value falls back to
-    /// the local "money" key, so a genuine platform balance of 0 cannot override a larger local
-    /// value.
+    /// the local "money" key, which saveMoney always keeps up to date.
     /// </summary>
     private static void readMoney()
     {
@@ -809,15 +808,13 @@ public class GameData
     }
 
     /// <summary>
-    /// Writes the local key only when the platform save reports failure. A successful platform save
-    /// leaves the old local "money" value in place.
+    /// Writes the local key whether or not the platform save succeeds, so a platform balance of 0
+    /// read back later does not fall back to an older local value.
     /// </summary>
     private static void saveMoney()
     {
-        if (!Platform.saveCoins(GameData.money))
-        {
-            PlayerPrefs1.SetInt("money", GameData.money);
-        }
+        Platform.saveCoins(GameData.money);
+        PlayerPrefs1.SetInt("money", GameData.money);
     }
 
     private static void saveMusicVolum()

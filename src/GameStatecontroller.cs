@@ -436,6 +436,7 @@ public class GameStateController : MonoInstance<GameStateController> {
 						count = Mathf.RoundToInt(Random.Range(countRange.x*amount, countRange.y*amount));
 						if(count <= 0)
 							count = 1;
+						bonusHint.setAddCount(count);
 						time = bonusHint.playAnim(UIPlaying.instance.uiGetter.btRocket.transform.position);
 						addButtonGetSth((BonusType)i, count, UIPlaying.instance.uiGetter.btRocket, time);
 						

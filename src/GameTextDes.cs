@@ -104,7 +104,7 @@ public class GameTextDes : MonoBehaviour
     private static GameTextDes _instance = null;
     void Awake()
     {
-        if (_instance != null) Destroy(gameObject);
+        if (_instance != null && _instance != this) Destroy(gameObject);
         else { _instance = this; DontDestroyOnLoad(this); }
     }
     void Start()

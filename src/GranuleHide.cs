@@ -36,6 +36,7 @@ public class GranuleHide : MonoBehaviour
         {  
             mat.color = orginMat.color;           
             render.sharedMaterial = orginMat;
+            Destroy(mat);
         }
     }
 

@@ -69,9 +69,10 @@ public class LaserEmitter : Emitter
     {
         if (remainAmounts <= 0)
         {
-            // Magazine empty and no spares: take one of the new magazines straight into the gun,
-            // e.g. count 3 leaves 2 spares and a full magazine.
-            if(Mathf.Abs(remainMagazineSize) < 0.0001f)
+            // Magazine empty, no spares and no reload under way (a reload refills it): take one of
+            // the new magazines straight into the gun, e.g. count 3 leaves 2 spares and a full
+            // magazine.
+            if(state != EmitterState.LOADING && Mathf.Abs(remainMagazineSize) < 0.0001f)
             {
                 
                 remainAmounts += count;
@@ -88,7 +89,7 @@ public class LaserEmitter : Emitter
 
 
         // Spare count is capped at property_amounts, or at 10 when isbuybullet is set.
-        if (remainAmounts > property_amounts)
+        if (remainAmounts > (isbuybullet ? 10 : property_amounts))
         {	
 			if (!isbuybullet){
 				remainAmounts = property_amounts;
@@ -98,10 +99,12 @@ public class LaserEmitter : Emitter
 			}				
         }
 		
-        // Interface is refreshed only while this emitter is the one bound to the input.
+        // Interface is refreshed only while this emitter is the one bound to the input; a
+        // reload in progress keeps the input off until it ends.
         if ( emitterInput != null && emitterInput.emitter == this )
         {
-            emitterInput.enableInput();
+            if (state != EmitterState.LOADING)
+                emitterInput.enableInput();
 
             float magazinesize;
             if (!isbuybullet)
@@ -212,7 +215,7 @@ public class LaserEmitter : Emitter
             }
             
         }
-        UIPlaying.instance.updateMagazine(remainAmounts, property_amounts);
+        UIPlaying.instance.updateMagazine(remainAmounts, isbuybullet ? 10 : property_amounts);
         UIPlaying.instance.updateSecondMagazine(remainMagazineSize, property_magazineSize);
     }
     private void Start()

@@ -19,9 +19,9 @@ public class LightMapRender : MonoBehaviour {
         lightmapIndex = renderer.lightmapIndex;
         lightMapRect = renderer.lightmapTilingOffset;
 
-        // Throws if the renderer has no lightmap, since lightmapIndex is then outside the
-        // lightmaps array.
-        lightmap = LightmapSettings.lightmaps[lightmapIndex].lightmapFar;
+        // A renderer with no lightmap has an index outside the lightmaps array and keeps none.
+        if (lightmapIndex >= 0 && lightmapIndex < LightmapSettings.lightmaps.Length)
+            lightmap = LightmapSettings.lightmaps[lightmapIndex].lightmapFar;
        
 	}
 	

@@ -67,8 +67,9 @@ public class LightRay : MonoBehaviour {
         }
         if (xAngle < xAlphaLerpEndAngle)
         {
-            // eulerAngles.x is 0 to 360, and positive values mean looking down.
-            float yAngle = cameraTransform.eulerAngles.x;
+            // eulerAngles.x is 0 to 360; getFixedAngle maps it to -180..180, and positive values
+            // mean looking down.
+            float yAngle = MathHelper.getFixedAngle(cameraTransform.eulerAngles.x);
             if ( yAngle > yAlphaLerpStarAngle)
             {
                 // Vertical fade multiplies the horizontal one, e.g. tilt 22.5 with 15 and 30
@@ -78,6 +79,10 @@ public class LightRay : MonoBehaviour {
             else if (yAngle > yAlphaLerpEndAngle)
             {
                 flare.brightness = 0f;
+            }
+            else
+            {
+                flare.brightness = alpha;
             }
         }
     }

@@ -41,12 +41,13 @@ public class LightmapTest : MonoBehaviour {
             setNullScaleTex = false;
             for (int i = 0; i < lmpDatas.Length; ++i )
             {
-                // Changes the array returned by the getter, so it may not affect the lightmaps
-                // actually in use.
+                // Changes the array returned by the getter; it is assigned back below, so the
+                // lightmaps actually in use change too.
                 lmpDatas[i].lightmapNear = null;
 
                 lightMapScaleTexs[i] = lmpDatas[i].lightmapNear;
             }
+            LightmapSettings.lightmaps = lmpDatas;
             
         }
 	}

@@ -67,7 +67,7 @@ public static class MathHelper {
 
         int flagA = (int)time;
 
-        if (time > halfSinDataCount - 1.5f)
+        if (time > halfSinDataCount - 1)
         {
             flagA = halfSinDataCount - 1;
         }
@@ -99,12 +99,14 @@ public static class MathHelper {
             
             float dis = disDir.magnitude;
 
-            // Equal speeds make the quadratic degenerate, so the linear solution is used.
+            // Equal speeds make the quadratic degenerate, so the linear solution is used; it has a
+            // meeting point only while the target comes toward the shooter.
             if (Mathf.Abs(speed_target - speed_me) < 0.01f)
             {
                 float t = dis / (2 * Mathf.Cos(cosAngle * Mathf.Deg2Rad));
                 
-                return targetPos + t * dir_target;
+                if (t > 0 && !float.IsInfinity(t))
+                    return targetPos + t * dir_target;
                 
             }
             else

@@ -123,7 +123,7 @@ public class RocketEmitter : Emitter
     {
         remainAmounts += count;
         // Overflowing the cap clamps to property_amounts, or to 10 when isbuybullet is set.
-        if (remainAmounts > property_amounts)
+        if (remainAmounts > (Emitter.isbuybullet ? 10 : property_amounts))
         {
             if (!Emitter.isbuybullet)
             {

@@ -356,7 +356,7 @@ public class RotateTable : MonoBehaviour {
                     {
                         angle = 45;
                     }
-                    else if (!MathHelper.isDirectionAtDirecitonRight(prePos, curPos))
+                    if (!MathHelper.isDirectionAtDirecitonRight(prePos, curPos))
                     {
                         angle *= -1;
                     }
@@ -444,6 +444,7 @@ public class RotateTable : MonoBehaviour {
                             timeFlag = lerpTotalTime;
 
                         }
+                        preAngle = tableHolder.localEulerAngles.y;
                         setState(State.ROTATING);
                         if (rotateStartEvent != null)
                         {
@@ -506,7 +507,7 @@ public class RotateTable : MonoBehaviour {
         bool isRun = false;
         if (state == State.HAND_HOLDING)
         {
-            if (flickSpeedQueue.getSpeed() > 100)
+            if (Mathf.Abs(flickSpeedQueue.getSpeed()) > 100)
             {
                 isRun = true;
             }
@@ -517,7 +518,7 @@ public class RotateTable : MonoBehaviour {
         }
         else if (state == State.ROTATING)
         {
-           float deltaAngle = tableHolder.localEulerAngles.y - preAngle;
+           float deltaAngle = Mathf.DeltaAngle(preAngle, tableHolder.localEulerAngles.y);
 
             preAngle = tableHolder.localEulerAngles.y;
 

@@ -42,7 +42,7 @@ public class ShockWaveEmitter : Emitter {
 		remainAmounts += count;
 		// Past the cap the count becomes property_amounts, or 10 when isbuybullet is set; for
 		// example, 100 + 5 with isbuybullet gives 10.
-		if (remainAmounts > property_amounts) 
+		if (remainAmounts > (isbuybullet ? 10 : property_amounts)) 
         {
 			 if(!isbuybullet)
 			 {
@@ -145,7 +145,7 @@ public class ShockWaveEmitter : Emitter {
 		else if(remainAmounts > 0) {
 			emitterInput.enableInput();
 		}
-		UIPlaying.instance.updateMagazine(remainAmounts, property_amounts);
+		UIPlaying.instance.updateMagazine(remainAmounts, isbuybullet ? 10 : property_amounts);
 
 		MonoInstance<AttackRange>.instance.show(property_damageRadius);
 	}

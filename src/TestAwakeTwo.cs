@@ -7,13 +7,12 @@ public class TestAwakeTwo : MonoBehaviour {
 	// Use this for initialization
 	void Awake () {
 		_instance = this;
-		
-		// Works only if TestAwakeOne's Awake already ran; otherwise GetInstance returns null.
-		TestAwakeOne.GetInstance().DebugInfo();
 	}
 	
 	// Use this for initialization
 	void Start () {
+		// Runs in Start, after every Awake, so TestAwakeOne's instance is set by now.
+		TestAwakeOne.GetInstance().DebugInfo();
 	}
 	// Update is called once per frame
 	void Update () {

@@ -8,6 +8,7 @@ public class testAngleAccelerate : MonoBehaviour {
 	void FixedUpdate () {
 		float divide=0.02f*Time.timeScale;
 		float curSpeed=(rigidbody.rotation.eulerAngles.z-preAngle)/divide;
+		preAngle=rigidbody.rotation.eulerAngles.z;
 		float curAcce=(curSpeed-speed);
 		speed=curSpeed;
 		Debug.Log("speed:"+speed+"\t\taccelerate:"+accelerate+"\t\taccelerate^:"+(curAcce-accelerate));

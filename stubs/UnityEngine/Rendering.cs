@@ -144,7 +144,18 @@ namespace UnityEngine
 
 	public static class LightmapSettings
 	{
-		public static LightmapData[] lightmaps = new LightmapData[0];
+		static LightmapData[] s_Lightmaps = new LightmapData[0];
+		// As the engine does, the getter and setter copy the list: a change to what the getter
+		// returned takes effect only when it is assigned back.
+		public static LightmapData[] lightmaps
+		{
+			get { return Copy(s_Lightmaps); }
+			set { s_Lightmaps = Copy(value); }
+		}
+		static LightmapData[] Copy(LightmapData[] list)
+		{
+			return Array.ConvertAll(list, d => new LightmapData { lightmapFar = d.lightmapFar, lightmapNear = d.lightmapNear });
+		}
 		public static LightmapsMode lightmapsMode = LightmapsMode.Single;
 		public static ColorSpace bakedColorSpace = ColorSpace.Gamma;
 	}

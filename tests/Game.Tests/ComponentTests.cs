@@ -67,6 +67,7 @@ public class ComponentTests
 		inspector.setNullScaleTex = true;
 		Host.RunFrame();
 		Assert.Null(inspector.lightMapScaleTexs[0]);
+		Assert.Null(LightmapSettings.lightmaps[0].lightmapNear);
 		dayPack.getCurrentLightmapData();
 		LightmapSettings.lightmaps = new[] { new LightmapData { lightmapFar = day }, new LightmapData { lightmapFar = night } };
 		road.lightmapIndex = 1;
@@ -122,6 +123,13 @@ public class ComponentTests
 		camera.transform.rotation = Quaternion.Euler(22.5f, -40f, 0f);
 		Host.RunFrame();
 		Assert.Equal(0.357f, ray.flare.brightness, 0.01f);
+		// facing the light again, level and then looking a little up, it is full
+		camera.transform.rotation = Quaternion.Euler(0f, -90f, 0f);
+		Host.RunFrame();
+		Assert.Equal(1f, ray.flare.brightness);
+		camera.transform.rotation = Quaternion.Euler(-5f, -90f, 0f);
+		Host.RunFrame();
+		Assert.Equal(1f, ray.flare.brightness);
 
 		GameObject body = new GameObject("Body");
 		body.SetActive(false);
@@ -206,8 +214,8 @@ public class ComponentTests
 		TextWriter console = Console.Out;
 		Console.SetOut(log);
 		GameObject go = new GameObject("AwakeOrder");
-		go.AddComponent<TestAwakeOne>();
 		go.AddComponent<TestAwakeTwo>();
+		go.AddComponent<TestAwakeOne>();
 		Make<TouchTest>("Touches");
 		Host.SetTouches(new Touch { fingerId = 2, phase = TouchPhase.Began });
 		Host.RunFrame();
@@ -228,28 +236,45 @@ public class ComponentTests
 		testAngleAccelerate meter = wheel.AddComponent<testAngleAccelerate>();
 		Host.RunFrame();
 		Assert.Equal(0.2f, Time.timeScale);
+		// one fixed step (0.02 s of scaled time) turning 1 degree, then one standing still
 		wheel.transform.eulerAngles = new Vector3(0f, 0f, 1f);
-		Host.RunFrame(0.2f);
+		Host.RunFrame(0.1f);
+		Assert.Equal(250f, meter.speed, 0.5f);
+		Host.RunFrame(0.1f);
+		Assert.Equal(0f, meter.speed);
 		GameObject[] balls = Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).Where(g => g.name == "Ball(Clone)").ToArray();
 		Assert.Equal(5, balls.Length);
 		Assert.All(balls, b => Assert.True(Vector3.Distance(b.transform.position, Vector3.up * 20f) <= 3f));
 		Assert.Equal("lineaaaaaaaaaaaaaaaa", text.s);
 		Assert.Equal(1001, Object.FindObjectsOfType<testUpdate>().Length);
-		Assert.Equal(250f, meter.speed, 0.5f);
+	}
+
+	class ReadsTextsOnAwake : MonoBehaviour
+	{
+		void Awake() { Assert.NotNull(GameTextDes.Instance); }
 	}
 
 	[Fact]
-	public void GameTextDesKeepsTheFirstCopyAcrossLoadsAndDropsLaterOnes()
+	public void TextsAndSdkKeepTheFirstCopyAcrossLoadsAlsoWhenReadBeforeTheyStartAndDropLaterOnes()
 	{
 		Host.Reset();
 		Host.SceneBuilder = null;
-		GameTextDes texts = Make<GameTextDes>("GameTextDes");
+		// another script's Awake reads the texts before their own Awake, the SDK is read before its Start
+		GameObject first = new GameObject("GameTextDes");
+		first.SetActive(false);
+		first.AddComponent<ReadsTextsOnAwake>();
+		GameTextDes texts = first.AddComponent<GameTextDes>();
+		first.SetActive(true);
+		CytarenSdk sdk = Make<CytarenSdk>("Sdk");
+		Assert.Same(sdk, CytarenSdk.Instance);
 		GameObject again = new GameObject("GameTextDes", typeof(GameTextDes));
 		Host.RunFrame();
 		Assert.True(again == null);
 		Application.LoadLevel(1);
 		Host.RunFrame();
 		Assert.Same(texts, GameTextDes.Instance);
+		Assert.Same(sdk, CytarenSdk.Instance);
+		Assert.True(sdk != null);
 	}
 
 	[Fact]

@@ -236,6 +236,40 @@ public class GunnerTests
 	}
 
 	[Fact]
+	public void AmmoPickedUpWhileTheLaserReloadsLeavesFireOffUntilTheReloadRefillsTheMagazine()
+	{
+		for (int i = 0; i < GameData.tutorialCompleteList.Length; i++) GameData.tutorialCompleteList[i] = true;
+		GameController.gameMode = GameMode.CAREER;
+		GameController.setCareerLevel(0);
+		GameController.isDirectToOver = false;
+		Fresh.Scene(0, GameRun.NewSave());
+		GameController.rocketType = 3;
+		Application.LoadLevel(4);
+		Host.RunSeconds(4);
+		MonoInstance<GameStateController>.instance.startGame();
+		Host.RunSeconds(1);
+		UIPlayingGetter ui = UIPlaying.instance.uiGetter;
+		ui.btRocket.SendMessage("OnClick");
+		Host.RunFrame();
+		LaserEmitter laser = (LaserEmitter)Object.FindObjectOfType(typeof(LaserEmitter));
+		ui.btFire.SendMessage("OnPress", true);
+		Host.RunSeconds(1);
+		ui.btFire.SendMessage("OnPress", false);
+		ui.btReload.SendMessage("OnClick");
+		Host.RunFrame();
+		Assert.Equal(EmitterState.LOADING, laser.state);
+		// a zombie's ammo bonus arrives, then fire is pressed during the reload
+		MonoInstance<WeaponController>.instance.addAmmo(1);
+		ui.btFire.SendMessage("OnPress", true);
+		Host.RunFrame();
+		Assert.Equal(EmitterState.LOADING, laser.state);
+		ui.btFire.SendMessage("OnPress", false);
+		Host.RunSeconds(laser.loadingTime + 0.5f);
+		Assert.Equal(EmitterState.NULL, laser.state);
+		Assert.Equal(1f, ui.imgAmmo2Progress.fillAmount);
+	}
+
+	[Fact]
 	public void EndlessGunnerRunsStageAfterStageUntilTheCarDies()
 	{
 		// endless mode opens once mission 2 is done; each of the stage's three waves is let come to

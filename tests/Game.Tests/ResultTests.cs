@@ -167,6 +167,18 @@ public class ResultTests : IDisposable
 		Until(() => !MonoInstance<UISwitcher>.instance.isUIChanging);
 		int[] before = { GameData.handGrenades, GameData.healthBags, GameData.money, GameData.landmines };
 		int spins = GameData.remainRotateTableCount;
+		// inside the wheel's radius a quarter turn back in one frame turns the table back 45 degrees;
+		// held still, then let go, it does not spin
+		Transform table = UILottery.instance.uiGetter.rotateTable.tableHolder;
+		float start = table.localEulerAngles.y;
+		Host.SetMouse(new Vector3(500, 240, 0), true);
+		Host.RunFrame();
+		Host.SetMouse(new Vector3(400, 340, 0), true);
+		Host.RunFrame();
+		Assert.Equal(-45f, Mathf.DeltaAngle(start, table.localEulerAngles.y), 1);
+		for (int i = 0; i < 10; i++) Host.RunFrame();
+		Host.SetMouse(new Vector3(400, 340, 0), false);
+		Host.RunFrame();
 		for (int i = 0; i <= 5; i++)
 		{
 			Host.SetMouse(new Vector3(150 + 100 * i, 400, 0), true);
