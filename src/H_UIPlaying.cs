@@ -315,7 +315,10 @@ public class H_UIPlaying : UIBase
 			uiGetter.ojCareerProgress.SetActiveRecursively(false);
 		}
 		
-		refreshDistance(distance);
+		// The cached distance is cleared first, so the change check lets the new label be filled.
+		int shownDistance=distance;
+		distance=distance2=-1;
+		refreshDistance(shownDistance);
 		refreshKilledZombie(killed);
 		refreshCollectProgress(collectProgress);
 		refreshHealthProgressImp(healtProgress);

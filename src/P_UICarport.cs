@@ -100,18 +100,19 @@ public class P_UICarport : UIBase
 		num = getCanBuyNum(GameData.boughtCarList, GameController.carMissionLockList, GameData.unlockedMission);
 		if (num > 0)
 		{
+			uiGetter.ojCanBuyNum_Car.SetActiveRecursively(true);
 			uiGetter.txtCanBuyNum_Car.text = num.ToString();
 		}
 		else
 		{
-			// The badge is hidden once the count reaches zero and is not shown again here when the
-			// count rises.
+			// The badge is hidden while the count is zero and shown again above when it rises.
 			uiGetter.ojCanBuyNum_Car.SetActiveRecursively(false);
 		}
 
 		num = getCanBuyNum(GameData.boughtGunList, GameController.gunMissionLockList, GameData.unlockedMission);
 		if (num > 0)
 		{
+			uiGetter.ojCanBuyNum_Gun.SetActiveRecursively(true);
 			uiGetter.txtCanBuyNum_Gun.text = num.ToString();
 		}
 		else
@@ -122,6 +123,7 @@ public class P_UICarport : UIBase
 		num = getCanBuyNum(GameData.boughtRocketList, GameController.rocketMissionLockList, GameData.unlockedMission);
 		if (num > 0)
 		{
+			uiGetter.ojCanBuyNum_Rocket.SetActiveRecursively(true);
 			uiGetter.txtCanBuyNum_Rocket.text = num.ToString();
 		}
 		else

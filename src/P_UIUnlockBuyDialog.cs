@@ -140,7 +140,8 @@ public class P_UIUnlockBuyDialog : UIDialogBase
 
 	/// <summary>
 	/// Unlike showDialog, this does not add e to Cancelbt and does not set unlockMission or
-	/// oldPrice. The title will show values left over from an earlier call.
+	/// oldPrice, so the title keeps values from an earlier call; the icons and the price label are
+	/// refreshed for the given item.
 	/// </summary>
 	public void showDialogAdd(int _price, bool _iscar, int _index, UIEventListener.VoidDelegate e)
 	{
@@ -153,6 +154,7 @@ public class P_UIUnlockBuyDialog : UIDialogBase
 		index = _index;
 		
 		MonoInstance<UISwitcher>.instance.changeUI(this);
+		refreshicon();
 	}
 	
 	/// <summary>

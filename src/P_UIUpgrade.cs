@@ -341,8 +341,8 @@ public class P_UIUpgrade : UIBase
 	}
 	
 	/// <summary>
-	/// Unregisters the same buttons that Awake registered. It clears the static instance even when
-	/// this object was not the instance.
+	/// Unregisters the same buttons that Awake registered, and clears the static instance when this
+	/// object is it.
 	/// </summary>
 	protected void OnDestroy()
 	{
@@ -354,7 +354,8 @@ public class P_UIUpgrade : UIBase
 		{
 			RemoveBtnDelegateEvent(uiGetter.btUpgradeList[i],UpgradeClick);
 		}
-		instance = null;
+		if(instance == this)
+			instance = null;
 	}
 
 	
@@ -517,7 +518,8 @@ public class P_UIUpgrade : UIBase
 	
 	/// <summary>
 	/// Fills rows in property order, one for each stat above 0.01. Rows beyond four, or fewer than
-	/// four filled rows, leave propertyIndexList with entries from an earlier refresh.
+	/// four filled rows, leave propertyIndexList with entries from an earlier refresh, so rows left
+	/// unfilled are not upgradable.
 	/// </summary>
 	private void refreshWeaponUpgradeView(WeaponProperty property,int[,] levelList,int type)
 	{
@@ -582,10 +584,10 @@ public class P_UIUpgrade : UIBase
 			propertyIndexList[listIndex] = 7;
 		}
 		
-		// Enables upgrading on every row whose mapped level is below 5.
+		// Enables upgrading on every filled row whose mapped level is below 5.
 		for(int i=0;i<propertyIndexList.Length;i++)
 		{
-			if(levelList[type,propertyIndexList[i]] >= 5)
+			if(i > listIndex || levelList[type,propertyIndexList[i]] >= 5)
 			{
 				uiGetter.upgradeItems[i].setIsUpgraded(false);
 			}

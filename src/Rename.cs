@@ -46,9 +46,8 @@ public class Rename : MonoBehaviour {
             return;
         }
 
-        // ASCII encoding yields one byte per character, so this limits the name to 12 characters
-        // of any kind.
-        if (Encoding.ASCII.GetBytes(tmpstr).Length > 12)
+        // A CJK character counts as two, so the name holds at most 12 characters or 6 CJK ones.
+        if (tmpstr.Length + Regex.Matches(tmpstr, "[\u4e00-\u9fa5]").Count > 12)
         {
             ShowTip(str1);
             btrefresh_event(null);
@@ -94,9 +93,9 @@ public class Rename : MonoBehaviour {
         {
             return false;
         }
-        // The pattern is not anchored. IsMatch succeeds if any run of 2–12 letters, digits,
-        // underscores or CJK characters appears anywhere in the name.
-        Regex regex = new Regex("[\u4e00-\u9fa5a-zA-Z0-9_]{2,12}");
+        // The pattern is anchored, so the whole name must be 2–12 letters, digits, underscores or
+        // CJK characters.
+        Regex regex = new Regex("^[\u4e00-\u9fa5a-zA-Z0-9_]{2,12}$");
         return regex.IsMatch(name);
 
     }

@@ -25,9 +25,10 @@ public class TutorialUISelectCtrl_H : MonoInstance<TutorialUISelectCtrl_H>
 	
 	/// <summary>
 	/// UIBase.AddBtnDelegateEvent skips a handler whose method name is already registered, so both
-	/// buttons can share onButtonClick without double calls.
+	/// buttons can share onButtonClick without double calls. Added on each enable, as OnDisable
+	/// removes them.
 	/// </summary>
-	void Awake () {
+	void OnEnable () {
 		UIBase.AddBtnDelegateEvent(btButtonCtrl, onButtonClick);
 		UIBase.AddBtnDelegateEvent(btTiltCtrl, onButtonClick);
 	}

@@ -52,7 +52,7 @@ public class UIBase : MonoBehaviour
                     bt.collider.enabled = _enable;
                 }
 
-                if (bt.transform.GetComponent<TweenColor>() != null)
+                if (bt != null && bt.transform.GetComponent<TweenColor>() != null)
                 {
                     bt.transform.GetComponent<TweenColor>().ResetToBeginning();
                 }

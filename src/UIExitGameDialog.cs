@@ -71,7 +71,8 @@ public class UIExitGameDialog : UIDialogBase
 	
 	protected void OnDestroy()
 	{
-		instance = null;
+		if (instance == this)
+			instance = null;
 	}
 
 	/// <summary>

@@ -58,7 +58,7 @@ public class UIItemStoreDialog : UIDialogBase {
 				}
 				UIHead.instance.refreshlandmine(GameData.landmines);
 				UIHead.instance.refreshMoney(GameData.money);
-				Umeng.GA.Buy(ItemType.LANDMINE.ToString(),Count,price/Count);
+				Umeng.GA.Buy(ItemType.LANDMINE.ToString(),Count,(double)price/Count);
 				break;
 			}
 			refreshMoney (GameData.money);
@@ -117,17 +117,17 @@ public class UIItemStoreDialog : UIDialogBase {
 				case ItemType.HEALTH_BAG:
 					GameData.healthBags += Count;
 					UIPlaying.instance.refreshHealthBagNum (GameData.healthBags + GameStateController.instance.healthBagsAdd);
-					Umeng.GA.Buy(ItemType.HEALTH_BAG.ToString(),Count,price/Count);
+					Umeng.GA.Buy(ItemType.HEALTH_BAG.ToString(),Count,(double)price/Count);
 					break;
 				case ItemType.HAND_GRENADE:
 					GameData.handGrenades += Count;
 					UIPlaying.instance.refreshHandGrenadeNum (GameData.handGrenades + GameStateController.instance.handGrenadesAdd);
-					Umeng.GA.Buy(ItemType.HAND_GRENADE.ToString(),Count,price/Count);
+					Umeng.GA.Buy(ItemType.HAND_GRENADE.ToString(),Count,(double)price/Count);
 					break;
 				case ItemType.LANDMINE:
 					GameData.landmines += Count;
 					UIPlaying.instance.refreshLandmineNum (GameData.landmines + GameStateController.instance.landminesAdd);
-					Umeng.GA.Buy(ItemType.LANDMINE.ToString(),Count,price/Count);
+					Umeng.GA.Buy(ItemType.LANDMINE.ToString(),Count,(double)price/Count);
 					break;
 				}
 				refreshMoney (GameData.money);

@@ -113,7 +113,8 @@ public class UIMainMenu : UIBase
 		RemoveBtnDelegateEvent(uiGetter.btRanking, Event_btRanking);
         RemoveBtnDelegateEvent(uiGetter.btEndlessMode, Event_EndlessMode);
         RemoveBtnDelegateEvent(uiGetter.btStoryMode, Event_StoryMode);
-		instance = null;		
+		if (instance == this)
+			instance = null;		
 	}
 
     void SetTestPos()

@@ -367,6 +367,8 @@ public class UIPlaying : UIBase
 
 	private void Update()
 	{
+		if (uiGetter == null)
+			return;
 		switch (taskState)
 		{
 			case TaskHintState.SHOWING:
@@ -388,7 +390,7 @@ public class UIPlaying : UIBase
 				break;
 			case TaskHintState.HIDING:
 				timeFlag += Time.deltaTime;
-				uiGetter.transTaskHint.position = new Vector3(Mathf.Lerp(targetTaskShowPos, -700, curveTaskHide.Evaluate(timeFlag / TASK_SHOW_HIDE_TIME)), 0, 0);
+				uiGetter.transTaskHint.localPosition = new Vector3(Mathf.Lerp(targetTaskShowPos, -700, curveTaskHide.Evaluate(timeFlag / TASK_SHOW_HIDE_TIME)), 0, 0);
 				if (timeFlag > TASK_SHOW_HIDE_TIME)
 				{
 					timeFlag = 0;
@@ -540,7 +542,7 @@ public class UIPlayingGetter : MonoBehaviour
 		UIBase.AddBtnDelegateEvent(btnRocketcancel2, new UIEventListener.VoidDelegate(UIPlaying.instance.btrocket_event));
 	}
 
-	void Ondestroy()
+	void OnDestroy()
 	{
 		UIBase.RemoveBtnDelegateEvent(btGun, new UIEventListener.VoidDelegate(MonoInstance<GameStateController>.GetInstance().UIbuttonClick));
 		UIBase.RemoveBtnDelegateEvent(btHealthBag, new UIEventListener.VoidDelegate(MonoInstance<GameStateController>.GetInstance().UIbuttonClick));

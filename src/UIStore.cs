@@ -45,10 +45,9 @@ public class UIStore : UIBase {
         if (uiRoot != null)
         {
             uiGetter = uiRoot.GetComponent<UIStoreGetter>();
+            uiRoot.transform.localPosition = new Vector3(0, 0, -35);
+            uiRoot.transform.localScale = Vector3.one;
         }
-
-        uiRoot.transform.localPosition = new Vector3(0, 0, -35);
-        uiRoot.transform.localScale = Vector3.one;
 
     }
     protected override MonoBehaviour internalGetUIGetter()

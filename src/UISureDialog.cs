@@ -208,11 +208,11 @@ public class UISureDialog : UIDialogBase {
                 if (_ispurchertype)
                 {
                     B_Change();
-                    if (GameData.BInterface)
+                    if (uiGetter.ExchangeOBJ != null && GameData.BInterface)
                     {
                         uiGetter.ExchangeOBJ.SetActive(true);
                     }
-                    else
+                    else if (uiGetter.ExchangeOBJ != null)
                     {
                         uiGetter.ExchangeOBJ.SetActive(false);
                     }

@@ -24,9 +24,9 @@ public class GiftBagPage : MonoBehaviour
 
     void OnDestroy()
     {
-        UIBase.AddBtnDelegateEvent(Colsebtn, event_cancel);
-		UIBase.AddBtnDelegateEvent(CrazyBuybtn, event_btn);
-		UIBase.AddBtnDelegateEvent(GoldBuybtn, event_btn);
+        UIBase.RemoveBtnDelegateEvent(Colsebtn, event_cancel);
+		UIBase.RemoveBtnDelegateEvent(CrazyBuybtn, event_btn);
+		UIBase.RemoveBtnDelegateEvent(GoldBuybtn, event_btn);
     }
 
     void event_btn(GameObject btn)
@@ -102,7 +102,7 @@ public class GiftBagPage : MonoBehaviour
             if (MonoInstance<H_GameStateController>.instance != null)
             {
                 MonoInstance<H_GameStateController>.instance.resumeGame();
-                H_UIPlaying.instance.refreshHealthBagNum(GameData.healthBags + MonoInstance<GameStateController>.instance.healthBagsAdd);
+                H_UIPlaying.instance.refreshHealthBagNum(GameData.healthBags + MonoInstance<H_GameStateController>.instance.healthBagsAdd);
             }
         }
     }

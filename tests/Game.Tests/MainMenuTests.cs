@@ -63,12 +63,15 @@ public class MainMenuTests
 		string save = Save("unlocked_mission", 2);
 		string run = GameRun.Play(save, "seconds 3", "click btRanking", "screen", "type InputName SuperAdmin", "click btnok", "screen",
 			"type InputName a b", "click btnok", "screen", "type InputName", "click btnok", "screen",
-			"type InputName abcdefghijklm", "click btnok", "screen", "type InputName 车神小王", "click btnok", "seconds 1", "screen");
+			"type InputName abcdefghijklm", "click btnok", "screen", "type InputName ab!!", "click btnok", "screen",
+			"type InputName 一二三四五六七", "click btnok", "screen", "type InputName 车神小王", "click btnok", "seconds 1", "screen");
 		Assert.Contains("\"请输入名字\"", Step(run, "click btRanking"));
 		string refused = "请输入合法的名称,字母、数字、下划线或汉字";
 		Assert.Contains(refused, Step(run, "type InputName SuperAdmin"));
 		Assert.DoesNotContain("InputName=\"a b\"", Step(run, "type InputName a b"));
 		Assert.Contains("名称长度不能超过12个字符或6个汉字", Step(run, "type InputName abcdefghijklm"));
+		Assert.Contains(refused, Step(run, "type InputName ab!!"));
+		Assert.Contains("名称长度不能超过12个字符或6个汉字", Step(run, "type InputName 一二三四五六七"));
 		Assert.DoesNotContain("InputName=\"\"", Step(run, "type InputName"));
 		Assert.DoesNotContain("[UIRanking]", run.Substring(0, run.IndexOf("> type InputName 车神小王")));
 		Assert.Contains("\"车神小王\"", Step(run, "type InputName 车神小王"));

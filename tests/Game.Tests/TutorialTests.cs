@@ -94,6 +94,27 @@ public class TutorialTests
 	}
 
 	[Fact]
+	public void TheHighwayControlChoiceTakesItsClickAlsoWhenShownAgain()
+	{
+		Fresh.Scene(0, GameRun.NewSave());
+		for (int i = 0; i < GameData.tutorialCompleteList.Length; i++) GameData.tutorialCompleteList[i] = true;
+		GameController.gameMode = GameMode.CAREER;
+		GameController.setCareerLevel(1);
+		Application.LoadLevel(3);
+		Host.RunSeconds(1);
+		TutorialUISelectCtrl_H choice = MonoInstance<TutorialController>.instance.ojSelectCtrl.GetComponent<TutorialUISelectCtrl_H>();
+		int ended = 0;
+		choice.endTutorial = () => ended++;
+		choice.show();
+		choice.gameObject.SetActiveRecursively(false);
+		choice.show();
+		GameData.isHighwayButtonCtrl = true;
+		Click(choice.btTiltCtrl);
+		Assert.False(GameData.isHighwayButtonCtrl);
+		Assert.Equal(1, ended);
+	}
+
+	[Fact]
 	public void CompleteScreenShowsTheMetTaskDoneAndTheMissedOneNotAndTheStarsFollow()
 	{
 		FirstGunnerMission();
