@@ -204,21 +204,28 @@ public class GunnerTests
 		Assert.Contains("[UIMainMenu]\n  labels: \"0\"", GameRun.Play(save, "seconds 3", "screen"));
 	}
 
-	[Fact]
-	public void APaidSaveMeContinuesWithAFullCarAndTenOfEachItem()
+	// The fight of mission 1 with its tutorials done and the given great weapon, in this process.
+	static GameStateController Fight(int rocketType)
 	{
-		string save = GameRun.NewSave();
 		for (int i = 0; i < GameData.tutorialCompleteList.Length; i++) GameData.tutorialCompleteList[i] = true;
 		GameController.gameMode = GameMode.CAREER;
 		GameController.setCareerLevel(0);
 		GameController.isDirectToOver = false;
-		GameData.healthBags = 1;
-		Fresh.Scene(0, save);
+		Fresh.Scene(0, GameRun.NewSave());
+		GameController.rocketType = rocketType;
 		Application.LoadLevel(4);
 		Host.RunSeconds(4);
 		GameStateController game = MonoInstance<GameStateController>.instance;
 		game.startGame();
 		Host.RunSeconds(1);
+		return game;
+	}
+
+	[Fact]
+	public void APaidSaveMeContinuesWithAFullCarAndTenOfEachItem()
+	{
+		GameData.healthBags = 1;
+		GameStateController game = Fight(0);
 		// pay handlers of scenes that earlier tests left behind would answer too
 		typeof(CytarenSdk).GetField("OnPayScucess", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 		MonoInstance<Car>.instance.onAttacked(5000, CarDirection.BACK);
@@ -238,16 +245,7 @@ public class GunnerTests
 	[Fact]
 	public void AmmoPickedUpWhileTheLaserReloadsLeavesFireOffUntilTheReloadRefillsTheMagazine()
 	{
-		for (int i = 0; i < GameData.tutorialCompleteList.Length; i++) GameData.tutorialCompleteList[i] = true;
-		GameController.gameMode = GameMode.CAREER;
-		GameController.setCareerLevel(0);
-		GameController.isDirectToOver = false;
-		Fresh.Scene(0, GameRun.NewSave());
-		GameController.rocketType = 3;
-		Application.LoadLevel(4);
-		Host.RunSeconds(4);
-		MonoInstance<GameStateController>.instance.startGame();
-		Host.RunSeconds(1);
+		Fight(3);
 		UIPlayingGetter ui = UIPlaying.instance.uiGetter;
 		ui.btRocket.SendMessage("OnClick");
 		Host.RunFrame();
