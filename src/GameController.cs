@@ -163,8 +163,8 @@ public class GameController
 		AddItems(10,10,10);
 		GameData.saveAllData();
 
-		 PlayerPrefs1.SetInt("GoldBag",1 );
-		 if (PlayerPrefs1.GetInt("GoldBag", 0) == 1)
+		 PlayerPrefs.SetInt("GoldBag",1 );
+		 if (PlayerPrefs.GetInt("GoldBag", 0) == 1)
 		 {
 			 GameData.B_gold = false;
 		 }
@@ -197,7 +197,7 @@ public class GameController
 		}
 		GameData.saveAllData();
 		
-		 PlayerPrefs1.SetInt("UPCAR",1 );
+		 PlayerPrefs.SetInt("UPCAR",1 );
 
 	     UIStore.instance.updatePropBtn();
 
@@ -210,7 +210,7 @@ public class GameController
 		UpgradeAllRocketMaxLv();
 		
 		//武器满级的下一步
-		 PlayerPrefs1.SetInt("UPWEAPON",1 );
+		 PlayerPrefs.SetInt("UPWEAPON",1 );
 
 	     UIStore.instance.updatePropBtn();
 
@@ -220,7 +220,7 @@ public class GameController
 	
 	public static void UpgradeAllRocketMaxAmounts()//火箭弹药无限
 	{
-		PlayerPrefs1.SetInt("RocketAmount",1);
+		PlayerPrefs.SetInt("RocketAmount",1);
 		
 		for(int k = 0;k<6;k++)
 		{
@@ -230,7 +230,7 @@ public class GameController
 		isinitrocket = true;
 		GameData.saveAllData();
 		
-		 PlayerPrefs1.SetInt("BULLETENDLESS",1 );
+		 PlayerPrefs.SetInt("BULLETENDLESS",1 );
         UIStore.instance.updatePropBtn();
 
          Umeng.GA.Pay(GameData.UpgradeEndlessbulletrPropCash, Umeng.GA.PaySource.Android, GameData.UpgradeEndlessbulletrProp, 1, GameData.UpgradeEndlessbulletrPropCash);

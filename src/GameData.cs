@@ -319,7 +319,7 @@ public class GameData
         GameData.hasMissionRateList = new bool[5];
         // B_gold is true unless the "GoldBag" key equals 1. This is read directly here at class
         // load, not through readAllData, and it is never written by saveAllData.
-        GameData.B_gold = (PlayerPrefs1.GetInt("GoldBag", 0) != 1);
+        GameData.B_gold = (PlayerPrefs.GetInt("GoldBag", 0) != 1);
     }
 
     /// <summary>
@@ -356,12 +356,12 @@ public class GameData
 
     private static void read_endless_G_max_waves()
     {
-        GameData.endless_G_max_waves = PlayerPrefs1.GetInt("endless_g_max_waves", GameData.endless_G_max_waves);
+        GameData.endless_G_max_waves = PlayerPrefs.GetInt("endless_g_max_waves", GameData.endless_G_max_waves);
     }
 
     private static void read_endless_H_max_distance()
     {
-        GameData.endless_H_max_distance = PlayerPrefs1.GetInt("endless_h_max_distance", GameData.endless_H_max_distance);
+        GameData.endless_H_max_distance = PlayerPrefs.GetInt("endless_h_max_distance", GameData.endless_H_max_distance);
     }
 
     /// <summary>
@@ -439,12 +439,12 @@ public class GameData
 
     private static void readCurrentCarType()
     {
-        GameData.currentCarType = PlayerPrefs1.GetInt("current_car_type", GameData.currentCarType);
+        GameData.currentCarType = PlayerPrefs.GetInt("current_car_type", GameData.currentCarType);
     }
 
     private static void readCurrentGunType()
     {
-        GameData.currentGunType = PlayerPrefs1.GetInt("current_gun_type", GameData.currentGunType);
+        GameData.currentGunType = PlayerPrefs.GetInt("current_gun_type", GameData.currentGunType);
     }
 
     private static void readCurrentLimitedTimeOfferBoughtList()
@@ -454,12 +454,12 @@ public class GameData
 
     private static void readCurrentMission()
     {
-        GameData.currentMission = PlayerPrefs1.GetInt("current_mission", GameData.currentMission);
+        GameData.currentMission = PlayerPrefs.GetInt("current_mission", GameData.currentMission);
     }
 
     private static void readCurrentRocketType()
     {
-        GameData.currentRocketType = PlayerPrefs1.GetInt("current_rocket_type", GameData.currentRocketType);
+        GameData.currentRocketType = PlayerPrefs.GetInt("current_rocket_type", GameData.currentRocketType);
     }
 
     private static void readGunLevelList()
@@ -476,12 +476,12 @@ public class GameData
         {
             GameData.gunnerSensitivity = 1;
         }
-        GameData.gunnerSensitivity = PlayerPrefs1.GetInt("gunner_sensitivity", GameData.gunnerSensitivity);
+        GameData.gunnerSensitivity = PlayerPrefs.GetInt("gunner_sensitivity", GameData.gunnerSensitivity);
     }
 
     private static void readHandGrenades()
     {
-        GameData.handGrenades = PlayerPrefs1.GetInt("hand_grenades", GameData.handGrenades);
+        GameData.handGrenades = PlayerPrefs.GetInt("hand_grenades", GameData.handGrenades);
     }
 
     private static void readHasFirstEnterGame()
@@ -516,7 +516,7 @@ public class GameData
 
     private static void readHealthBags()
     {
-        GameData.healthBags = PlayerPrefs1.GetInt("health_bags", GameData.healthBags);
+        GameData.healthBags = PlayerPrefs.GetInt("health_bags", GameData.healthBags);
     }
 
     private static void readIsHighwayButtonCtrl()
@@ -536,7 +536,7 @@ public class GameData
 
     private static void readLandmines()
     {
-        GameData.landmines = PlayerPrefs1.GetInt("landmins", GameData.landmines);
+        GameData.landmines = PlayerPrefs.GetInt("landmins", GameData.landmines);
     }
 
     private static void readMissionStarList()
@@ -552,7 +552,7 @@ public class GameData
     {
         for (int i = 0; i < 80; i++)
         {
-            GameController.missioncompletetimes[i] = PlayerPrefs1.GetInt("missioncompletetimes" + i, 0);
+            GameController.missioncompletetimes[i] = PlayerPrefs.GetInt("missioncompletetimes" + i, 0);
         }
     }
 
@@ -569,18 +569,18 @@ public class GameData
         }
         else
         {
-            GameData.money = PlayerPrefs1.GetInt("money", GameData.money);
+            GameData.money = PlayerPrefs.GetInt("money", GameData.money);
         }
     }
 
     private static void readMusicVolum()
     {
-        GameData.musicVolum = PlayerPrefs1.GetInt("music_volum", GameData.musicVolum);
+        GameData.musicVolum = PlayerPrefs.GetInt("music_volum", GameData.musicVolum);
     }
 
     private static void readRemainRotateTableCount()
     {
-        GameData.remainRotateTableCount = PlayerPrefs1.GetInt("remain_rotate_table_count", GameData.remainRotateTableCount);
+        GameData.remainRotateTableCount = PlayerPrefs.GetInt("remain_rotate_table_count", GameData.remainRotateTableCount);
     }
 
     private static void readRocketLevelList()
@@ -590,7 +590,7 @@ public class GameData
 
     private static void readSoundVolum()
     {
-        GameData.soundVolum = PlayerPrefs1.GetInt("sound_volum", GameData.soundVolum);
+        GameData.soundVolum = PlayerPrefs.GetInt("sound_volum", GameData.soundVolum);
     }
 
     private static void readTutorialCompleteList()
@@ -600,7 +600,7 @@ public class GameData
 
     private static void readUnlockedMission()
     {
-        GameData.unlockedMission = PlayerPrefs1.GetInt("unlocked_mission", GameData.unlockedMission);
+        GameData.unlockedMission = PlayerPrefs.GetInt("unlocked_mission", GameData.unlockedMission);
     }
 
     /// <summary>
@@ -625,16 +625,16 @@ public class GameData
 
     private static void save_endless_G_max_waves()
     {
-        PlayerPrefs1.SetInt("endless_g_max_waves", GameData.endless_G_max_waves);
+        PlayerPrefs.SetInt("endless_g_max_waves", GameData.endless_G_max_waves);
     }
 
     private static void save_endless_H_max_distance()
     {
-        PlayerPrefs1.SetInt("endless_h_max_distance", GameData.endless_H_max_distance);
+        PlayerPrefs.SetInt("endless_h_max_distance", GameData.endless_H_max_distance);
     }
 
     /// <summary>
-    /// Same isSaveData gate as readAllData. Flush runs once at the end, so all keys set above are
+    /// Same isSaveData gate as readAllData. PlayerPrefs.Save runs once at the end, so all keys set above are
     /// written together.
     /// </summary>
     public static void saveAllData()
@@ -675,7 +675,7 @@ public class GameData
             GameData.saveHasUnlockFinalMission();
             GameData.saveHasPassHighwayTutorial();
             GameData.saveHasMissionRateList();
-            PlayerPrefs1.Flush();
+            PlayerPrefs.Save();
         }
     }
 
@@ -701,12 +701,12 @@ public class GameData
 
     private static void saveCurrentCarType()
     {
-        PlayerPrefs1.SetInt("current_car_type", GameData.currentCarType);
+        PlayerPrefs.SetInt("current_car_type", GameData.currentCarType);
     }
 
     private static void saveCurrentGunType()
     {
-        PlayerPrefs1.SetInt("current_gun_type", GameData.currentGunType);
+        PlayerPrefs.SetInt("current_gun_type", GameData.currentGunType);
     }
 
     private static void saveCurrentLimitedTimeOfferBoughtList()
@@ -716,12 +716,12 @@ public class GameData
 
     private static void saveCurrentMission()
     {
-        PlayerPrefs1.SetInt("current_mission", GameData.currentMission);
+        PlayerPrefs.SetInt("current_mission", GameData.currentMission);
     }
 
     private static void saveCurrentRocketType()
     {
-        PlayerPrefs1.SetInt("current_rocket_type", GameData.currentRocketType);
+        PlayerPrefs.SetInt("current_rocket_type", GameData.currentRocketType);
     }
 
     private static void saveGunLevelList()
@@ -731,12 +731,12 @@ public class GameData
 
     private static void saveGunnerSensitivity()
     {
-        PlayerPrefs1.SetInt("gunner_sensitivity", GameData.gunnerSensitivity);
+        PlayerPrefs.SetInt("gunner_sensitivity", GameData.gunnerSensitivity);
     }
 
     private static void saveHandGrenades()
     {
-        PlayerPrefs1.SetInt("hand_grenades", GameData.handGrenades);
+        PlayerPrefs.SetInt("hand_grenades", GameData.handGrenades);
     }
 
     private static void saveHasFirstEnterGame()
@@ -771,7 +771,7 @@ public class GameData
 
     private static void saveHealthBags()
     {
-        PlayerPrefs1.SetInt("health_bags", GameData.healthBags);
+        PlayerPrefs.SetInt("health_bags", GameData.healthBags);
     }
 
     private static void saveIsHighwayButtonCtrl()
@@ -791,7 +791,7 @@ public class GameData
 
     private static void saveLandmines()
     {
-        PlayerPrefs1.SetInt("landmins", GameData.landmines);
+        PlayerPrefs.SetInt("landmins", GameData.landmines);
     }
 
     private static void saveMissionStarList()
@@ -803,7 +803,7 @@ public class GameData
     {
         for (int i = 0; i < 80; i++)
         {
-            PlayerPrefs1.SetInt("missioncompletetimes" + i, GameController.missioncompletetimes[i]);
+            PlayerPrefs.SetInt("missioncompletetimes" + i, GameController.missioncompletetimes[i]);
         }
     }
 
@@ -814,17 +814,17 @@ public class GameData
     private static void saveMoney()
     {
         Platform.saveCoins(GameData.money);
-        PlayerPrefs1.SetInt("money", GameData.money);
+        PlayerPrefs.SetInt("money", GameData.money);
     }
 
     private static void saveMusicVolum()
     {
-        PlayerPrefs1.SetInt("music_volum", GameData.musicVolum);
+        PlayerPrefs.SetInt("music_volum", GameData.musicVolum);
     }
 
     private static void saveRemainRotateTableCount()
     {
-        PlayerPrefs1.SetInt("remain_rotate_table_count", GameData.remainRotateTableCount);
+        PlayerPrefs.SetInt("remain_rotate_table_count", GameData.remainRotateTableCount);
     }
 
     private static void saveRocketLevelList()
@@ -834,7 +834,7 @@ public class GameData
 
     private static void saveSoundVolum()
     {
-        PlayerPrefs1.SetInt("sound_volum", GameData.soundVolum);
+        PlayerPrefs.SetInt("sound_volum", GameData.soundVolum);
     }
 
     private static void saveTutorialCompleteList()
@@ -844,7 +844,7 @@ public class GameData
 
     private static void saveUnlockedMission()
     {
-        PlayerPrefs1.SetInt("unlocked_mission", GameData.unlockedMission);
+        PlayerPrefs.SetInt("unlocked_mission", GameData.unlockedMission);
     }
 
     private static void util_read2DIntArray(int[,] list, string name)
@@ -853,7 +853,7 @@ public class GameData
         {
             for (int j = 0; j < list.GetLength(1); j++)
             {
-                list[i, j] = PlayerPrefs1.GetInt(name + i + "_" + j, list[i, j]);
+                list[i, j] = PlayerPrefs.GetInt(name + i + "_" + j, list[i, j]);
             }
         }
     }
@@ -863,7 +863,7 @@ public class GameData
     /// </summary>
     private static bool util_readBool(string name, bool defaultValue)
     {
-        int @int = PlayerPrefs1.GetInt(name, (!defaultValue) ? 0 : 1);
+        int @int = PlayerPrefs.GetInt(name, (!defaultValue) ? 0 : 1);
         return @int == 1;
     }
 
@@ -879,7 +879,7 @@ public class GameData
     {
         for (int i = 0; i < list.GetLength(0); i++)
         {
-            list[i] = PlayerPrefs1.GetInt(name + i, list[i]);
+            list[i] = PlayerPrefs.GetInt(name + i, list[i]);
         }
     }
 
@@ -889,14 +889,14 @@ public class GameData
         {
             for (int j = 0; j < list.GetLength(1); j++)
             {
-                PlayerPrefs1.SetInt(name + i + "_" + j, list[i, j]);
+                PlayerPrefs.SetInt(name + i + "_" + j, list[i, j]);
             }
         }
     }
 
     private static void util_saveBool(string name, bool v)
     {
-        PlayerPrefs1.SetInt(name, (!v) ? 0 : 1);
+        PlayerPrefs.SetInt(name, (!v) ? 0 : 1);
     }
 
     private static void util_saveBoolArray(bool[] list, string name)
@@ -911,7 +911,7 @@ public class GameData
     {
         for (int i = 0; i < list.GetLength(0); i++)
         {
-            PlayerPrefs1.SetInt(name + i, list[i]);
+            PlayerPrefs.SetInt(name + i, list[i]);
         }
     }
 }

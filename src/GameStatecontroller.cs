@@ -609,7 +609,7 @@ public class GameStateController : MonoInstance<GameStateController> {
 	{
 		yield return new WaitForSeconds(3.5f);
 		
-		UIGameComplete.iscrazybag = PlayerPrefs1.GetInt("GoldBag",0) == 1;
+		UIGameComplete.iscrazybag = PlayerPrefs.GetInt("GoldBag",0) == 1;
 		UIGameComplete.instance.Propbag.SetActive(true);
 	}
 	

@@ -215,7 +215,7 @@ public class H_GameStateController : MonoInstance<H_GameStateController>
     public IEnumerator showBag()
     {
         yield return new WaitForSeconds(3.5f);
-        UIGameComplete.iscrazybag = PlayerPrefs1.GetInt("GoldBag", 0) == 1 || (!UIGameComplete.iscrazybag);
+        UIGameComplete.iscrazybag = PlayerPrefs.GetInt("GoldBag", 0) == 1 || (!UIGameComplete.iscrazybag);
         
         UIGameComplete.instance.Propbag.SetActive(true);
     }

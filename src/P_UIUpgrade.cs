@@ -531,7 +531,7 @@ public class P_UIUpgrade : UIBase
 			listIndex++;
 			// The saved flag 1 forces the ammo row to show full level 5 whatever the stored level
 			// is.
-			if(PlayerPrefs1.GetInt("RocketAmount",0)==1)//火箭弹滿級
+			if(PlayerPrefs.GetInt("RocketAmount",0)==1)//火箭弹滿級
 			{
 				refreshItemView(uiGetter.upgradeItems[listIndex],GameTextDes.Instance.text_ammocap,5);
 			}

@@ -36,11 +36,11 @@ public class Platform
 	{
 		get
 		{
-			return PlayerPrefs1.GetInt(KEY_LAST_CLAIMED_DAY, 0);
+			return PlayerPrefs.GetInt(KEY_LAST_CLAIMED_DAY, 0);
 		}
 		set
 		{
-			PlayerPrefs1.SetInt(KEY_LAST_CLAIMED_DAY, value);
+			PlayerPrefs.SetInt(KEY_LAST_CLAIMED_DAY, value);
 		}
 	}
 
@@ -52,7 +52,7 @@ public class Platform
 		get
 		{
 			long ticks;
-			if (long.TryParse(PlayerPrefs1.GetString(KEY_NEXT_BONUS_DATE), out ticks))
+			if (long.TryParse(PlayerPrefs.GetString(KEY_NEXT_BONUS_DATE), out ticks))
 			{
 				return new DateTime(ticks);
 			}
@@ -60,7 +60,7 @@ public class Platform
 		}
 		set
 		{
-			PlayerPrefs1.SetString(KEY_NEXT_BONUS_DATE, value.Ticks.ToString());
+			PlayerPrefs.SetString(KEY_NEXT_BONUS_DATE, value.Ticks.ToString());
 		}
 	}
 
@@ -90,7 +90,7 @@ public class Platform
 	#region time-limited offer
 	public static void startTimeLimitedOffer()
 	{
-		PlayerPrefs1.SetString(KEY_LIMITED_OFFER_END, DateTime.Now.AddSeconds(LIMITED_TIME_OFFER_SECONDS).Ticks.ToString());
+		PlayerPrefs.SetString(KEY_LIMITED_OFFER_END, DateTime.Now.AddSeconds(LIMITED_TIME_OFFER_SECONDS).Ticks.ToString());
 	}
 
 	/// <summary>
@@ -99,7 +99,7 @@ public class Platform
 	public static int getRemainLimitedTime()
 	{
 		long ticks;
-		if (!long.TryParse(PlayerPrefs1.GetString(KEY_LIMITED_OFFER_END), out ticks))
+		if (!long.TryParse(PlayerPrefs.GetString(KEY_LIMITED_OFFER_END), out ticks))
 		{
 			return 0;
 		}
@@ -109,7 +109,7 @@ public class Platform
 
 	public static void completeCurrentTimeLimitedOffer()
 	{
-		PlayerPrefs1.SetString(KEY_LIMITED_OFFER_END, string.Empty);
+		PlayerPrefs.SetString(KEY_LIMITED_OFFER_END, string.Empty);
 	}
 	#endregion
 

@@ -20,7 +20,7 @@ public class PlayerCellItem : MonoBehaviour
 		int waves = GameData.endless_G_max_waves;
 		if (index == 0)
 		{
-			setRankAndName(getter.gunrandranking, PlayerPrefs1.GetString(GameData.SELF_NAME));
+			setRankAndName(getter.gunrandranking, PlayerPrefs.GetString(GameData.SELF_NAME));
 		}
 		else
 		{
@@ -35,7 +35,7 @@ public class PlayerCellItem : MonoBehaviour
 		int distance = GameData.endless_H_max_distance;
 		if (index == 0)
 		{
-			setRankAndName(getter.roadrandranking, PlayerPrefs1.GetString(GameData.SELF_NAME));
+			setRankAndName(getter.roadrandranking, PlayerPrefs.GetString(GameData.SELF_NAME));
 		}
 		else
 		{

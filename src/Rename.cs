@@ -59,7 +59,7 @@ public class Rename : MonoBehaviour {
             // A name that itself contains '*' is rejected the same way.
             if (!FilterText.FilterData(tmpstr).Contains("*") && CheckName(tmpstr))
             {
-                PlayerPrefs1.SetString(GameData.SELF_NAME, tmpstr);
+                PlayerPrefs.SetString(GameData.SELF_NAME, tmpstr);
                 MonoInstance<UISwitcher>.instance.changeUI(UIRanking.instance);
                 gameObject.SetActive(false);
             }

@@ -253,12 +253,12 @@ public class UIGameFailed : UIBase {
             // The int Random.Range excludes its top value, so the rank is 2450 to 2649.
             scoreRanking = UnityEngine.Random.Range(2450,2650);
             scoreOffset = UnityEngine.Random.Range(1, 20);
-            PlayerPrefs1.SetInt(GameData.GUN_RANKING, scoreRanking - scoreOffset);
+            PlayerPrefs.SetInt(GameData.GUN_RANKING, scoreRanking - scoreOffset);
 
         } else if (GameController.gameMode == GameMode.ENDLESS_H) {
             scoreRanking = UnityEngine.Random.Range(2338,2577);
             scoreOffset = UnityEngine.Random.Range(1, 15);
-            PlayerPrefs1.SetInt(GameData.ROAD_RANKING, scoreRanking - scoreOffset);
+            PlayerPrefs.SetInt(GameData.ROAD_RANKING, scoreRanking - scoreOffset);
         }
     }
     /// <summary>

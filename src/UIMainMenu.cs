@@ -77,7 +77,7 @@ public class UIMainMenu : UIBase
     public void refreshBag() {
         // A stored GoldBag flag of 1 hides the gold bag button; any other value, including the
         // default 0, shows it.
-        if (PlayerPrefs1.GetInt("GoldBag", 0) == 1)
+        if (PlayerPrefs.GetInt("GoldBag", 0) == 1)
         {
             uiGetter.btgoldbag.SetActive(false);
         }
@@ -198,7 +198,7 @@ public class UIMainMenu : UIBase
 		if (GameController.isEndlessModeUnlocked()) {
 			// Rankings need a player name; with none stored, the rename panel opens and the
 			// ranking screen is not shown.
-			if (string.IsNullOrEmpty(PlayerPrefs1.GetString(GameData.SELF_NAME)))
+			if (string.IsNullOrEmpty(PlayerPrefs.GetString(GameData.SELF_NAME)))
 			{	
 				uiGetter.OjRename.SetActive(true);
 				return;

@@ -77,8 +77,8 @@ public class UIRankingGetter : MonoBehaviour {
 	void Start () {
 		// Random.Range with the bounds reversed still returns a value in the lower..upper span; it
 		// only matters when no rank has been saved yet.
-		roadrandranking = PlayerPrefs1.GetInt(GameData.ROAD_RANKING,Random.Range(18721,13729));
-		gunrandranking = PlayerPrefs1.GetInt(GameData.GUN_RANKING,Random.Range(14625,9633));
+		roadrandranking = PlayerPrefs.GetInt(GameData.ROAD_RANKING,Random.Range(18721,13729));
+		gunrandranking = PlayerPrefs.GetInt(GameData.GUN_RANKING,Random.Range(14625,9633));
 		// Both lists are built once here and are not rebuilt when the tab switches.
 		InitScrollerViewGun();
 		InitScrollerViewRoad();

@@ -171,7 +171,7 @@ public class UIStore : UIBase {
 
     public void updatePropBtn()
     {
-        if (PlayerPrefs1.GetInt("UPWEAPON", 0) == 1)
+        if (PlayerPrefs.GetInt("UPWEAPON", 0) == 1)
         {
             uiGetter.btupweapon.GetComponent<BoxCollider>().enabled = false;
             uiGetter.btupweapon.GetComponent<UISprite>().spriteName = "btn.chup2";
@@ -182,7 +182,7 @@ public class UIStore : UIBase {
 
        
 
-        if ( PlayerPrefs1.GetInt("UPCAR", 0) == 1)
+        if ( PlayerPrefs.GetInt("UPCAR", 0) == 1)
         {
             uiGetter.btupcar.GetComponent<BoxCollider>().enabled = false;
             uiGetter.btupcar.GetComponent<UISprite>().spriteName = "btn.chup2";
