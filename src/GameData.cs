@@ -66,8 +66,7 @@ public class GameData
     private const string LANDMINES_NAME = "landmins";
 
     /// <summary>
-    /// Upper bound for gunnerSensitivity. The getNormalize helpers divide by a literal 100f rather
-    /// than by this constant.
+    /// Upper bound for gunnerSensitivity. The getNormalize helpers divide by it.
     /// </summary>
     public const int MAX_SENSITIVITY = 100;
 
@@ -328,17 +327,17 @@ public class GameData
     /// </summary>
     public static float getNormalizeGunnerSensitivity()
     {
-        return Mathf.Clamp01((float)((float)GameData.gunnerSensitivity / 100f));
+        return Mathf.Clamp01(GameData.gunnerSensitivity / (float)GameData.MAX_SENSITIVITY);
     }
 
     public static float getNormalizeMusicVolum()
     {
-        return Mathf.Clamp01((float)((float)GameData.musicVolum / 100f));
+        return Mathf.Clamp01(GameData.musicVolum / (float)GameData.MAX_VOLUM);
     }
 
     public static float getNormalizeSoundVolum()
     {
-        return Mathf.Clamp01((float)((float)GameData.soundVolum / 100f));
+        return Mathf.Clamp01(GameData.soundVolum / (float)GameData.MAX_VOLUM);
     }
 
     /// <summary>
@@ -562,10 +561,10 @@ public class GameData
     /// </summary>
     private static void readMoney()
     {
-        int num = Platform.readCoins();
-        if (num > 0)
+        int platformCoins = Platform.readCoins();
+        if (platformCoins > 0)
         {
-            GameData.money = num;
+            GameData.money = platformCoins;
         }
         else
         {
@@ -863,8 +862,7 @@ public class GameData
     /// </summary>
     private static bool util_readBool(string name, bool defaultValue)
     {
-        int @int = PlayerPrefs.GetInt(name, (!defaultValue) ? 0 : 1);
-        return @int == 1;
+        return PlayerPrefs.GetInt(name, (!defaultValue) ? 0 : 1) == 1;
     }
 
     private static void util_readBoolArray(bool[] list, string name)
