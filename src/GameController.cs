@@ -366,15 +366,15 @@ public class GameController
 	
 	public static int getGunnerLevelIndex()//关卡的位置
 	{
-			int num = 0;
+			int gunnerCount = 0;
 			for(int i=0; i<=missionIndex; i++)
 			{
 				if(chapterMissionData[i] < 4)
 				{
-					num++;
+					gunnerCount++;
 				}
 			}
-			return num-1;
+			return gunnerCount-1;
 	}
 	
 	public static WeaponProperty getGunProperty(int gunIndex)
@@ -385,15 +385,15 @@ public class GameController
 	
 	public static int getHighwayLevelIndex() //关卡的位置
 	{
-			int num = 0;
+			int highwayCount = 0;
 			for(int i=0; i<=missionIndex; i++)
 			{
 				if(chapterMissionData[i] >= 4)
 				{
-					num++;
+					highwayCount++;
 				}
 			}
-			return num-1;
+			return highwayCount-1;
 		
 	}
 	

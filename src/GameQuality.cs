@@ -16,12 +16,12 @@ public class GameQuality
         int height = Screen.height;
         // Uses the longer side so that portrait and landscape give the same tier. For example,
         // 720x1280 gives 1280, which is HIGH; under 800 is LOW, and 800 to 1023 is MIDDLE.
-        int num = (width <= height) ? height : width;
-        if (num < 800)
+        int longerSide = (width <= height) ? height : width;
+        if (longerSide < 800)
         {
             GameQuality._qualityLevel = QualityLevel.LOW;
         }
-        else if (num < 1024)
+        else if (longerSide < 1024)
         {
             GameQuality._qualityLevel = QualityLevel.MIDDLE;
         }
