@@ -141,7 +141,7 @@ public class EmitterInput : MonoBehaviour
 			return;
 		}
 
-		GameObject obj;
+		GameObject itemObject;
 		if (isHandGrenade)
 		{
 			if (GameData.handGrenades >= 1)
@@ -153,7 +153,7 @@ public class EmitterInput : MonoBehaviour
 				owner.handGrenadesAdd--;
 			}
 			UIPlaying.instance.refreshHandGrenadeNum(GameData.handGrenades + owner.handGrenadesAdd);
-			obj = MonoInstance<FactoryController>.instance.create(ObjectType.HAND_GRENADE, Camera.main.transform.position);
+			itemObject = MonoInstance<FactoryController>.instance.create(ObjectType.HAND_GRENADE, Camera.main.transform.position);
 		}
 		else
 		{
@@ -166,12 +166,12 @@ public class EmitterInput : MonoBehaviour
 				owner.landminesAdd--;
 			}
 			UIPlaying.instance.refreshLandmineNum(GameData.landmines + owner.landminesAdd);
-			obj = MonoInstance<FactoryController>.instance.create(ObjectType.LANDMINE, Camera.main.transform.position);
+			itemObject = MonoInstance<FactoryController>.instance.create(ObjectType.LANDMINE, Camera.main.transform.position);
 		}
 
-		if (obj != null)
+		if (itemObject != null)
 		{
-			Explosive explosive = obj.GetComponent<Explosive>();
+			Explosive explosive = itemObject.GetComponent<Explosive>();
 			explosive.throwTo(getViewGroundPos(isHandGrenade ? handGrenadeDistance : landmineDistance));
 		}
 

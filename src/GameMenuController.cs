@@ -46,21 +46,21 @@ public class GameMenuController : MonoInstance<GameMenuController>
         }
         else if (GameController.mainMenuOutMode == MenuModel.CHAPTER)
         {
-            UIBase[] list = new UIBase[2]
+            UIBase[] chapterStack = new UIBase[2]
             {
                 UIMainMenu.instance,
                 UIChapter.instance
             };
-            MonoInstance<UISwitcher>.instance.initUIWithStack(list, CommonUISwitchAnimType.UP_DOWN_DOOR);
+            MonoInstance<UISwitcher>.instance.initUIWithStack(chapterStack, CommonUISwitchAnimType.UP_DOWN_DOOR);
         }
         else
         {
-            UIBase[] list2 = new UIBase[2]
+            UIBase[] gameModeStack = new UIBase[2]
             {
                 UIMainMenu.instance,
                 UIGameMode.instance
             };
-            MonoInstance<UISwitcher>.instance.initUIWithStack(list2, CommonUISwitchAnimType.UP_DOWN_DOOR);
+            MonoInstance<UISwitcher>.instance.initUIWithStack(gameModeStack, CommonUISwitchAnimType.UP_DOWN_DOOR);
         }
         UIHead.instance.refreshMoney(GameData.money);
         MonoInstance<AudioController>.instance.play(AudioType.MENU);
@@ -96,8 +96,8 @@ public class GameMenuController : MonoInstance<GameMenuController>
             if (GameData.GiftExit)
             {
                 this.ExitGift.SetActive(true);
-                GiftBagPage component = this.ExitGift.transform.GetComponent<GiftBagPage>();
-                component.UpdateState();
+                GiftBagPage giftBagPage = this.ExitGift.transform.GetComponent<GiftBagPage>();
+                giftBagPage.UpdateState();
             }
             else if (GameData.isHaveExit)
             {
