@@ -1114,10 +1114,8 @@ public class H_Car : MonoInstance<H_Car>
         {
             if (GameData.isHighwayButtonCtrl == false)
             {
-                var asx = Input.acceleration.x;
                 // Tilt of 0.5 on the x axis already gives full lock.
-                var gz = asx / 0.5f;
-                cosValue = Mathf.Clamp(gz, -1f, 1f);
+                cosValue = Mathf.Clamp(Input.acceleration.x / 0.5f, -1f, 1f);
             }
             else
             {
