@@ -336,10 +336,10 @@ public class H_GameStateController : MonoInstance<H_GameStateController>
                     // 经典任务平分
                     if (GameController.gameMode == GameMode.CAREER)
                     {
-                        int _count = GameController.missioncompletetimes[GameController.getCareerLevel()];
-                        _count++;
-                        int quotient = count / _count;
-                        int remainder = count % _count;
+                        int missionCompleteTimes = GameController.missioncompletetimes[GameController.getCareerLevel()];
+                        missionCompleteTimes++;
+                        int quotient = count / missionCompleteTimes;
+                        int remainder = count % missionCompleteTimes;
                         if (remainder > 0)
                         {
                             count = quotient + 1 ;
@@ -481,9 +481,9 @@ public class H_GameStateController : MonoInstance<H_GameStateController>
             
             string s_text_mission_complete = GameTextDes.Instance.text_mission_complete;
             string s_text_bonus = GameTextDes.Instance.text_bonus;
-            string text = s_text_mission_complete+" "+ s_text_bonus + "\n";
+            string completeBonus = s_text_mission_complete+" "+ s_text_bonus + "\n";
             GameController.missioncompletetimes[GameController.getCareerLevel()]++;
-            MonoInstance<InfoHintController>.instance.showTxt(text + "+" + GameController.missionBonusList[GameController.getCareerLevel()] / GameController.missioncompletetimes[GameController.getCareerLevel()], 1.5f);
+            MonoInstance<InfoHintController>.instance.showTxt(completeBonus + "+" + GameController.missionBonusList[GameController.getCareerLevel()] / GameController.missioncompletetimes[GameController.getCareerLevel()], 1.5f);
         }
     }
 
