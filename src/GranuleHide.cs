@@ -13,7 +13,7 @@ public class GranuleHide : MonoBehaviour
 
     void Awake()
     {
-        render = GetComponent<SkinnedMeshRenderer>() as Renderer;
+        render = GetComponent<SkinnedMeshRenderer>();
         mainTexture = render.sharedMaterial.mainTexture;
 
         originShader = render.sharedMaterial.shader;
