@@ -65,14 +65,14 @@ public static class MathHelper {
     {
         time *= halfSinDataCount - 1;
 
-        int flagA = (int)time;
+        int index = (int)time;
 
         if (time > halfSinDataCount - 1)
         {
-            flagA = halfSinDataCount - 1;
+            index = halfSinDataCount - 1;
         }
 
-        return halfSinData[flagA];
+        return halfSinData[index];
     }
 
     /// <summary>
@@ -202,19 +202,19 @@ public static class MathHelper {
 
         int nIndex = UnityEngine.Random.Range(0, count);
 
-        int flag = 0;
+        int trueIndex = 0;
 
         for (int i = 0; i < l.Length; ++i)
         {
             if ( l[i])
             {
-                if (flag == nIndex)
+                if (trueIndex == nIndex)
                 {
                     return i;
                 }
                 else
                 {
-                    ++flag;
+                    ++trueIndex;
                 }
             }
         }
