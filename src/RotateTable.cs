@@ -407,15 +407,15 @@ public class RotateTable : MonoBehaviour {
                             //计算弥补 角度。
                             //每次到底应该停在9的倍数那里
 
-                            float angle2 = (lerpTotalAngle + startAngle) % 360;
+                            float landingAngle = (lerpTotalAngle + startAngle) % 360;
                             destinationAngle = getWantedDestination();
 
-                            if (angle2 < 0)
+                            if (landingAngle < 0)
                             {
-                                angle2 += 360;
+                                landingAngle += 360;
                             }
 
-                            float deltaAngle = destinationAngle - angle2;
+                            float deltaAngle = destinationAngle - landingAngle;
 
                             lerpTotalAngle += deltaAngle;//旋转到整9倍度数
 
