@@ -58,10 +58,10 @@ public class PresetObjectController : MonoInstance<PresetObjectController>
 				pos = new Vector3(Mathf.Sin(angle), 0, Mathf.Cos(angle)) * Random.Range(minDistance, maxDistance);
 			}
 
-			GameObject obj = MonoInstance<FactoryController>.instance.create(ObjectType.ZOMBIE_L1, new Vector3(pos.x, 0, pos.z));
-			if (obj != null)
+			GameObject zombieObject = MonoInstance<FactoryController>.instance.create(ObjectType.ZOMBIE_L1, new Vector3(pos.x, 0, pos.z));
+			if (zombieObject != null)
 			{
-				Zombie zombie = obj.GetComponent<Zombie>();
+				Zombie zombie = zombieObject.GetComponent<Zombie>();
 				zombie.initBonus();
 				presetZombies.Add(zombie);
 			}

@@ -16,8 +16,7 @@ public class Rocket : Bullet {
         factor = MonoInstance<GameStateController>.instance.curveExplodeDamage.Evaluate(factor);
         // The curve output picks a multiplier between 1 and 1.5. With a linear curve, the example
         // above gives 1.25.
-        float factorMul = Mathf.Lerp(explodeDamageFactorRange.x, explodeDamageFactorRange.y, factor);
-        return factorMul;
+        return Mathf.Lerp(explodeDamageFactorRange.x, explodeDamageFactorRange.y, factor);
     }
 
     public override void hide()

@@ -40,12 +40,12 @@ public class RocketEmitter : Emitter
     /// </summary>
     public void emit()
     {
-        GameObject obj = MonoInstance<FactoryController>.instance.create(ObjectType.ROCKET);
+        GameObject rocketObject = MonoInstance<FactoryController>.instance.create(ObjectType.ROCKET);
         Rocket bullet = null;
 
-        if (obj != null)
+        if (rocketObject != null)
         {
-            bullet = obj.GetComponent<Rocket>();
+            bullet = rocketObject.GetComponent<Rocket>();
         }
 
 
@@ -72,9 +72,7 @@ public class RocketEmitter : Emitter
                 targetPos = camera.transform.position + camera.transform.forward * bullet.distanceToAlive;
             }
 
-            Vector3 vecDirection = (targetPos - bullet.transform.position);
-
-            Vector3 direction = vecDirection.normalized;
+            Vector3 direction = (targetPos - bullet.transform.position).normalized;
             bullet.transform.LookAt(targetPos);
             // Rolls the rocket 45° about its own forward axis after LookAt. The flight direction
             // is unchanged.
@@ -168,7 +166,7 @@ public class RocketEmitter : Emitter
 
             if (remainAmounts <= 0)
             {
-                MonoInstance<InfoHintController>.instance.showTxt(GameTextDes.Instance.text_no_ammo, 2.0f);
+                MonoInstance<InfoHintController>.instance.showTxt(GameTextDes.Instance.text_no_ammo, InfoHintController.DEFAULT_SHOW_TIME);
                 remainAmounts = 0;
             }
             else
