@@ -239,7 +239,7 @@ public class LaserEmitter : Emitter
                     if (remainAmounts <= 0)
                     {
                         changeState(EmitterState.NULL);
-                        MonoInstance<InfoHintController>.instance.showTxt(GameTextDes.Instance.text_no_ammo, 2);
+                        MonoInstance<InfoHintController>.instance.showTxt(GameTextDes.Instance.text_no_ammo, InfoHintController.DEFAULT_SHOW_TIME);
                     } else
                     {
                         emitterInput.disableInput();
