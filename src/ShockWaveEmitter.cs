@@ -59,17 +59,17 @@ public class ShockWaveEmitter : Emitter {
         {
             emitterInput.enableInput();
 
-			float num = 0.0f;
+			float magazineSize = 0.0f;
 			if(!isbuybullet)
 			{
-				num = property_amounts;
+				magazineSize = property_amounts;
 			}
 			else
 			{
-				num = 10.0f;
+				magazineSize = 10.0f;
 			}
 
-            UIPlaying.instance.updateMagazine(remainAmounts, num);
+            UIPlaying.instance.updateMagazine(remainAmounts, magazineSize);
         }
 	}
 
@@ -92,16 +92,16 @@ public class ShockWaveEmitter : Emitter {
 					changeState(EmitterState.LOADING);
 					MonoInstance<WeaponReloadView>.instance.show();
 				}
-				float num = 0.0f;
+				float magazineSize = 0.0f;
 				if(!isbuybullet)
 				{
-					num = property_amounts;
+					magazineSize = property_amounts;
 				}
 				else
 				{
-					num = 10.0f;
+					magazineSize = 10.0f;
 				}
-				UIPlaying.instance.updateMagazine(remainAmounts, num);
+				UIPlaying.instance.updateMagazine(remainAmounts, magazineSize);
 
 				if(!shockWave.isShocking) {
 					shockWave.clickToShock = true;
