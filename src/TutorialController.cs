@@ -219,9 +219,9 @@ public class TutorialController : MonoInstance<TutorialController>
 			// Index 3 is the right-pointing finger that onInternalTutorialEnter shows for
 			// H_HINT_FIRE regardless of the data's highlight type, so it is hidden here
 			// separately.
-			int num = 3;
-			this.ojFingerList[num].active = false;
-			this.stopAnim(this.ojFingerList[num].animation, this.animFingerPointAnimList[num]);
+			int rightFingerIndex = 3;
+			this.ojFingerList[rightFingerIndex].active = false;
+			this.stopAnim(this.ojFingerList[rightFingerIndex].animation, this.animFingerPointAnimList[rightFingerIndex]);
 		}
 		this.setState(TutorialController.TutorialState.TUTORIAL_HIDE);
 	}
@@ -247,9 +247,9 @@ public class TutorialController : MonoInstance<TutorialController>
 				// Arrow highlight types are taken to be contiguous starting at enum value 3, each
 				// mapping to an index 0..3 into ojFingerList and animFingerPointAnimList, in up,
 				// down, left, right order.
-				int num = (int)(this.currentTutotialData.highlightType - 3);
-				this.ojFingerList[num].active = false;
-				this.stopAnim(this.ojFingerList[num].animation, this.animFingerPointAnimList[num]);
+				int fingerIndex = this.currentTutotialData.highlightType - TutorialHighlightType.FINGER_UP;
+				this.ojFingerList[fingerIndex].active = false;
+				this.stopAnim(this.ojFingerList[fingerIndex].animation, this.animFingerPointAnimList[fingerIndex]);
 			}
 		}
 	}
@@ -262,8 +262,8 @@ public class TutorialController : MonoInstance<TutorialController>
 	public bool isTutorialCompleted(TutorialType type)
 	{
 		// Any type outside 0..44 is reported as completed, which keeps the array index in range;
-		// 45 must match TUTURIAL_AMOUNTS and the length of GameData.tutorialCompleteList.
-		return (int)type < 0 || (int)type >= 45 || GameData.tutorialCompleteList[(int)type];
+		// TUTURIAL_AMOUNTS must match the length of GameData.tutorialCompleteList.
+		return (int)type < 0 || (int)type >= TUTURIAL_AMOUNTS || GameData.tutorialCompleteList[(int)type];
 	}
 
 	private bool judgeAndStartNewTutorial(TutorialType type)
@@ -372,26 +372,26 @@ public class TutorialController : MonoInstance<TutorialController>
 			// Yaw is bucketed into 45-degree sectors around 0, 90, 180 and 270; for example 100
 			// degrees is RIGHT and 60 degrees matches no sector, so the hint is dropped and the
 			// type cleared.
-			float num = cameraTrans.eulerAngles.y;
-			if (num < 0f)
+			float yaw = cameraTrans.eulerAngles.y;
+			if (yaw < 0f)
 			{
-				num += 360f;
+				yaw += 360f;
 			}
 			CarDirection direction = CarDirection.NULL;
-			float num2 = 22.5f;
-			if (num < num2 || num > 360f - num2)
+			float halfSector = 22.5f;
+			if (yaw < halfSector || yaw > 360f - halfSector)
 			{
 				direction = CarDirection.FORWARD;
 			}
-			else if (num > 90f - num2 && num < 90f + num2)
+			else if (yaw > 90f - halfSector && yaw < 90f + halfSector)
 			{
 				direction = CarDirection.RIGHT;
 			}
-			else if (num > 180f - num2 && num < 180f + num2)
+			else if (yaw > 180f - halfSector && yaw < 180f + halfSector)
 			{
 				direction = CarDirection.BACK;
 			}
-			else if (num > 270f - num2 && num < 270f + num2)
+			else if (yaw > 270f - halfSector && yaw < 270f + halfSector)
 			{
 				direction = CarDirection.LEFT;
 			}
@@ -625,7 +625,7 @@ public class TutorialController : MonoInstance<TutorialController>
 		this.currentUI = null;
 		// Kept before the fields are cleared so the saved handlers can be put back on this button
 		// after the lesson is marked done.
-		GameObject gameObject = this.currentBt;
+		GameObject lessonBt = this.currentBt;
 		if (this.currentBt != null)
 		{
 			UIEventListener.Get(this.currentBt).onClick -= new UIEventListener.VoidDelegate(this.onButtonClick);
@@ -643,13 +643,13 @@ public class TutorialController : MonoInstance<TutorialController>
 		this.nextTutorial = this.currentTutotialData.nextTutorial;
 		if (this.nextTutorial != TutorialType.NULL_STAR)
 		{
-			if (gameObject != null)
+			if (lessonBt != null)
 			{
 				// The original handlers are restored and then fired once, so the tap the player
 				// made during the lesson still performs the button's normal action. It happens
 				// before the next lesson starts because that lesson may back up and replace
 				// handlers again.
-				this.restoreAndInvokeCurrentButtonEvents(gameObject);
+				this.restoreAndInvokeCurrentButtonEvents(lessonBt);
 			}
 			this.judgeAndStartNewTutorial(this.nextTutorial);
 		}
@@ -657,9 +657,9 @@ public class TutorialController : MonoInstance<TutorialController>
 		{
 			this.currentTutorialType = TutorialType.NULL_STAR;
 			this.currentTutotialData = null;
-			if (gameObject != null)
+			if (lessonBt != null)
 			{
-				this.restoreAndInvokeCurrentButtonEvents(gameObject);
+				this.restoreAndInvokeCurrentButtonEvents(lessonBt);
 			}
 		}
 	}
@@ -704,11 +704,11 @@ public class TutorialController : MonoInstance<TutorialController>
 			this.currentHighlightImg = H_UIPlaying.instance.uiGetter.imgCollectProgress;
 			Vector2 fingerPos = new Vector2(486.4f, -112f);
 			this.isPauseGame = true;
-			int num = 3;
+			int rightFingerIndex = 3;
 			this.fingerPosHolder.position = new Vector3(fingerPos.x, fingerPos.y, this.fingerPosHolder.position.z);
 			Debug.Log("this.fingerPosHolder.localPosition=" + this.fingerPosHolder.localPosition + "this.fingerPosHolder .position=" + this.fingerPosHolder.position);
-			this.ojFingerList[num].active = true;
-			this.playAnim(this.ojFingerList[num].animation, this.animFingerPointAnimList[num]);
+			this.ojFingerList[rightFingerIndex].active = true;
+			this.playAnim(this.ojFingerList[rightFingerIndex].animation, this.animFingerPointAnimList[rightFingerIndex]);
 			break;
 		}
 		case TutorialType.H_HINT_CAR_COLLIDE:
@@ -853,8 +853,8 @@ public class TutorialController : MonoInstance<TutorialController>
 		{
 			// The first rocket price is granted as money so the player can always afford the
 			// purchase the lesson asks for, and the confirm dialog is turned off so one tap buys.
-			int num = GameController.rocketPriceList[0];
-			GameData.money += num;
+			int rocketPrice = GameController.rocketPriceList[0];
+			GameData.money += rocketPrice;
 			UIHead.instance.refreshMoney(GameData.money);
 			this.currentUI = P_UIUpgrade.instance;
 			this.currentBt = P_UIUpgrade.instance.uiGetter.btBuy;
@@ -1164,12 +1164,12 @@ public class TutorialController : MonoInstance<TutorialController>
 				return;
 			}
 			Debug.Log("jiantouweizhi######");
-			int num = (int)(this.currentTutotialData.highlightType - 3);
+			int fingerIndex = this.currentTutotialData.highlightType - TutorialHighlightType.FINGER_UP;
 			this.fingerPosHolder.position = new Vector3(this.highLightSceenPos.x, this.highLightSceenPos.y, this.fingerPosHolder.position.z);
 			Debug.Log("this.fingerPosHolder.localPosition=" + this.fingerPosHolder.localPosition + "this.fingerPosHolder .position=" + this.fingerPosHolder.position);
 			Debug.Log("pos=====" + this.highLightSceenPos.x + "   " + this.highLightSceenPos.y);
-			this.ojFingerList[num].active = true;
-			this.playAnim(this.ojFingerList[num].animation, this.animFingerPointAnimList[num]);
+			this.ojFingerList[fingerIndex].active = true;
+			this.playAnim(this.ojFingerList[fingerIndex].animation, this.animFingerPointAnimList[fingerIndex]);
 		}
 	}
 
@@ -1231,15 +1231,15 @@ public class TutorialController : MonoInstance<TutorialController>
 			// While the game is paused Time.deltaTime cannot be used to time the lesson, so
 			// elapsed time is taken from the real clock since the previous frame; pauseGame seeds
 			// lastRealTime so the first paused frame does not count the time since startup.
-			float num = Time.deltaTime;
+			float elapsed = Time.deltaTime;
 			if (this.isPauseGame)
 			{
-				num = Time.realtimeSinceStartup - this.lastRealTime;
+				elapsed = Time.realtimeSinceStartup - this.lastRealTime;
 				this.lastRealTime = Time.realtimeSinceStartup;
 			}
 			if (this.tutorialState == TutorialController.TutorialState.TUTORIAL_SHOW)
 			{
-				this.timeFlag += num;
+				this.timeFlag += elapsed;
 				// showTime is a delay before input is accepted; input during the show phase is
 				// ignored, and timeFlag is reset to zero on entering TUTORIAL_ING so FLICK and
 				// NOTHING_BUT_WAIT start counting from zero.
@@ -1263,7 +1263,7 @@ public class TutorialController : MonoInstance<TutorialController>
 			}
 			else if (this.tutorialState == TutorialController.TutorialState.TUTORIAL_HIDE)
 			{
-				this.timeFlag += num;
+				this.timeFlag += elapsed;
 				if (this.timeFlag > this.currentTutotialData.hideTime)
 				{
 					// State goes to NULL before the end handler runs, because
@@ -1286,12 +1286,12 @@ public class TutorialController : MonoInstance<TutorialController>
 					{
 						if (Input.GetMouseButton(0) || Input.GetMouseButton(1))
 						{
-							this.timeFlag += num;
+							this.timeFlag += elapsed;
 						}
 					}
 					else if (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Moved)
 					{
-						this.timeFlag += num;
+						this.timeFlag += elapsed;
 					}
 					break;
 				case TutorialOperationType.TAP_SCEEN:
@@ -1361,21 +1361,20 @@ public class TutorialController : MonoInstance<TutorialController>
 					return;
 				case TutorialOperationType.TILT:
 				{
-					float num2 = 0f;
+					float tilt = 0f;
 					if (Application.platform != RuntimePlatform.Android)
 					{
-						num2 = Input.GetAxis("Horizontal");
+						tilt = Input.GetAxis("Horizontal");
 					}
 					else
 					{
 						// Tilt is scaled so that an acceleration of 0.5 on x maps to full
 						// deflection; for example 0.2 gives 0.4, and 0.8 gives 1.6, clamped to 1.
-						float num3 = Input.acceleration.x / 0.5f;
-						num2 = Mathf.Clamp(num3, -1f, 1f);
+						tilt = Mathf.Clamp(Input.acceleration.x / 0.5f, -1f, 1f);
 					}
 					// Both a right tilt and a left tilt past the 0.1 dead zone are needed, in
 					// either order, before the lesson ends.
-					if (num2 > 0.1f)
+					if (tilt > 0.1f)
 					{
 						this.isRightTilt = true;
 						if (this.isLeftTilt)
@@ -1384,7 +1383,7 @@ public class TutorialController : MonoInstance<TutorialController>
 							return;
 						}
 					}
-					if (num2 < -0.1f)
+					if (tilt < -0.1f)
 					{
 						this.isLeftTilt = true;
 						if (this.isRightTilt)
@@ -1396,7 +1395,7 @@ public class TutorialController : MonoInstance<TutorialController>
 					return;
 				}
 				case TutorialOperationType.NOTHING_BUT_WAIT:
-					this.timeFlag += num;
+					this.timeFlag += elapsed;
 					// This wait type ends on its own after 2 seconds, on the real clock while
 					// paused.
 					if (this.timeFlag > 2f)
@@ -1421,10 +1420,10 @@ public class TutorialController : MonoInstance<TutorialController>
 
 	private Vector2 world2sceenPos(Vector3 worldPos)
 	{
-		Vector2 vector = Camera.main.WorldToScreenPoint(worldPos);
+		Vector2 screenPos = Camera.main.WorldToScreenPoint(worldPos);
 		// Pixel position is scaled by MyScreen's inverse sizes to give a fraction of the screen,
 		// assuming those hold 1 divided by width and height.
-		return new Vector2(vector.x * MyScreen.inverseWidth, vector.y * MyScreen.inverseHeight);
+		return new Vector2(screenPos.x * MyScreen.inverseWidth, screenPos.y * MyScreen.inverseHeight);
 	}
 
 	public delegate void ExternalEndTutorialEvent();

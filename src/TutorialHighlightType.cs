@@ -1,6 +1,6 @@
 /// <summary>
 /// The finger arrows follow from value 3 in up, down, left, right order, as TutorialController
-/// indexes its finger list with value - 3.
+/// indexes its finger list with value - FINGER_UP.
 /// </summary>
 public enum TutorialHighlightType
 {
