@@ -21,7 +21,7 @@ public class SliderMS : MonoBehaviour {
         {
             // The 0..1 slider value is stored as a whole percent, e.g. 0.456 becomes 46. The audio
             // controller gets the raw 0..1 value.
-            GameData.musicVolum = System.Convert.ToInt32(Mathf.RoundToInt(UIProgressBar.current.value * 100));
+            GameData.musicVolum = System.Convert.ToInt32(Mathf.RoundToInt(UIProgressBar.current.value * GameData.MAX_VOLUM));
             MonoInstance<AudioController>.instance.updateMusicVolume(UIProgressBar.current.value);
         }
     }
@@ -31,7 +31,7 @@ public class SliderMS : MonoBehaviour {
     {
         if (UIProgressBar.current != null)
         {
-            GameData.soundVolum = System.Convert.ToInt32(Mathf.RoundToInt(UIProgressBar.current.value * 100));
+            GameData.soundVolum = System.Convert.ToInt32(Mathf.RoundToInt(UIProgressBar.current.value * GameData.MAX_VOLUM));
             MonoInstance<AudioController>.instance.updateSoundVolume(UIProgressBar.current.value);
         }
     }
@@ -41,7 +41,7 @@ public class SliderMS : MonoBehaviour {
     {
         if (UIProgressBar.current != null)
         { 
-            GameData.gunnerSensitivity = Mathf.RoundToInt(UIProgressBar.current.value * 100);
+            GameData.gunnerSensitivity = Mathf.RoundToInt(UIProgressBar.current.value * GameData.MAX_SENSITIVITY);
         }
     }
 }

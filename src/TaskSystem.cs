@@ -321,7 +321,7 @@ public class TaskSystem : MonoInstance<TaskSystem>
         checkAllGameNoTask(TaskType.NO_USE_ITEM);
         checkAllGameNoTask(TaskType.NO_USE_HEALT_BAG);
         // Hit rate is a ratio compared with the stored target, e.g. 0.8 for 80%.
-        if (isCurrentTask(TaskType.HIT_RATE_GREATER) && MonoInstance<GameStateController>.instance.getHitRate() >= taskConditions[1])
+        if (isCurrentTask(TaskType.HIT_RATE_GREATER) && MonoInstance<GameStateController>.instance.getHitRate() >= taskConditions[(int)TaskType.HIT_RATE_GREATER])
         {
             onCompleteTask(TaskType.HIT_RATE_GREATER);
         }
