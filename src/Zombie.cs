@@ -348,10 +348,10 @@ public class Zombie : CollideObject
 	{
 		if (healthProgress == null)
 		{
-			GameObject obj = MonoInstance<FactoryController>.instance.create(ObjectType.HEALTH_PROGRESS);
-			if (obj == null)
+			GameObject progressObj = MonoInstance<FactoryController>.instance.create(ObjectType.HEALTH_PROGRESS);
+			if (progressObj == null)
 				return;
-			healthProgress = obj.GetComponent<HealthProgress>();
+			healthProgress = progressObj.GetComponent<HealthProgress>();
 			healthProgress.target = transform;
 			healthProgress.upOffset = 2 * transform.localScale.y;
 		}

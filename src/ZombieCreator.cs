@@ -39,8 +39,8 @@ public class ZombieCreator : MonoBehaviour
 		Vector3 side = new Vector3(toCar.z, 0, -toCar.x).normalized;
 		Vector3 pos = new Vector3(transform.position.x, 0, transform.position.z) + side * Random.Range(-createWidth, createWidth) * 0.5f;
 
-		GameObject obj = MonoInstance<FactoryController>.instance.create(zombieObjectTypes[Mathf.Clamp(job.zombieType, 0, 2)], pos);
-		if (obj == null)
+		GameObject zombieObj = MonoInstance<FactoryController>.instance.create(zombieObjectTypes[Mathf.Clamp(job.zombieType, 0, zombieObjectTypes.Length - 1)], pos);
+		if (zombieObj == null)
 			return;
 
 		int type2 = 0;
@@ -51,9 +51,9 @@ public class ZombieCreator : MonoBehaviour
 
 		if (toCar.sqrMagnitude > 0.0001f)
 		{
-			obj.transform.rotation = Quaternion.LookRotation(toCar);
+			zombieObj.transform.rotation = Quaternion.LookRotation(toCar);
 		}
-		obj.GetComponent<Zombie>().init(this, type2);
+		zombieObj.GetComponent<Zombie>().init(this, type2);
 
 		ZombieWave wave = MonoInstance<ZombieWave>.instance;
 		wave.hasCreatedAmounts++;
