@@ -82,9 +82,9 @@ public class P_UIUpgrade : UIBase
 	#region implemented abstract members
 	protected override void internalCreateUI ()
 	{
-		GameObject gameObject = (GameObject)creator.createUI(transform,prefabName);
-		if(gameObject != null){
-			uiGetter = gameObject.GetComponent<P_UIUpgradeGetter>();
+		GameObject uiObject = creator.createUI(transform,prefabName);
+		if(uiObject != null){
+			uiGetter = uiObject.GetComponent<P_UIUpgradeGetter>();
 		}
 	}
 	

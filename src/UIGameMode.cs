@@ -33,10 +33,10 @@ public class UIGameMode : UIBase
 
     protected override void internalCreateUI()
     {
-        GameObject gameObject = this.creator.createUI(base.transform, this.prefabName);
-        if (gameObject != null)
+        GameObject uiObject = this.creator.createUI(base.transform, this.prefabName);
+        if (uiObject != null)
         {
-            this.uiGetter = gameObject.GetComponent<UIGameModeGetter>();
+            this.uiGetter = uiObject.GetComponent<UIGameModeGetter>();
         }
     }
 
@@ -117,10 +117,10 @@ public class UIGameMode : UIBase
     {
         base.show();
         Platform.showFeatureView();
-        string text = GameTextDes.Instance.text_title_best + ": ";
+        string bestTitle = GameTextDes.Instance.text_title_best + ": ";
         // Example: best 12 waves reads as the best title, the "th" text, 12, then the wave text.
-        this.uiGetter.txtRecordGunner.text = text + GameTextDes.Instance.text_title_th + " " + GameData.endless_G_max_waves + " " + GameTextDes.Instance.text_title_wave;
-        this.uiGetter.txtRecordHighway.text = text + H_UIPlaying.distance2Str(GameData.endless_H_max_distance);
+        this.uiGetter.txtRecordGunner.text = bestTitle + GameTextDes.Instance.text_title_th + " " + GameData.endless_G_max_waves + " " + GameTextDes.Instance.text_title_wave;
+        this.uiGetter.txtRecordHighway.text = bestTitle + H_UIPlaying.distance2Str(GameData.endless_H_max_distance);
         // Lets the tutorial react after the records are filled in.
         MonoInstance<TutorialController>.instance.onUIModeEnter();
     }

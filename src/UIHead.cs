@@ -85,10 +85,10 @@ public class UIHead : UIBase
 
     protected override void internalCreateUI()
     {
-        GameObject gameObject = this.creator.createUI(base.transform, this.prefabName);
-        if (gameObject != null)
+        GameObject uiObject = this.creator.createUI(base.transform, this.prefabName);
+        if (uiObject != null)
         {
-            this.uiGetter = gameObject.GetComponent<UIHeadGetter>();
+            this.uiGetter = uiObject.GetComponent<UIHeadGetter>();
         }
     }
 
