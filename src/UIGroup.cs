@@ -15,19 +15,17 @@ public class UIGroup : MonoBehaviour
 
     public void onEndAnim()
     {
-        UIWidgets[] array = this.allWidgets;
-        foreach (UIWidgets uIWidgets in array)
+        foreach (UIWidgets widget in this.allWidgets)
         {
-            uIWidgets.onEndAnim();
+            widget.onEndAnim();
         }
     }
 
     public void onStartAnim()
     {
-        UIWidgets[] array = this.allWidgets;
-        foreach (UIWidgets uIWidgets in array)
+        foreach (UIWidgets widget in this.allWidgets)
         {
-            uIWidgets.onStartAnim();
+            widget.onStartAnim();
         }
     }
 }
