@@ -96,12 +96,12 @@ public class P_UICarport : UIBase
 
 	void refreshCanBuy()
 	{
-		int num = 0;
-		num = getCanBuyNum(GameData.boughtCarList, GameController.carMissionLockList, GameData.unlockedMission);
-		if (num > 0)
+		int canBuyNum = 0;
+		canBuyNum = getCanBuyNum(GameData.boughtCarList, GameController.carMissionLockList, GameData.unlockedMission);
+		if (canBuyNum > 0)
 		{
 			uiGetter.ojCanBuyNum_Car.SetActiveRecursively(true);
-			uiGetter.txtCanBuyNum_Car.text = num.ToString();
+			uiGetter.txtCanBuyNum_Car.text = canBuyNum.ToString();
 		}
 		else
 		{
@@ -109,22 +109,22 @@ public class P_UICarport : UIBase
 			uiGetter.ojCanBuyNum_Car.SetActiveRecursively(false);
 		}
 
-		num = getCanBuyNum(GameData.boughtGunList, GameController.gunMissionLockList, GameData.unlockedMission);
-		if (num > 0)
+		canBuyNum = getCanBuyNum(GameData.boughtGunList, GameController.gunMissionLockList, GameData.unlockedMission);
+		if (canBuyNum > 0)
 		{
 			uiGetter.ojCanBuyNum_Gun.SetActiveRecursively(true);
-			uiGetter.txtCanBuyNum_Gun.text = num.ToString();
+			uiGetter.txtCanBuyNum_Gun.text = canBuyNum.ToString();
 		}
 		else
 		{
 			uiGetter.ojCanBuyNum_Gun.SetActiveRecursively(false);
 		}
 
-		num = getCanBuyNum(GameData.boughtRocketList, GameController.rocketMissionLockList, GameData.unlockedMission);
-		if (num > 0)
+		canBuyNum = getCanBuyNum(GameData.boughtRocketList, GameController.rocketMissionLockList, GameData.unlockedMission);
+		if (canBuyNum > 0)
 		{
 			uiGetter.ojCanBuyNum_Rocket.SetActiveRecursively(true);
-			uiGetter.txtCanBuyNum_Rocket.text = num.ToString();
+			uiGetter.txtCanBuyNum_Rocket.text = canBuyNum.ToString();
 		}
 		else
 		{

@@ -35,7 +35,7 @@ public class Rename : MonoBehaviour {
         inputName.value = EndlessModeControl.GetRandomNames(1)[0].Name;
     }
 
-    void btnok_event(GameObject obj)
+    void btnok_event(GameObject btn)
     {
         string tmpstr = inputName.value.Trim();
 
