@@ -35,7 +35,7 @@ public class H_UIPlaying : UIBase
 	private bool hasFireShowOver=false;
 	private bool hasFireHideOver=false;
 
-	private int distance2;
+	private int distanceTens;
 	private int distance;
 	private float collectProgressMaxHeight;
 	private float collectProgress;
@@ -195,9 +195,9 @@ public class H_UIPlaying : UIBase
 				{
 					// Above 1 km the label shows only 10 m steps, so it is rebuilt only when
 					// distance/10 changes, e.g. 12345 and 12349 both give 1234.
-					if(distance/10 != distance2)
+					if(distance/10 != distanceTens)
 					{
-						distance2=distance/10;
+						distanceTens=distance/10;
 						string pre=string.Empty+(distance/1000).ToString()+"."+((distance%1000)/100).ToString()+((distance%100)/10).ToString();
 						uiGetter.txtDistance.text=pre+GameTextDes.Instance.text_title_km;
 					}
@@ -317,7 +317,7 @@ public class H_UIPlaying : UIBase
 		
 		// The cached distance is cleared first, so the change check lets the new label be filled.
 		int shownDistance=distance;
-		distance=distance2=-1;
+		distance=distanceTens=-1;
 		refreshDistance(shownDistance);
 		refreshKilledZombie(killed);
 		refreshCollectProgress(collectProgress);
@@ -378,17 +378,17 @@ public class H_UIPlaying : UIBase
 		{
 			int distance=Mathf.RoundToInt(meters);
 			
-			string text=string.Empty;
+			string hint=string.Empty;
 			if(distance<1000)
 			{
-				text=distance+GameTextDes.Instance.text_title_meters;
+				hint=distance+GameTextDes.Instance.text_title_meters;
 			}
 			else
 			{
-				text=text+(distance/1000)+GameTextDes.Instance.text_title_km;
+				hint=hint+(distance/1000)+GameTextDes.Instance.text_title_km;
 			}
 			
-			uiGetter.txtDistanceHint.text=text;
+			uiGetter.txtDistanceHint.text=hint;
 			uiGetter.ojDistanceHint.SetActiveRecursively(true);
 			uiGetter.ojDistanceHint.animation.Play();
 		}
