@@ -78,7 +78,7 @@ public class P_UIUnlockBuyDialog : UIDialogBase
 		{
 			// Builds "complete mission N ..., spend price, get now (initial price: old)" in one
 			// line.
-			object[] args = new object[]{GameTextDes.Instance.text_complete_mission," ",(object) this.unlockMission," ",GameTextDes.Instance.text_complete_end
+			object[] args = new object[]{GameTextDes.Instance.text_complete_mission," ",this.unlockMission," ",GameTextDes.Instance.text_complete_end
 				                        ,'\n',GameTextDes.Instance.text_spend,this.price,GameTextDes.Instance.text_get_immed,
 				                        "( "+GameTextDes.Instance.text_initial_price+": ",this.oldPrice,")"};
 			this.uiGetter.txtUnlock_BuyTitle.text = string.Concat(args);  
