@@ -102,9 +102,9 @@ public class UIChapter : UIBase
 					// The first mission of a chapter (index a multiple of 10) is gated by stars
 					// only while it is the newest unlocked one. Example: i = 20 checks
 					// chapterUnlockNeedStarCount[2].
-					if ((i == GameController.getUnlockedMission()) && ((i % 10) == 0))
+					if ((i == GameController.getUnlockedMission()) && ((i % GameController.CHAPTER_MISSION_AMOUNTS) == 0))
 					{
-						int chapterIndex = i / 10;
+						int chapterIndex = i / GameController.CHAPTER_MISSION_AMOUNTS;
 						if (this.starCount < GameController.chapterUnlockNeedStarCount[chapterIndex])
 						{
 							showStarHint(GameController.chapterUnlockNeedStarCount[chapterIndex]);

@@ -31,7 +31,7 @@ public class UIChapterGetter : MonoBehaviour
 	/// </summary>
 	public void init ()
 	{
-		holders = new UIChapterItemsHolder[8];
+		holders = new UIChapterItemsHolder[GameController.CHAPTER_AMOUNTS];
 		holders[0] = chapterOne;
 		
 		for (int i = 1; i < (holders.Length); i++)
