@@ -20,16 +20,16 @@ public class UIHideOutSide : MonoBehaviour
     /// </summary>
     private bool isInScreen()
     {
-        float num = mainChildTexture.transform.localScale.x * 0.5f;
-        float num2 = mainChildTexture.transform.localScale.y * 0.5f;
-        if (mainChildTexture.transform.position.x - num > 1f ||
-            mainChildTexture.transform.position.y - num2 > 1f)
+        float halfWidth = mainChildTexture.transform.localScale.x * 0.5f;
+        float halfHeight = mainChildTexture.transform.localScale.y * 0.5f;
+        if (mainChildTexture.transform.position.x - halfWidth > 1f ||
+            mainChildTexture.transform.position.y - halfHeight > 1f)
         {
             return false;
         }
 
-        if (mainChildTexture.transform.position.x + relativeWidthHeight.x + num < 0f ||
-            mainChildTexture.transform.position.y + relativeWidthHeight.y + num2 < 0f)
+        if (mainChildTexture.transform.position.x + relativeWidthHeight.x + halfWidth < 0f ||
+            mainChildTexture.transform.position.y + relativeWidthHeight.y + halfHeight < 0f)
         {
             return false;
         }
