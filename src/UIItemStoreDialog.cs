@@ -324,7 +324,7 @@ public class UIItemStoreDialog : UIDialogBase {
 	public void mainpageshow(ItemType type)
 	{
 		itemType = type;
-		MonoInstance<UISwitcher>.instance.changeUI ((UIBase)this);
+		MonoInstance<UISwitcher>.instance.changeUI (this);
 		refreshMoney (GameData.money);
 	}
 
@@ -333,7 +333,7 @@ public class UIItemStoreDialog : UIDialogBase {
 		isGunnerMode = (GameStateController.instance != null);
 		isRoadMode = (H_GameStateController.instance != null);
 		
-		MonoInstance<UISwitcher>.instance.changeUI ((UIBase)this);
+		MonoInstance<UISwitcher>.instance.changeUI (this);
 		if(isGunnerMode)
 		{
 			// gunner

@@ -87,8 +87,7 @@ public class UILimitedTimeOfferDialog : UIDialogBase {
 		int hour = remainSeconds / 3600;
 		int minute = (remainSeconds % 3600) / 60;
 		int seconds = remainSeconds % 60;
-        string[] ArrayString = { formatTime(hour), ":", formatTime(minute), ":", formatTime(seconds) };
-        return string.Concat(ArrayString);
+        return formatTime(hour) + ":" + formatTime(minute) + ":" + formatTime(seconds);
 	}
 
 	public override void hide ()
@@ -134,7 +133,7 @@ public class UILimitedTimeOfferDialog : UIDialogBase {
 			// enter shop
 			UIStore.instance.refreshMoney(GameData.money);
             UIStore.instance.isDialog=true;
-			MonoInstance<UISwitcher>.instance.changeUI ((UIBase)UIStore.instance);
+			MonoInstance<UISwitcher>.instance.changeUI (UIStore.instance);
 			} else if (bt == UISureDialog.instance.uiGetter.btCancel || bt == UISureDialog.instance.uiGetter.btCancel2) {
 				MonoInstance<UISwitcher>.instance.backToLastUI ();
 			}

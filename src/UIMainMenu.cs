@@ -173,7 +173,7 @@ public class UIMainMenu : UIBase
 
         if (GameController.isEndlessModeUnlocked())
         {
-            MonoInstance<UISwitcher>.instance.changeUI((UIBase)UIGameMode.instance);
+            MonoInstance<UISwitcher>.instance.changeUI(UIGameMode.instance);
         }
         else {
 			rename.ShowTip("完成第二个任务解锁无尽模式");	
@@ -185,12 +185,12 @@ public class UIMainMenu : UIBase
         // The store is opened as a full screen here, not as a dialog, so isDialog is cleared
         // first.
         UIStore.instance.isDialog = false;
-        MonoInstance<UISwitcher>.instance.changeUI((UIBase)UIStore.instance);
+        MonoInstance<UISwitcher>.instance.changeUI(UIStore.instance);
 
     }
     private void Event_StoryMode(GameObject button)
     {
-        MonoInstance<UISwitcher>.instance.changeUI((UIBase)UIChapter.instance);
+        MonoInstance<UISwitcher>.instance.changeUI(UIChapter.instance);
     }
 
 	private void Event_btRanking(GameObject button)
@@ -203,7 +203,7 @@ public class UIMainMenu : UIBase
 				uiGetter.OjRename.SetActive(true);
 				return;
 			}
-			MonoInstance<UISwitcher>.instance.changeUI((UIBase)UIRanking.instance);
+			MonoInstance<UISwitcher>.instance.changeUI(UIRanking.instance);
 		} else {
 			rename.ShowTip("解锁无尽模式才可显示排行榜数据哦！");		
 		}	
@@ -221,12 +221,12 @@ public class UIMainMenu : UIBase
 	
 	void Event_btSetting(GameObject button)
 	{
-        MonoInstance<UISwitcher>.instance.changeUI((UIBase)UISetting.instance);
+        MonoInstance<UISwitcher>.instance.changeUI(UISetting.instance);
 	}
 	
 	void Event_btTimeLimitedOffer(GameObject button)
 	{
-		MonoInstance<UISwitcher>.instance.changeUI((UIBase)UILimitedTimeOfferDialog.instance);
+		MonoInstance<UISwitcher>.instance.changeUI(UILimitedTimeOfferDialog.instance);
 	}
 	
 	public override void enableUpdate()
