@@ -108,20 +108,20 @@ public class UILottery : UIBase
         if (resultIndex >= 0)
         {
             BonusType type = UILottery.bonusList[resultIndex];
-            int num = UILottery.bonusNumList[resultIndex];
+            int amount = UILottery.bonusNumList[resultIndex];
             switch (type)
             {
                 case BonusType.MONEY:
-                    GameData.money += num;
+                    GameData.money += amount;
                     break;
                 case BonusType.HEALTH_BAG:
-                    GameData.healthBags += num;
+                    GameData.healthBags += amount;
                     break;
                 case BonusType.HAND_GRENADE:
-                    GameData.handGrenades += num;
+                    GameData.handGrenades += amount;
                     break;
                 case BonusType.LAND_MINE:
-                    GameData.landmines += num;
+                    GameData.landmines += amount;
                     break;
             }
             GameData.saveAllData();
@@ -251,17 +251,17 @@ public class UILottery : UIBase
         }
         else if (bt == uiGetter.btOnceMore)
         {
-            // A spin costs 3600 coins, the same value shown on the price label. Without enough
+            // A spin costs lotteryOnceMorePrice coins, the value shown on the price label. Without enough
             // coins a dialog opens whose OK button leads to the store through the btOk branch
             // below.
-            if (GameData.money < 3600)
+            if (GameData.money < GameController.lotteryOnceMorePrice)
             {
                 UISureDialog.instance.isAddToUIStack = false;
                 UISureDialog.instance.showSureDialog1(GameTextDes.Instance.text_title_nocash, onButtonClick, true, false, false);
                 return;
             }
             addLottery(1);
-            GameData.money -= 3600;
+            GameData.money -= GameController.lotteryOnceMorePrice;
             money = GameData.money;
             this.refreshMoney(money);
             // The Once More button stays disabled until the spins run out again, which stops
@@ -326,7 +326,7 @@ public class UILottery : UIBase
         // the prize.
         uiGetter.rotateTable.rotateEndEvent = onTableRotateEnd;
         uiGetter.rotateTable.rotateStartEvent = onTableRotateStart;
-        uiGetter.txtOnceMorePrice.text = 3600.ToString();
+        uiGetter.txtOnceMorePrice.text = GameController.lotteryOnceMorePrice.ToString();
     }
 
     private void onTableRotateEnd(float angle)
