@@ -62,8 +62,7 @@ public class UIPause : UIBase {
         {
             GameData.isPauseShow = true;
             uiGetter.GoldBag.SetActive(true);
-            GiftBagPage tm = uiGetter.GoldBag.GetComponent<GiftBagPage>();
-            tm.UpdateState();
+            uiGetter.GoldBag.GetComponent<GiftBagPage>().UpdateState();
         }
         else {
             uiGetter.GoldBag.SetActive(false);

@@ -163,8 +163,7 @@ public class UIPlaying : UIBase
 	/// <param name="toatalCount"></param>
 	public void updateMagazine(float count, float toatalCount)
 	{
-		float progress = Mathf.Clamp01(count / toatalCount);
-		currentAmmoProgress = progress;
+		currentAmmoProgress = Mathf.Clamp01(count / toatalCount);
 		if (hasInit)
 		{
 			setProgress(uiGetter.imgAmmoProgress, ammoProgressMaxWidth, currentAmmoProgress);
@@ -178,8 +177,7 @@ public class UIPlaying : UIBase
 	/// <param name="toatalCount"></param>
 	public void updateSecondMagazine(float count, float toatalCount)
 	{
-		float progress = Mathf.Clamp01(count / toatalCount);
-		currentAmmo2Progress = progress;
+		currentAmmo2Progress = Mathf.Clamp01(count / toatalCount);
 		if (hasInit)
 		{
 			setProgress(uiGetter.imgAmmo2Progress, ammo2ProgressMaxWidth, currentAmmo2Progress);
@@ -202,51 +200,50 @@ public class UIPlaying : UIBase
 	/// <param name="totalHealth"></param>
 	public void updateHealth(float currentHealth, float totalHealth)
 	{
-		float progress = Mathf.Clamp01(currentHealth / totalHealth);
-		currentHealthProgress = progress;
+		currentHealthProgress = Mathf.Clamp01(currentHealth / totalHealth);
 		if (hasInit)
 		{
 			setProgress(uiGetter.imgHealthProgress, healthProgressMaxWidth, currentHealthProgress);
 		}
 	}
 
-	public void refreshHealthBagNum(int num)
+	public void refreshHealthBagNum(int count)
 	{
-		healthBagNum = num;
+		healthBagNum = count;
 		if (uiGetter != null)
 		{
-			uiGetter.txtHealthBagNum.text = "x" + num;
+			uiGetter.txtHealthBagNum.text = "x" + count;
 		}
 	}
 
-	public void refreshHandGrenadeNum(int num)
+	public void refreshHandGrenadeNum(int count)
 	{
-		handGrenadeNum = num;
+		handGrenadeNum = count;
 		if (uiGetter != null)
 		{
-			if (num <= 0)
+			if (count <= 0)
 			{
 				uiGetter.txtHandGrenadeNum.text = "+";
 			}
 			else
 			{
-				uiGetter.txtHandGrenadeNum.text = "x" + num;
+				uiGetter.txtHandGrenadeNum.text = "x" + count;
 			}
 		}
 	}
 
-	public void refreshLandmineNum(int num)
+	public void refreshLandmineNum(int count)
 	{
-		this.landmineNum = num;
+		this.landmineNum = count;
 		if (uiGetter != null)
 		{
-			if (num <= 0)
+			if (count <= 0)
 			{
 				uiGetter.txtLandmineNum.text = "+";
 			}
 			else
 			{
-				uiGetter.txtLandmineNum.text = "x" + num;
+				uiGetter.txtLandmineNum.text = "x" + count;
 			}
 		}
 	}

@@ -120,8 +120,8 @@ public static UIPrepare instance;
         refreshTasks(taskNames, taskConditions);
         uiGetter.txtTitle.text = "当前任务";
         enableNightVision(isShowNightVision);
-        int temp = Random.Range(0, 100);
-        if (GameData.BInterface && temp > 50 && GameData.unlockedMission > 1)
+        int roll = Random.Range(0, 100);
+        if (GameData.BInterface && roll > 50 && GameData.unlockedMission > 1)
         {
             uiGetter.GoldBag.SetActive(true);
             GiftBagPage _goldBagObj = uiGetter.GoldBag.GetComponent<GiftBagPage>();
