@@ -71,9 +71,7 @@ public class UISettingGetter : MonoBehaviour  {
 			return;
 		}
 		
-		UIEventListener tmpEventListener;
-		tmpEventListener = UIEventListener.Get(_btn);
-		tmpEventListener.onClick += _btnDelegate;
+		UIEventListener.Get(_btn).onClick += _btnDelegate;
 	}
 	
 	protected void RemoveBtnDelegateEvent(GameObject _btn, UIEventListener.VoidDelegate _btnDelegate){
@@ -82,8 +80,6 @@ public class UISettingGetter : MonoBehaviour  {
 			return;
 		}
 		
-		UIEventListener tmpEventListener;
-		tmpEventListener = UIEventListener.Get(_btn);
-		tmpEventListener.onClick -= _btnDelegate;
+		UIEventListener.Get(_btn).onClick -= _btnDelegate;
 	}
 }

@@ -134,8 +134,8 @@ public class GiftBagPage : MonoBehaviour
             Title.spriteName="10";
         }
 
-        Collider_crazy = CrazyBuybtn.GetComponent<BoxCollider>()as BoxCollider;
-        Collider_gold = GoldBuybtn.GetComponent<BoxCollider>() as BoxCollider;
+        Collider_crazy = CrazyBuybtn.GetComponent<BoxCollider>();
+        Collider_gold = GoldBuybtn.GetComponent<BoxCollider>();
 
         if (GameData.BInterface)
         {
