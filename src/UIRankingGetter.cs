@@ -34,7 +34,7 @@ public class UIRankingGetter : MonoBehaviour {
 	/// Swaps each tab's "normal" and "dis" children and shows the matching list; both tab objects
 	/// need children with those names.
 	/// </summary>
-	void PPC(bool _isgun){
+	void showTab(bool _isgun){
 		if(_isgun){
 			Tabbtngun.transform.FindChild("normal").gameObject.SetActive(true);
 			Tabbtngun.transform.FindChild("dis").gameObject.SetActive(false);
@@ -65,12 +65,12 @@ public class UIRankingGetter : MonoBehaviour {
 		if (btn == Tabbtngun)
 		{
 			isgun = true;
-			PPC(isgun);
+			showTab(isgun);
 		}
 		if (btn == Tabbtnroad)
 		{
 			isgun = false;
-			PPC(isgun);
+			showTab(isgun);
 		}
 	}
 
@@ -82,7 +82,7 @@ public class UIRankingGetter : MonoBehaviour {
 		// Both lists are built once here and are not rebuilt when the tab switches.
 		InitScrollerViewGun();
 		InitScrollerViewRoad();
-		PPC(false);
+		showTab(false);
 	}
 
 	// 初始化TableView  
