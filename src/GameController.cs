@@ -173,11 +173,11 @@ public class GameController
 			 GameData.B_gold = true; 
 		 }
 		
-		if(P_CarSwitcher.Instance!=null && P_WeaponSwitcher.Instance!=null && P_WeaponSwitcher.Instance2!=null)
+		if(P_CarSwitcher.Instance!=null && P_WeaponSwitcher.Instance!=null && P_WeaponSwitcher.RocketInstance!=null)
 		{
 			P_CarSwitcher.Instance.SwitchToSpecCar(GameData.currentCarType);
 			P_WeaponSwitcher.Instance.SwtichToSpeci(GameData.currentGunType);
-			P_WeaponSwitcher.Instance2.SwtichToSpeci(GameData.currentGunType);
+			P_WeaponSwitcher.RocketInstance.SwtichToSpeci(GameData.currentGunType);
 		}
 
 	}

@@ -33,8 +33,8 @@ public class P_CarSwitcher : P_Switcher {
 			if (P_WeaponSwitcher.Instance != null) {
 				P_WeaponSwitcher.Instance.mountTo(holder.holderPoint);
 			}
-			if (P_WeaponSwitcher.Instance2 != null) {
-				P_WeaponSwitcher.Instance2.mountTo(holder.holderPoint);
+			if (P_WeaponSwitcher.RocketInstance != null) {
+				P_WeaponSwitcher.RocketInstance.mountTo(holder.holderPoint);
 			}
 		}
 		// Each car has its own starting zoom distance.

@@ -21,7 +21,7 @@ public class P_GameStateController : MonoInstance<P_GameStateController>
 
 		P_CarSwitcher.Instance.SwitchToSpecCar(GameController.carType);
 		P_WeaponSwitcher.Instance.SwtichToSpeci(GameController.gunType);
-		P_WeaponSwitcher.Instance2.SwtichToSpeci(GameController.rocketType);
+		P_WeaponSwitcher.RocketInstance.SwtichToSpeci(GameController.rocketType);
 		setSwitchType(SWITCH_TYPE_CAR);
 
 		MonoInstance<UISwitcher>.instance.initUI(P_UICarport.instance, CommonUISwitchAnimType.NULL);
@@ -48,7 +48,7 @@ public class P_GameStateController : MonoInstance<P_GameStateController>
 			curerntSwitcher = P_WeaponSwitcher.Instance;
 			break;
 		case SWITCH_TYPE_ROCKET:
-			curerntSwitcher = P_WeaponSwitcher.Instance2;
+			curerntSwitcher = P_WeaponSwitcher.RocketInstance;
 			break;
 		}
 	}

@@ -1,14 +1,14 @@
 using UnityEngine;
 
 /// <summary>
-/// Garage weapon models: Instance shows the machine guns, Instance2 (isRocket) the rockets.
+/// Garage weapon models: Instance shows the machine guns, RocketInstance (isRocket) the rockets.
 /// Switching to a weapon in its feature view fires it once: its muzzle shows for muzzleShowTime
 /// seconds, and isMuzzleShowing is set meanwhile.
 /// </summary>
 public class P_WeaponSwitcher : P_Switcher {
 
 	public static P_WeaponSwitcher Instance;
-	public static P_WeaponSwitcher Instance2;
+	public static P_WeaponSwitcher RocketInstance;
 	public static bool isMuzzleShowing;
 
 	public bool isRocket;
@@ -19,7 +19,7 @@ public class P_WeaponSwitcher : P_Switcher {
 
 	void Awake() {
 		if (isRocket) {
-			Instance2 = this;
+			RocketInstance = this;
 		} else {
 			Instance = this;
 		}
@@ -29,8 +29,8 @@ public class P_WeaponSwitcher : P_Switcher {
 		if (Instance == this) {
 			Instance = null;
 		}
-		if (Instance2 == this) {
-			Instance2 = null;
+		if (RocketInstance == this) {
+			RocketInstance = null;
 		}
 		if (isMuzzleOn) {
 			isMuzzleShowing = false;
