@@ -455,7 +455,7 @@ public class TutorialController : MonoInstance<TutorialController>
 	{
 		if (zombie.type == ObjectType.ZOMBIE)
 		{
-			if (zombie.type2 == 1)
+			if (zombie.subType == 1)
 			{
 				if (this.canStartNewTutorial(TutorialType.G_HINT_FEMALE_ZOMBIE))
 				{
@@ -464,7 +464,7 @@ public class TutorialController : MonoInstance<TutorialController>
 					return;
 				}
 			}
-			else if (zombie.type2 == 2 && this.canStartNewTutorial(TutorialType.G_HINT_FAT_ZOMBIE))
+			else if (zombie.subType == 2 && this.canStartNewTutorial(TutorialType.G_HINT_FAT_ZOMBIE))
 			{
 				this.highLightSceenPos = this.world2sceenPos(zombie.transform.position + Vector3.up * 2f);
 				this.startNewTutroial();

@@ -15,7 +15,7 @@ public class Zombie : CollideObject
 	/// <summary>
 	/// Sub type of the level 1 zombie: 0 common, 1 female, 2 fat.
 	/// </summary>
-	public int type2 = 0;
+	public int subType = 0;
 
 	public ZombieCreator creator;
 	public StateMachine<Zombie> stateMachine;
@@ -40,7 +40,7 @@ public class Zombie : CollideObject
 	public Vector2[] bonusCountRangeList = new Vector2[] { new Vector2(20, 60), new Vector2(1, 1), new Vector2(1, 1), new Vector2(1, 1), new Vector2(0.1f, 0.2f) };
 
 	/// <summary>
-	/// Health and speed factors of the sub types, indexed by type2.
+	/// Health and speed factors of the sub types, indexed by subType.
 	/// </summary>
 	public float[] subHealthFactors = new float[] { 1.0f, 0.8f, 1.8f };
 	public float[] subSpeedFactors = new float[] { 1.0f, 1.3f, 0.7f };
@@ -203,17 +203,17 @@ public class Zombie : CollideObject
 	/// A wave zombie from creator at its place: sub type, health and speed, the path to its place at
 	/// the car, and the walk.
 	/// </summary>
-	public void init(ZombieCreator _creator, int _type2)
+	public void init(ZombieCreator _creator, int _subType)
 	{
 		creator = _creator;
-		type2 = _type2;
+		subType = _subType;
 		resetState();
 		isBonusZombie = false;
 
-		int subIndex = Mathf.Clamp(type2, 0, subHealthFactors.Length - 1);
+		int subIndex = Mathf.Clamp(subType, 0, subHealthFactors.Length - 1);
 		maxHealth = property_health * (type == ObjectType.ZOMBIE_L1 ? subHealthFactors[subIndex] : 1);
 		healthFlag = maxHealth;
-		property_speed = originSpeed * (type == ObjectType.ZOMBIE_L1 ? subSpeedFactors[Mathf.Clamp(type2, 0, subSpeedFactors.Length - 1)] : 1);
+		property_speed = originSpeed * (type == ObjectType.ZOMBIE_L1 ? subSpeedFactors[Mathf.Clamp(subType, 0, subSpeedFactors.Length - 1)] : 1);
 		willSelfExplode = type == ObjectType.ZOMBIE_L1 && MathHelper.isProbabilityTrue(probabilitySelfExplode);
 
 		List<Vector3> points = new List<Vector3>();
@@ -240,7 +240,7 @@ public class Zombie : CollideObject
 	public void initBonus()
 	{
 		creator = null;
-		type2 = 0;
+		subType = 0;
 		resetState();
 		isBonusZombie = true;
 		maxHealth = property_health;

@@ -43,17 +43,17 @@ public class ZombieCreator : MonoBehaviour
 		if (zombieObj == null)
 			return;
 
-		int type2 = 0;
+		int subType = 0;
 		if (job.subZombieProbabilityList != null && job.subZombieProbabilityList.Length > 1)
 		{
-			type2 = MathHelper.getRandomByProbalility(job.subZombieProbabilityList);
+			subType = MathHelper.getRandomByProbalility(job.subZombieProbabilityList);
 		}
 
 		if (toCar.sqrMagnitude > 0.0001f)
 		{
 			zombieObj.transform.rotation = Quaternion.LookRotation(toCar);
 		}
-		zombieObj.GetComponent<Zombie>().init(this, type2);
+		zombieObj.GetComponent<Zombie>().init(this, subType);
 
 		ZombieWave wave = MonoInstance<ZombieWave>.instance;
 		wave.hasCreatedAmounts++;
@@ -61,7 +61,7 @@ public class ZombieCreator : MonoBehaviour
 	}
 
 	/// <summary>
-	/// zombieType 0, 1, 2 are levels 1 to 3; the sub type weights pick each level 1 zombie's type2.
+	/// zombieType 0, 1, 2 are levels 1 to 3; the sub type weights pick each level 1 zombie's subType.
 	/// </summary>
 	public void createZombies(int zombieType, float[] subZombieProbabilityList, int amounts, float totalCreateTime)
 	{
