@@ -81,7 +81,7 @@ public class ShockWaveEmitter : Emitter {
 				remainAmounts--;
 				// The last round starts no reload; the next press takes the out-of-ammo branch.
 				if (remainAmounts <= 0) {
-					MonoInstance<InfoHintController>.instance.showTxt(GameTextDes.Instance.text_no_ammo,2);
+					MonoInstance<InfoHintController>.instance.showTxt(GameTextDes.Instance.text_no_ammo,InfoHintController.DEFAULT_SHOW_TIME);
 					remainAmounts = 0;
 				}
 				else

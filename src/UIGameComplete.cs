@@ -163,8 +163,8 @@ public class UIGameComplete : UIBase {
 
     /// <summary>
     /// t runs from 0 to 1. Every value is Lerp(0, total, t), rounded. Example: killed = 37 at t =
-    /// 0.5 shows 19, because 18.5 rounds to the even number 18? No: Mathf.RoundToInt(18.5) gives
-    /// 18, so it shows 18. t above 1 is clamped by Mathf.Lerp.
+    /// 0.5 shows 18, since Mathf.RoundToInt(18.5) rounds to the even number. t above 1 is clamped
+    /// by Mathf.Lerp.
     /// </summary>
     void lerpResultNum(float t) {
         updateDistance(Mathf.RoundToInt(Mathf.Lerp(0, distance, t)));        //行驶距离
