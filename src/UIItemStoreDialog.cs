@@ -29,11 +29,11 @@ public class UIItemStoreDialog : UIDialogBase {
 	void buyItemMainmeun(ItemType type, int index2) {
 		int price = GameController.itemPriceList [(int)type, index2];
 		if (GameData.money < price) {
-			int num = GameController.itemNumlist [(int)type, index2];
+			int itemNum = GameController.itemNumlist [(int)type, index2];
 			UISureDialog.instance.isAddToUIStack = false;
 			UISureDialog.instance.uiGetter.transform.GetComponent<TweenScale>().to = new Vector3(0.7f,0.7f,1f);
 			UISureDialog.instance.showSureDialog2 ("现金不足,是否花费"+((index2+3)*2)+"元购买"+Platform.COINS_ADD[index2]+"现金,自动兑换[ff0000]"+
-		                                       num+"[-]个"+GameTextDes.Instance.nameprop[(int)type]+"?",
+		                                       itemNum+"[-]个"+GameTextDes.Instance.nameprop[(int)type]+"?",
 			                                      onButtonClick, true, false,index2, true);
 		} else {
 			GameData.money -= price;
@@ -76,11 +76,11 @@ public class UIItemStoreDialog : UIDialogBase {
 		// pay with money
 		if (!isGunnerMode) {
 			if (GameData.money < price) {
-				int num = GameController.itemNumlist[(int)type, index2];
+				int itemNum = GameController.itemNumlist[(int)type, index2];
 				UISureDialog.instance.isAddToUIStack = false;
 				UISureDialog.instance.uiGetter.transform.GetComponent<TweenScale>().to = new Vector3(0.7f,0.7f,1f);
 				UISureDialog.instance.showSureDialog2 ("现金不足,是否花费"+((index2+3)*2)+"元购买"+Platform.COINS_ADD[index2]+"现金,自动兑换[ff0000]"+
-				                                       num+"[-]个"+GameTextDes.Instance.nameprop[(int)type]+"?",
+				                                       itemNum+"[-]个"+GameTextDes.Instance.nameprop[(int)type]+"?",
 				                                       onButtonClick, true, false,index2, true);
 			} else {
 				GameData.money -= price;
@@ -104,10 +104,10 @@ public class UIItemStoreDialog : UIDialogBase {
 			if (GameData.money < price) {
 				UISureDialog.instance.isAddToUIStack = false;
 				
-				int num = GameController.itemNumlist[(int)type, index2];
+				int itemNum = GameController.itemNumlist[(int)type, index2];
 				UISureDialog.instance.uiGetter.transform.GetComponent<TweenScale>().to = new Vector3(0.7f,0.7f,1f);
 				UISureDialog.instance.showSureDialog2 ("现金不足,是否花费"+((index2+3)*2)+"元购买"+Platform.COINS_ADD[index2]+"现金,自动兑换[ff0000]"+
-				                                       num+"[-]个"+GameTextDes.Instance.nameprop[(int)type]+"?",
+				                                       itemNum+"[-]个"+GameTextDes.Instance.nameprop[(int)type]+"?",
 				                                       onButtonClick, true, false,index2, true);
 			} else {
 				GameData.money -= price;
