@@ -224,7 +224,7 @@ public class GameStateController : MonoInstance<GameStateController> {
 		if(totalShootCount == 0){
 			return 0;
 		}else{
-			return (float)shootHitCount/(float)totalShootCount;
+			return (float)shootHitCount/totalShootCount;
 		}
 	}
 	

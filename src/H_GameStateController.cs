@@ -436,7 +436,7 @@ public class H_GameStateController : MonoInstance<H_GameStateController>
                 H_UIPlaying.instance.refreshHealthBagNum(GameData.healthBags + healthBagsAdd);
                 break;
             case BonusType.AMMO:
-                MonoInstance<H_Collector>.instance.addAmmoProgress((float)count/100f);
+                MonoInstance<H_Collector>.instance.addAmmoProgress(count/100f);
                 break;
             case BonusType.SPEED_UP:
                 MonoInstance<H_Car>.instance.addSpeedUp(count);
